@@ -1,0 +1,11 @@
+namespace Brirefen.Statistics.Chart.Domain
+{
+    public class HorizontalGridLine
+    {
+        public double Value { get; set; }
+
+        public string Tag { get; set; }
+
+        public bool IsMajor { get; set; }
+    }
+}

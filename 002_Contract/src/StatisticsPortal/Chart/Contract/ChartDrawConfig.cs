@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using Brirefen.Statistics.Units;
+
+namespace Brirefen.Statistics.Chart.Contract
+{
+    public class ChartDrawConfig : IEquatable<ChartDrawConfig>
+    {
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public int OffsetX { get; set; }
+
+        public int OffsetY { get; set; }
+
+        public bool PreserveRatio { get; set; }
+
+        public bool DrawSliderHandle { get; set; }
+
+        public Unit VerticalAxisUnit { get; set; }
+
+        public bool DrawSliderWithoutIntersectionPoints { get; set; } = true;
+
+        public bool VerticallyCenterChart { get; set; }
+
+        public bool HorizontallyCenterChart { get; set; }
+
+        public ChartDrawConfig Copy()
+        {
+            return new ChartDrawConfig
+            {
+                Width = Width,
+                Height = Height,
+                OffsetX = OffsetX,
+                OffsetY = OffsetY,
+                PreserveRatio = PreserveRatio,
+                DrawSliderHandle = DrawSliderHandle,
+                VerticalAxisUnit = VerticalAxisUnit,
+                VerticallyCenterChart = VerticallyCenterChart,
+                HorizontallyCenterChart = HorizontallyCenterChart
+            };
+        }
+
+        public bool Equals(ChartDrawConfig other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+
+            return GetHashCode() == other.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as ChartDrawConfig);
+        }
+
+        public override int GetHashCode()
+        {
+            int hashCode = 1373514660;
+            hashCode = (hashCode * -1521134295) + Width.GetHashCode();
+            hashCode = (hashCode * -1521134295) + Height.GetHashCode();
+            hashCode = (hashCode * -1521134295) + OffsetX.GetHashCode();
+            hashCode = (hashCode * -1521134295) + OffsetY.GetHashCode();
+            hashCode = (hashCode * -1521134295) + PreserveRatio.GetHashCode();
+            hashCode = (hashCode * -1521134295) + DrawSliderHandle.GetHashCode();
+            hashCode = (hashCode * -1521134295) + EqualityComparer<Unit>.Default.GetHashCode(VerticalAxisUnit);
+            return hashCode;
+        }
+    }
+}

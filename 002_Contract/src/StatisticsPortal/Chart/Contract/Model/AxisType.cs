@@ -1,0 +1,9 @@
+namespace Brirefen.Statistics.Chart.Contract.Model
+{
+    public enum AxisType
+    {
+        Undefined = 0,
+        Linear,
+        Logarithmic
+    }
+}

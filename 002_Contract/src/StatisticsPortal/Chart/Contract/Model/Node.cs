@@ -1,0 +1,9 @@
+namespace Brirefen.Statistics.Chart.Contract.Model
+{
+    public class Node
+    {
+        public string HorizontalKey { get; set; }
+
+        public double VerticalValue { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Brirefen.Statistics.Chart.Contract.Providers
+{
+    public interface IChartFontProvider
+    {
+        Stream GetFont();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirefen.Statistics.Chart.Contract.Required
+{
+    public interface IChartTranslationProvider
+    {
+        string GetTranslation(string key);
+    }
+}

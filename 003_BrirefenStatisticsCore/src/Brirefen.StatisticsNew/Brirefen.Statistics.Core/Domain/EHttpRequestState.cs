@@ -1,0 +1,9 @@
+namespace Brirefen.Statistics.Core.Domain
+{
+    public enum EHttpRequestState
+    {
+        Undefined,
+        Success,
+        Offline
+    }
+}

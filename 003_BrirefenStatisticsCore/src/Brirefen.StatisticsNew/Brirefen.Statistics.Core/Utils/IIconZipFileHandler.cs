@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
+using Brirefen.Statistics.Domain.ServicesApi.Models;
+
+namespace Brirefen.Statistics.Core.Utils
+{
+    public interface IIconZipFileHandler
+    {
+        IList<IconEntry> ExtractIconsFromZipStream(Stream stream);
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Brirefen.Statistics.Domain;
+using Brirefen.Statistics.Domain.StatisticsApi.Models;
+
+namespace Brirefen.Statistics.Core.Utils
+{
+    public interface IStatisticAndChartSeparator
+    {
+        IList<StatisticWithChart> SplitChartsFromStatistic(IEnumerable<Statistic> statistics);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brirefen.Statistics.Core.Wrappers
+{
+    public interface IDateTime
+    {
+        DateTime UtcNow { get; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Brirefen.Statistics.Core.Domain
+{
+    public class HttpRequestResult<T> where T : class
+    {
+        public HttpRequestResult(EHttpRequestState state, T payload)
+        {
+            State = state;
+            Payload = payload;
+        }
+
+        public EHttpRequestState State { get; }
+
+        public T Payload { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using Brirefen.Statistics.Core.Contract.Domain;
+using Brirefen.Statistics.Core.Contract.Extensions;
+using Brirefen.Statistics.Domain;
+
+namespace Brirefen.Statistics.Core.Extensions
+{
+    public static class EViewTypeExtensions
+    {
+        public static EDomainViewType ToDomainViewType(this EViewType viewMode)
+        {
+            return EnumExtensions.CastEnum<EViewType, EDomainViewType>(viewMode);
+        }
+    }
+}

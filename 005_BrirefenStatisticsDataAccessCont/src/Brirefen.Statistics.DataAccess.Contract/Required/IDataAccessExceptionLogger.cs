@@ -1,0 +1,9 @@
+using System;
+
+namespace Brirefen.Statistics.DataAccess.Contract.Required
+{
+    public interface IDataAccessExceptionLogger
+    {
+        void LogException(Exception exception);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirefen.Statistics.DataAccess.Contract.Required
+{
+    public interface IDatabaseDirectoryProvider
+    {
+        string GetDatabaseDirectoryPath();
+    }
+}

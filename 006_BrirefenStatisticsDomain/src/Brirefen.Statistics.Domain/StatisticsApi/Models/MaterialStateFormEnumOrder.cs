@@ -1,0 +1,27 @@
+using Newtonsoft.Json;
+
+namespace Brirefen.Statistics.Domain.StatisticsApi.Models
+{
+    public partial class MaterialStateFormEnumOrder
+    {
+        /// <summary>
+        /// Initializes a new instance of the MaterialStateFormEnumOrder class.
+        /// </summary>
+        public MaterialStateFormEnumOrder() { }
+
+        /// <summary>
+        /// Initializes a new instance of the MaterialStateFormEnumOrder class.
+        /// </summary>
+        public MaterialStateFormEnumOrder(string enumValue = default(string), int? order = default(int?))
+        {
+            EnumValue = enumValue;
+            Order = order;
+        }
+
+        [JsonProperty(PropertyName = "enumValue")]
+        public string EnumValue { get; set; }
+
+        [JsonProperty(PropertyName = "order")]
+        public int? Order { get; private set; }
+    }
+}

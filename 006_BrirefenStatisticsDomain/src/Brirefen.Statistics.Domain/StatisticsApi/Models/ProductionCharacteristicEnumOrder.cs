@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+
+namespace Brirefen.Statistics.Domain.StatisticsApi.Models
+{
+    public partial class ProductionCharacteristicEnumOrder
+    {
+        /// <summary>
+        /// Initializes a new instance of the ProductionCharacteristicEnumOrder
+        /// class.
+        /// </summary>
+        public ProductionCharacteristicEnumOrder() { }
+
+        /// <summary>
+        /// Initializes a new instance of the ProductionCharacteristicEnumOrder
+        /// class.
+        /// </summary>
+        public ProductionCharacteristicEnumOrder(string enumValue = default(string), int? order = default(int?))
+        {
+            EnumValue = enumValue;
+            Order = order;
+        }
+
+        [JsonProperty(PropertyName = "enumValue")]
+        public string EnumValue { get; set; }
+
+        [JsonProperty(PropertyName = "order")]
+        public int? Order { get; private set; }
+    }
+}

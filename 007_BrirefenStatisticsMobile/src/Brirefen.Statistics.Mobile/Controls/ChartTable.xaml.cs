@@ -1,0 +1,9 @@
+using Xamarin.Forms.Xaml;
+
+namespace Brirefen.Statistics.Mobile.Controls
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class ChartTable
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Brirefen.Statistics.Mobile.Helper;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+
+namespace Brirefen.Statistics.Mobile.Controls
+{
+    public partial class FooterDivider : ContentView
+    {
+        public FooterDivider()
+        {
+            InitializeComponent();
+        }
+    }
+}

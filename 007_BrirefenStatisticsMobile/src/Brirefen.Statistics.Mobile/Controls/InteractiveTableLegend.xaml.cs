@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Brirefen.Statistics.Mobile.Controls
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InteractiveTableLegend : Grid
+    {
+        public InteractiveTableLegend()
+        {
+			InitializeComponent();
+        }
+    }
+}

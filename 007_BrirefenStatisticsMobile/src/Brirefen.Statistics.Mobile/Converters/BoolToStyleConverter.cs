@@ -1,0 +1,44 @@
+namespace Brirefen.Statistics.Mobile.Converters
+{
+  using System;
+  using System.Globalization;
+  using Xamarin.Forms;
+
+  public class BoolToStyleConverter : BindableObject, IValueConverter
+  {
+    public static readonly BindableProperty TrueValueProperty = BindableProperty.Create(
+      nameof(TrueValue), typeof(Style), typeof(BoolToStyleConverter));
+
+    public static readonly BindableProperty FalseValueProperty = BindableProperty.Create(
+      nameof(FalseValue), typeof(Style), typeof(BoolToStyleConverter));
+
+    public Style TrueValue
+    {
+      get => (Style)this.GetValue(TrueValueProperty);
+      set => this.SetValue(TrueValueProperty, value);
+    }
+
+    public Style FalseValue
+    {
+      get => (Style)this.GetValue(FalseValueProperty);
+      set => this.SetValue(FalseValueProperty, value);
+    }
+
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+      var localValue = this.FalseValue;
+
+      if (value is bool boolValue)
+      {
+        localValue = boolValue ? this.TrueValue : this.FalseValue;
+      }
+
+      return localValue;
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+      throw new NotImplementedException();
+    }
+  }
+}

@@ -1,0 +1,12 @@
+namespace Brirefen.Statistics.Mobile.Domain
+{
+    public enum EActionType
+    {
+        Undefined,
+        ResetFilter,
+        SaveFilter,
+        ShowResult,
+        ShowFilterProfiles,
+        NewQuery
+    }
+}

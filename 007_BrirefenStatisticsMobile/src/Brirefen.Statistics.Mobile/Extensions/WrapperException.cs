@@ -1,0 +1,11 @@
+using System;
+
+namespace Brirefen.Statistics.Mobile.Extensions
+{
+    public class WrapperException : Exception
+    {
+        public WrapperException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirefen.Statistics.Mobile.ViewModels
+{
+    public interface IBusyIndicator
+    {
+        bool IsBusy { get; set; }
+    }
+}

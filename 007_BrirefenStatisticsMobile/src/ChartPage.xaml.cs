@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Brirefen.Statistics.Mobile.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ChartPage : BaseNavigationPage
+    {
+        public ChartPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
