@@ -1,0 +1,9 @@
+using Prism.Ioc;
+
+namespace Brirefen.Statistics.Helpers
+{
+    public interface IUnityModule
+    {
+        void RegisterServices(IContainerRegistry container);
+    }
+}

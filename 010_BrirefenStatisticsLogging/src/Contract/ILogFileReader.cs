@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Brirefen.Statistics.Logging.Contract
+{
+    public interface ILogFileReader
+    {
+        Task<string> ReadLogFileAsync();
+
+        Task ClearLogFileAsync();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brirefen.Statistics.Logging.Contract
+{
+    public interface ILoggerFactory
+    {
+        ILogger CreateLogger(Type type);
+    }
+}
