@@ -17,6 +17,10 @@ namespace Brirefen.Statistics.Domain
         BrirefenProduct,
         BrirefenProductCharacteristic,
         ProcessSequence,
-        InteractiveTable
+        InteractiveTable,
+        MaterialState,
+        YarnMaterial,
+        MaterialBlendFilter,
+        AverageAxis
     }
 }

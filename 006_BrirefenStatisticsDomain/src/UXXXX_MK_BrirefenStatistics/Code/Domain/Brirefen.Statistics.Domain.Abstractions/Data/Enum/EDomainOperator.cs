@@ -8,6 +8,7 @@ namespace Brirefen.Statistics.Domain
         Undefined = 0,
         LessThanOrEqual,
         Equal,
-        GreaterThan
+        GreaterThan,
+        None
     }
 }

@@ -70,7 +70,7 @@ namespace Brirefen.Statistics.Domain.Extensions
             HttpOperationResponse<string> result = await operations.GetRedCompressedWithHttpMessagesAsync(statisticsEditionId,
                 updatedAfter, statisticsPerFile, customHeaders, cancellationToken).ConfigureAwait(false);
             result.Request?.Dispose();
-            return new MemoryStream(Encoding.ASCII.GetBytes(result.Body));
+            return new MemoryStream(Convert.FromBase64String(result.Body));
         }
 
         #endregion
