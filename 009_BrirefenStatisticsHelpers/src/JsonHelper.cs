@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Newtonsoft.Json;
@@ -6,12 +7,13 @@ namespace Brirefen.Statistics.Helpers
 {
     public static class JsonHelper
     {
-        public static T Deserialize<T>(byte[] data)
+        // Reads a JSON array of T.
+        public static IList<T> Deserialize<T>(byte[] data)
         {
             Guard.ArgumentNotNull(data, nameof(data));
             using (var reader = new JsonTextReader(new StreamReader(new MemoryStream(data), Encoding.UTF8)))
             {
-                return JsonSerializer.CreateDefault().Deserialize<T>(reader);
+                return JsonSerializer.CreateDefault().Deserialize<List<T>>(reader);
             }
         }
     }

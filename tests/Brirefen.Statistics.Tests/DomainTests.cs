@@ -85,7 +85,7 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("GET /api/v1/red/compressed?statisticsEditionId=red&updatedAfter=0001-01-01T00:00:00Z&statisticsPerFile=500 | Bearer t", await served);
             Assert.Equal(zip.ToArray(), ((MemoryStream)stream).ToArray());
             var file = StreamHelper.ExtractPackedData(stream).Single();
-            var extracted = JsonHelper.Deserialize<List<Statistic>>(file.Value).Single();
+            var extracted = JsonHelper.Deserialize<Statistic>(file.Value).Single();
             Assert.Equal(("statistics-0.json", "S-ü", true), (file.Key, extracted.StatisticHeader.Identification, extracted.IsProvisional));
         }
 
