@@ -9,7 +9,7 @@ using Brirefen.Statistics.Helpers;
 
 namespace Brirefen.Statistics.DataAccess.Repositories
 {
-    public class DataSyncRepository : IDataSyncRepository
+    public class DataSyncRepository : IDataSyncRepository, IDisposable
     {
         private readonly AsyncLock asyncLock = new AsyncLock();
 

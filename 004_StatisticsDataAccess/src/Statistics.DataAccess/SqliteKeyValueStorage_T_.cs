@@ -8,6 +8,7 @@ using Brirefen.Statistics.Helpers;
 using Brirefen.Statistics.Logging.Contract;
 using Newtonsoft.Json;
 using SQLite;
+using NotNullAttribute = System.Diagnostics.CodeAnalysis.NotNullAttribute;
 
 namespace Brirefen.Statistics.DataAccess
 {
