@@ -51,7 +51,7 @@ namespace Brirefen.Statistics.Chart.Factory
             Guard.ArgumentNotNull(statistic, nameof(statistic));
             Guard.ArgumentNotNull(config, nameof(config));
             config.AlternatingHorizontalLabeling = true;
-            return new MultiPolylineChart(chartStyle, chartTranslationProvider, drawEngine, drawableBuilderFactory, interpolationService, chartUnitFormatProvider, chartUnitProvider, statistic, config, statistic.MultiPolylineChart);
+            return new Charts.MultiPolylineChart(chartStyle, chartTranslationProvider, drawEngine, drawableBuilderFactory, interpolationService, chartUnitFormatProvider, chartUnitProvider, statistic, config, statistic.MultiPolylineChart);
         }
     }
 }

@@ -157,21 +157,18 @@ namespace Brirefen.Statistics.Chart.Charts
                 if (maxValueInLine > this.MaxValueY)
                 {
                     var interpolatedValue = this.InterpolateValue(line, this.MaxValueY, this.ChartData.VerticalAxis.AxisType);
-                    if (line.StartVerticalValue > line.EndVerticalValue)
-                    {
-                        lineToAdd.StartVerticalValue = line.StartVerticalValue > this.MaxValueY ? this.MaxValueY : line.StartVerticalValue;
-                        lineToAdd.EndVerticalValue = line.EndVerticalValue > this.MaxValueY ? this.MaxValueY : line.EndVerticalValue;
-                        lineToAdd.StartHorizontalValue = line.StartVerticalValue > this.MaxValueY ? interpolatedValue : line.StartHorizontalValue;
-                        lineToAdd.EndHorizontalValue = line.EndVerticalValue > this.MaxValueY ? interpolatedValue : line.EndHorizontalValue;
-                    }
+                    lineToAdd.StartVerticalValue = line.StartVerticalValue > this.MaxValueY ? this.MaxValueY : line.StartVerticalValue;
+                    lineToAdd.EndVerticalValue = line.EndVerticalValue > this.MaxValueY ? this.MaxValueY : line.EndVerticalValue;
+                    lineToAdd.StartHorizontalValue = line.StartVerticalValue > this.MaxValueY ? interpolatedValue : line.StartHorizontalValue;
+                    lineToAdd.EndHorizontalValue = line.EndVerticalValue > this.MaxValueY ? interpolatedValue : line.EndHorizontalValue;
                 }
                 if (minValueInLine < this.MinValueY)
                 {
                     var interpolatedValue = this.InterpolateValue(line, this.MinValueY, this.ChartData.VerticalAxis.AxisType);
-                    lineToAdd.StartVerticalValue = line.StartVerticalValue < this.MinValueY ? this.MinValueY : line.StartVerticalValue;
-                    lineToAdd.EndVerticalValue = line.EndVerticalValue < this.MinValueY ? this.MinValueY : line.EndVerticalValue;
-                    lineToAdd.StartHorizontalValue = line.StartVerticalValue < this.MinValueY ? interpolatedValue : line.StartHorizontalValue;
-                    lineToAdd.EndHorizontalValue = line.EndVerticalValue < this.MinValueY ? interpolatedValue : line.EndHorizontalValue;
+                    lineToAdd.StartVerticalValue = line.StartVerticalValue < this.MinValueY ? this.MinValueY : lineToAdd.StartVerticalValue;
+                    lineToAdd.EndVerticalValue = line.EndVerticalValue < this.MinValueY ? this.MinValueY : lineToAdd.EndVerticalValue;
+                    lineToAdd.StartHorizontalValue = line.StartVerticalValue < this.MinValueY ? interpolatedValue : lineToAdd.StartHorizontalValue;
+                    lineToAdd.EndHorizontalValue = line.EndVerticalValue < this.MinValueY ? interpolatedValue : lineToAdd.EndHorizontalValue;
                 }
                 result.Add(lineToAdd);
             }

@@ -4,7 +4,7 @@ namespace Brirefen.Statistics.Chart.Helper
 {
     public static class NumberFormatHelper
     {
-        public static string FormatNumber(double value, string unit, string numberFormat)
+        public static string FormatNumber(this double value, string unit = null, string numberFormat = null)
         {
             return value.ToString(numberFormat, CultureInfo.CurrentCulture) + unit;
         }

@@ -56,15 +56,15 @@ namespace Brirefen.Statistics.Chart.Services
 
         public double InterpolateLinLog(double x0, double y0, double x1, double y1, double x)
         {
-            var c2 = (Math.Log(y0) - Math.Log(y1)) / (x0 - x1);
-            var c1 = y1 / Math.Pow(Math.E, c2 * x1);
-            return c1 * Math.Pow(Math.E, c2 * x);
+            var c1 = (y0 - y1) / (Math.Log(x0) - Math.Log(x1));
+            return y0 + c1 * (Math.Log(x) - Math.Log(x0));
         }
 
         public double InterpolateLogLin(double x0, double y0, double x1, double y1, double x)
         {
-            var c1 = (y0 - y1) / (Math.Log(x0) - Math.Log(x1));
-            return (y0 / Math.Pow(x0, c1)) * Math.Pow(x, c1);
+            var c2 = (Math.Log(y0) - Math.Log(y1)) / (x0 - x1);
+            var c1 = y1 / Math.Pow(Math.E, c2 * x1);
+            return c1 * Math.Pow(Math.E, c2 * x);
         }
 
         public int? InterpolateUspFromCandlestick(Candlestick candlestick, double value)

@@ -54,7 +54,7 @@ namespace Brirefen.Statistics.Chart.Style
             };
             MainAxis = new SKPaint
             {
-                Style = SKPaintStyle.StrokeAndFill,
+                Style = SKPaintStyle.Stroke,
                 Color = SKColors.DarkGray,
                 StrokeWidth = 2,
                 IsAntialias = true

@@ -232,7 +232,7 @@ namespace Brirefen.Statistics.Chart.Charts
         this.sliderPosition = GetInitialSliderPosition();
       }
 
-      return (SliderData)CalculateSlider(this.sliderPosition.X, this.sliderPosition.Y);
+      return SliderData = CalculateSlider(this.sliderPosition.X, this.sliderPosition.Y);
     }
 
     private void AddSlider(

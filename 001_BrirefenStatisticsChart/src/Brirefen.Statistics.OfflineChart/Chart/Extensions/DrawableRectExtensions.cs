@@ -51,7 +51,7 @@ namespace Brirefen.Statistics.Chart.Extensions
         public static DrawableRect Transform(this DrawableRect rect, IChartTransformation chartTransformation)
         {
             float centerX = rect.Left + rect.Width / 2;
-            float centerY = rect.Top + rect.Width / 2;
+            float centerY = rect.Top + rect.Height / 2;
             float transformedCenterX = chartTransformation.TransformX(centerX);
             float transformedCenterY = chartTransformation.TransformY(centerY);
             return rect.Move(transformedCenterX - centerX, transformedCenterY - centerY);

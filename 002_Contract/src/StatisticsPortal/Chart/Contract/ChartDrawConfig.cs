@@ -10,9 +10,9 @@ namespace Brirefen.Statistics.Chart.Contract
 
         public int Height { get; set; }
 
-        public int OffsetX { get; set; }
+        public float OffsetX { get; set; }
 
-        public int OffsetY { get; set; }
+        public float OffsetY { get; set; }
 
         public bool PreserveRatio { get; set; }
 
@@ -36,6 +36,7 @@ namespace Brirefen.Statistics.Chart.Contract
                 OffsetY = OffsetY,
                 PreserveRatio = PreserveRatio,
                 DrawSliderHandle = DrawSliderHandle,
+                DrawSliderWithoutIntersectionPoints = DrawSliderWithoutIntersectionPoints,
                 VerticalAxisUnit = VerticalAxisUnit,
                 VerticallyCenterChart = VerticallyCenterChart,
                 HorizontallyCenterChart = HorizontallyCenterChart

@@ -4,6 +4,9 @@ namespace Brirefen.Statistics.Chart.Contract.Model
     {
         Undefined = 0,
         Linear,
-        Logarithmic
+        Logarithmic,
+        Equidistant,
+        LinearLogarithmic = Logarithmic,
+        LogLog = Logarithmic
     }
 }

@@ -77,6 +77,18 @@ namespace Brirefen.Statistics.Chart.Contract.Style
         void SetTextScale(float factor);
     }
 
+    public interface ICandlestickChartStyle : IChartStyle
+    {
+    }
+
+    public interface IMultilineChartStyle : IChartStyle
+    {
+    }
+
+    public interface IMultiPolylineChartStyle : IChartStyle
+    {
+    }
+
     public interface IMultiCandlestickChartStyle : ICandlestickChartStyle, IChartStyle
     {
         int MarginBetweenCharts { get; }

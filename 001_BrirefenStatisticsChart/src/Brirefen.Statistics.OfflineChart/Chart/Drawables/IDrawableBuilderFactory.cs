@@ -1,0 +1,7 @@
+namespace Brirefen.Statistics.Chart.Drawables
+{
+    public interface IDrawableBuilderFactory
+    {
+        IDrawableBuilder CreateDrawableBuilder();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brirefen.Statistics.Chart.Domain
+{
+    public enum ETextVerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom
+    }
+}
