@@ -48,8 +48,9 @@ namespace Brirefen.Statistics.Tests
         {
             var (chart, _) = Draw(Build("multiline"));
 
-            // At the right border only the line within range is met; the clipped one ended before.
-            Assert.All(chart.RecalculateSliderData().IntersectionPoints, p => Assert.InRange(p.Y, 0, 640));
+            // Near the right border only the line within range is met; the clipped one ended before.
+            Assert.True(chart.UpdateSlider(880, 0));
+            Assert.InRange(Assert.Single(chart.SliderData.IntersectionPoints).Y, 0, 640);
         }
 
         [Fact]

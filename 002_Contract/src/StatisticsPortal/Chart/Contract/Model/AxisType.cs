@@ -6,6 +6,8 @@ namespace Brirefen.Statistics.Chart.Contract.Model
         Linear,
         Logarithmic,
         Equidistant,
+
+        // The names the chart code gives a logarithmic axis.
         LinearLogarithmic = Logarithmic,
         LogLog = Logarithmic
     }
