@@ -4,6 +4,11 @@ namespace Brirefen.Statistics.Chart.Contract.Model
     {
         Undefined = 0,
         Linear,
-        Logarithmic
+        Logarithmic,
+        Equidistant,
+
+        // The names the chart code gives a logarithmic axis.
+        LinearLogarithmic = Logarithmic,
+        LogLog = Logarithmic
     }
 }
