@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using Brirefen.Statistics.Mobile.Helper;
+using Brirefen.Statistics.Mobile.Helpers;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 

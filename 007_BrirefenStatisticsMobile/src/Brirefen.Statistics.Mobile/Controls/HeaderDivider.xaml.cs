@@ -1,4 +1,4 @@
-using Brirefen.Statistics.Mobile.Helper;
+using Brirefen.Statistics.Mobile.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
