@@ -6,7 +6,7 @@ namespace Brirefen.Statistics.Core.Mapping
     {
         public MultiPolylineChartMappingProfile()
         {
-           CreateMap<Domain.StatisticsApi.Models.MultiPolylineChart, Chart.Contract.Model.MultiPolylineChart>().
+           CreateMap<Statistics.Domain.StatisticsApi.Models.MultiPolylineChart, Chart.Contract.Model.MultiPolylineChart>().
                 ForMember(
                    dest => dest.HorizontalAxis,
                    map => map.MapFrom(_ => _.HorizontalAxis)).

@@ -8,7 +8,7 @@ namespace Brirefen.Statistics.Core.Mapping
     {
         public NodeMappingProfile()
         {
-            CreateMap<Domain.StatisticsApi.Models.Node, Node>()
+            CreateMap<Statistics.Domain.StatisticsApi.Models.Node, Node>()
                 .ForMember(
                     dest => dest.HorizontalKey,
                     map => map.MapFrom(_ => _.HorizontalKey))

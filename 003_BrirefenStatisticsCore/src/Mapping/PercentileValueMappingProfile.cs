@@ -6,7 +6,7 @@ namespace Brirefen.Statistics.Core.Mapping
     {
         public PercentileValueMappingProfile()
         {
-            CreateMap<Domain.StatisticsApi.Models.PercentileValue, Chart.Contract.Model.PercentileValue>().
+            CreateMap<Statistics.Domain.StatisticsApi.Models.PercentileValue, Chart.Contract.Model.PercentileValue>().
                 ForMember(
                    dest => dest.Percentile,
                    map => map.MapFrom(_ => _.Percentile)).

@@ -6,7 +6,7 @@ namespace Brirefen.Statistics.Core.Mapping
     {
         public PolylineMappingProfile()
         {
-            CreateMap<Domain.StatisticsApi.Models.Polyline, Chart.Contract.Model.Polyline>().
+            CreateMap<Statistics.Domain.StatisticsApi.Models.Polyline, Chart.Contract.Model.Polyline>().
                 ForMember(
                    dest => dest.PercentileValue,
                    map => map.MapFrom(_ => _.PercentileValue.Value)).

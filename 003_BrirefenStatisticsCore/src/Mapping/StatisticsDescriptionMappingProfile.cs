@@ -6,7 +6,7 @@ namespace Brirefen.Statistics.Core.Mapping
     {
         public StatisticsDescriptionMappingProfile()
         {
-            CreateMap<Domain.StatisticsApi.Models.StatisticsDescription, Chart.Contract.Model.StatisticsDescription>().
+            CreateMap<Statistics.Domain.StatisticsApi.Models.StatisticsDescription, Chart.Contract.Model.StatisticsDescription>().
                 ForMember(
                     dest => dest.Blend,
                     map => map.Ignore()).

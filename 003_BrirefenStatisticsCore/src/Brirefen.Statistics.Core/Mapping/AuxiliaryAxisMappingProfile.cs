@@ -3,7 +3,7 @@ namespace Brirefen.Statistics.Core.Mapping
     using AutoMapper;
     using Utils;
     using Chart = Chart.Contract;
-    using Statistics = Domain.StatisticsApi.Models;
+    using Statistics = Statistics.Domain.StatisticsApi.Models;
 
     public class AuxiliaryAxisMappingProfile : Profile
     {

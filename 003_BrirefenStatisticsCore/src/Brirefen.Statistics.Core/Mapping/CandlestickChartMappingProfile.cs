@@ -2,7 +2,7 @@ namespace Brirefen.Statistics.Core.Mapping
 {
     using Chart.Contract.Model;
     using AutoMapper;
-    using Statistics = Domain.StatisticsApi.Models;
+    using Statistics = Statistics.Domain.StatisticsApi.Models;
 
     public class CandlestickChartMappingProfile : Profile
     {

@@ -2,7 +2,7 @@ namespace Brirefen.Statistics.Core.Mapping
 {
     using AutoMapper;
     using Chart = Chart.Contract;
-    using Statistics = Domain.StatisticsApi.Models;
+    using Statistics = Statistics.Domain.StatisticsApi.Models;
 
     public class CandlestickMappingProfile : Profile
     {

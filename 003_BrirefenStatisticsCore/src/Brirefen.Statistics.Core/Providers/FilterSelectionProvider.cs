@@ -54,7 +54,7 @@ namespace Brirefen.Statistics.Core.Providers
 
             alwaysPossibleProcessSequenceFilters = new List<EFilterType>
             {
-                EFilterType.ProcessSequenceType,
+                EFilterType.ProcessSequence,
                 EFilterType.BrirefenStatisticsClearingAnalysis,
                 EFilterType.YarnType,
                 EFilterType.MachinePosition,
@@ -82,13 +82,13 @@ namespace Brirefen.Statistics.Core.Providers
         /// <inheritdoc/>
         public async Task<IList<EFilterType>> GetPossibleFiltersAsync()
         {
-            var materialStateGroup = await filterService.GetSingleFilterAsync(EFilterType.MaterialStateType).ConfigureAwait(false);
+            var materialStateGroup = await filterService.GetSingleFilterAsync(EFilterType.MaterialStateGroup).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(materialStateGroup))
             {
                 return GetPossibleFiltersByMaterialStateGroup(materialStateGroup);
             }
 
-            var processSequenceType = await filterService.GetSingleFilterAsync(EFilterType.ProcessSequenceType).ConfigureAwait(false);
+            var processSequenceType = await filterService.GetSingleFilterAsync(EFilterType.ProcessSequence).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(processSequenceType))
             {
                 return GetPossibleFiltersByProcessSequenceType(processSequenceType);

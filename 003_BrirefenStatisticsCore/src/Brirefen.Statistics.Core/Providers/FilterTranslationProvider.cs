@@ -48,7 +48,7 @@ namespace Brirefen.Statistics.Core.Providers
         public async Task<string> TranslateFilterCriteriaTextAsync()
         {
             var materialBlendFilter
-                = await filterService.GetMaterialBlendFilterAsync(EFilterType.MaterialBlends).ConfigureAwait(false);
+                = await filterService.GetMaterialBlendFilterAsync(EFilterType.RawMaterialBlendRatio).ConfigureAwait(false);
             var materialStateType
                 = await filterService.GetSingleFilterAsync(EFilterType.MaterialStateType).ConfigureAwait(false);
             var materialStateForm
@@ -66,7 +66,7 @@ namespace Brirefen.Statistics.Core.Providers
                 var filterText = await GetBlendFilterTextAsync(materialBlendFilter).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(filterText))
                 {
-                    texts.Add(EFilterType.MaterialBlends, string.Join(FilterTextSeparator, filterText));
+                    texts.Add(EFilterType.RawMaterialBlendRatio, string.Join(FilterTextSeparator, filterText));
                 }
             }
 
@@ -141,7 +141,7 @@ namespace Brirefen.Statistics.Core.Providers
             var isAnyMaterialSet = materialBlendFilter.MaterialBlends.Any(c => c.YarnMaterial != null);
             var isAnyBlendPercentageSet = materialBlendFilter.MaterialBlends.Any(c => c.BlendPercentage != null);
             var isAnyProcessTypeSet = materialBlendFilter.MaterialBlends.Any(c => c.RawMaterialProcessType != null);
-            var isAnyFinenessSet = materialBlendFilter.MaterialBlends.Any(c => c.Operator != ECoreOperator.NotSet);
+            var isAnyFinenessSet = materialBlendFilter.MaterialBlends.Any(c => c.Operator != ECoreOperator.Undefined);
 
             var notSpecifiedText
                 = translationProvider.GetApplicationTranslation("Filter_RawMaterialBlend_NotSpecified");
@@ -249,7 +249,7 @@ namespace Brirefen.Statistics.Core.Providers
             var filterTypes = await GetFilterTypesAsync().ConfigureAwait(false);
 
             // never ignore material blends
-            filterTypes = filterTypes.Where(c => c != EFilterType.MaterialBlends);
+            filterTypes = filterTypes.Where(c => c != EFilterType.RawMaterialBlendRatio);
 
             return await GetStatisticDescriptionsAsync(statistic, filterTypes, false).ConfigureAwait(false);
         }
@@ -287,7 +287,7 @@ namespace Brirefen.Statistics.Core.Providers
                 var filterText = await GetBlendTextAsync(materialBlends, showFullBlend).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(filterText))
                 {
-                    texts.Add(EFilterType.MaterialBlends, filterText);
+                    texts.Add(EFilterType.RawMaterialBlendRatio, filterText);
                 }
             }
 
@@ -372,13 +372,13 @@ namespace Brirefen.Statistics.Core.Providers
             var targetUnit = userSettings.UnitSettingFiberFineness;
 
             // if filter set and it applies to all blends show in filter type
-            var materialBlendFilter = await filterService.GetMaterialBlendFilterAsync(EFilterType.MaterialBlends).ConfigureAwait(false);
+            var materialBlendFilter = await filterService.GetMaterialBlendFilterAsync(EFilterType.RawMaterialBlendRatio).ConfigureAwait(false);
             // if filter is set but does not apply for some blends fall back to blend from 
             // statistics api in order to not confuse the user!
             var isAnyMaterialSet = materialBlendFilter != null && materialBlendFilter.MaterialBlends.All(c => c.YarnMaterial != null);
             var isAnyBlendPercentageSet = materialBlendFilter != null && materialBlendFilter.MaterialBlends.All(c => c.BlendPercentage != null);
             var isAnyProcessTypeSet = materialBlendFilter != null && materialBlendFilter.MaterialBlends.All(c => c.RawMaterialProcessType != null);
-            var isAnyFinenessSet = materialBlendFilter != null && materialBlendFilter.MaterialBlends.All(c => c.Operator != ECoreOperator.NotSet);
+            var isAnyFinenessSet = materialBlendFilter != null && materialBlendFilter.MaterialBlends.All(c => c.Operator != ECoreOperator.Undefined);
 
             foreach (var materialBlend in materialBlends)
             {
@@ -449,8 +449,8 @@ namespace Brirefen.Statistics.Core.Providers
                     if (materialBlend.Material.FinenessMinDtex != null && materialBlend.Material.FinenessMaxDtex != null)
                     {
                         var @operator = materialBlend.Material.FinenessMaxDtex > 1
-                            ? ECoreOperator.LessOrEqualThan
-                            : ECoreOperator.GreaterOrEqualThan;
+                            ? ECoreOperator.LessThanOrEqual
+                            : ECoreOperator.GreaterThan;
                         var operatorText = translationProvider.GetOperatorTranslation(@operator);
                         var unitFactor = new Tex(1d, TexUnit.Dtex).ConvertTo(targetUnit);
                         var unitName = translationProvider.GetUnitTranslation(targetUnit.Name);

@@ -59,7 +59,7 @@ namespace Brirefen.Statistics.Core.Providers
             // Handling of filter specification
             if (filter != null)
             {
-                var materialBlendFilter = allFilters.SingleOrDefault(c => c.Type == EDomainFilterType.MaterialBlendFilter);
+                var materialBlendFilter = allFilters.SingleOrDefault(c => c.Type == EDomainFilterType.RawMaterialBlendRatio);
                 if (materialBlendFilter != null)
                 {
                     var deserialized = materialBlendFilter.Deserialize<MaterialBlendFilter>();
@@ -80,7 +80,7 @@ namespace Brirefen.Statistics.Core.Providers
                     // Only Fineness
                     if (filter.IgnoreFineness)
                     {
-                        filterItem.Operator = EDomainOperator.None;
+                        filterItem.Operator = EDomainOperator.Undefined;
                     }
 
                     // Only blend ratio
@@ -110,7 +110,7 @@ namespace Brirefen.Statistics.Core.Providers
                     // Only all Finenesses
                     if (filter.IgnoreAllFinenesses)
                     {
-                        deserialized.Value.MaterialBlends.ForEach(c => c.Operator = EDomainOperator.None);
+                        deserialized.Value.MaterialBlends.ForEach(c => c.Operator = EDomainOperator.Undefined);
                     }
 
                     if (filter.EnsureBlendPartnerCount)

@@ -24,7 +24,7 @@ namespace Brirefen.Statistics.Core.Providers
         /// <inheritdoc />
         public async Task<Version> GetEditionRedVersionAsync()
         {
-            var statistics = await this.statisticsRepository.GetStatisticsByFilterAsync(Array.Empty<Domain.Filter>()).ConfigureAwait(false);
+            var statistics = await this.statisticsRepository.GetStatisticsByFilterAsync(Array.Empty<Statistics.Domain.Filter>()).ConfigureAwait(false);
             var result = statistics.Select(s => new Version(s.StatisticsDescription.EditionRed.Version))
                 .OrderByDescending(s => s)
                 .FirstOrDefault();

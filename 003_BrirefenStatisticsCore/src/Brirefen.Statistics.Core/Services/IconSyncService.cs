@@ -110,7 +110,7 @@ namespace Brirefen.Statistics.Core.Services
 			return result;
 		}
 
-		private async Task<bool> MakeHttpCall(Func<Task<HttpRequestResult<Stream>>> requestFunc, List<IconEntry> iconEntries)
+		private async Task<bool> MakeHttpCall(Func<Task<HttpRequestResult<System.IO.Stream>>> requestFunc, List<IconEntry> iconEntries)
 		{
 			var applicationIconsResponse = await requestFunc().ConfigureAwait(false);
 			if (applicationIconsResponse.State != EHttpRequestState.Success)

@@ -26,7 +26,7 @@ namespace Brirefen.Statistics.Core.Services
             this.mapping = new Dictionary<EFilterType, Func<DomainModelEnumOrdering, IList<string>>>
             {
                 { EFilterType.MaterialStateGroup, o => o.GetMaterialStateGroupOrder() },
-                { EFilterType.ProcessSequenceType, o => o.GetProcessSequenceTypeOrder() },
+                { EFilterType.ProcessSequence, o => o.GetProcessSequenceTypeOrder() },
                 { EFilterType.FabricApplication, o => o.GetFabricApplicationOrder() },
                 { EFilterType.MaterialStateForm, o => o.GetMaterialStateFormOrder() },
                 { EFilterType.MaterialStateType, o => o.GetMaterialStateTypeOrder() },
@@ -40,7 +40,7 @@ namespace Brirefen.Statistics.Core.Services
             this.filterTypeMapping = new Dictionary<EFilterType, Func<DomainModelEnumOrdering, int?>>
             {
                 { EFilterType.MaterialStateGroup, o => o.MaterialStateGroupOrder?.Order ?? int.MaxValue },
-                { EFilterType.ProcessSequenceType, o => o.ProcessSequenceTypeOrder?.Order ?? int.MaxValue },
+                { EFilterType.ProcessSequence, o => o.ProcessSequenceTypeOrder?.Order ?? int.MaxValue },
                 { EFilterType.FabricApplication, o => o.FabricApplicationOrder?.Order ?? int.MaxValue },
                 { EFilterType.MaterialStateForm, o => o.MaterialStateFormOrder?.Order ?? int.MaxValue },
                 { EFilterType.MaterialStateType, o => o.MaterialStateTypeOrder?.Order ?? int.MaxValue },

@@ -247,7 +247,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             // Check if statistic data could be updated (because new statistic data from web server is currently available)
             var updateState = await statisticsDataSyncUiService.CheckForUpdatedStatisticsDataAsync().ConfigureAwait(false);
-            if (updateState == EStatisticsDataUpdateState.AreAvailable)
+            if (updateState == EStatisticsDataUpdateState.Stale)
             {
                 await statisticsDataSyncUiService.UpdateStatisticsDataWithAskingForUserCredentialsAsync().ConfigureAwait(false);
             }
@@ -278,9 +278,9 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             var texts = new Dictionary<EStatisticsDataUpdateState?, Func<string>>
             {
-                { EStatisticsDataUpdateState.AreAvailable, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_NewDataAreAvailable")},
-                { EStatisticsDataUpdateState.AreUpToDate, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_DataAreUpToDate")},
-                { EStatisticsDataUpdateState.NotAvailable, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_Offline")},
+                { EStatisticsDataUpdateState.Stale, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_NewDataAreAvailable")},
+                { EStatisticsDataUpdateState.UpToDate, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_DataAreUpToDate")},
+                { EStatisticsDataUpdateState.Error, () => translationProvider.GetApplicationTranslation("Settings_UpdateState_Offline")},
             };
 
             return texts[StatisticsUpdateState]();

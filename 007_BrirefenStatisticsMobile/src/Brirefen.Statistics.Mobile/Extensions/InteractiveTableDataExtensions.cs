@@ -104,7 +104,7 @@ namespace Brirefen.Statistics.Mobile.Extensions
                         continue;
                     }
 
-                    characteristicDto.Usp = new InteractiveTableUspValue(groupFilter.Usp, EuspRange.SmallerThan);
+                    characteristicDto.Usp = new InteractiveTableUspValue(groupFilter.Usp, EuspRange.Less);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace Brirefen.Statistics.Mobile.Services
         public ViewModeService(IMetrics metrics)
         {
             this.metrics = metrics;
-            CurrentViewMode = EViewMode.Chart;
+            CurrentViewMode = EViewMode.ChartAndTable;
         }
 
         public EViewMode CurrentViewMode { get; private set; }

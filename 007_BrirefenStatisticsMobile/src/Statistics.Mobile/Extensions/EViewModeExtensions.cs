@@ -17,8 +17,8 @@ namespace Brirefen.Statistics.Mobile.Extensions
         {
             return new Dictionary<EViewMode, string>
                        {
-                           { EViewMode.BoxPlot, "Chart" },
-                           { EViewMode.Parallel, "Chart" },
+                           { EViewMode.ChartAndTable, "Chart" },
+                           { EViewMode.Processing, "Chart" },
                            { EViewMode.InteractiveTable, "InteractiveTable" }
                        }[viewMode];
         }

@@ -21,14 +21,14 @@ namespace Brirefen.Statistics.Mobile.Extensions
 
                 if (string.Equals(selectedBrirefenProductDto, allWildcard, System.StringComparison.Ordinal))
                 {
-                    await filterService.RemoveFilterAsync(EFilterType.BrirefenProductFamily).ConfigureAwait(false);
+                    await filterService.RemoveFilterAsync(EFilterType.BrirefenProduct).ConfigureAwait(false);
                 }
                 else
                 {
-                    await filterService.SetSingleFilterAsync(EFilterType.BrirefenProductFamily, selectedBrirefenProductDto).ConfigureAwait(false);
+                    await filterService.SetSingleFilterAsync(EFilterType.BrirefenProduct, selectedBrirefenProductDto).ConfigureAwait(false);
                 }
 
-                await filterService.RemoveFilterAsync(EFilterType.Characteristik).ConfigureAwait(false);
+                await filterService.RemoveFilterAsync(EFilterType.BrirefenProductCharacteristic).ConfigureAwait(false);
                 return true;
             }
 
@@ -45,11 +45,11 @@ namespace Brirefen.Statistics.Mobile.Extensions
 
                 if (selectedDtos.Any())
                 {
-                    await filterService.SetMultiOrFilterAsync(EFilterType.Characteristik, selectedDtos).ConfigureAwait(false);
+                    await filterService.SetMultiOrFilterAsync(EFilterType.BrirefenProductCharacteristic, selectedDtos).ConfigureAwait(false);
                 }
                 else
                 {
-                    await filterService.RemoveFilterAsync(EFilterType.Characteristik).ConfigureAwait(false);
+                    await filterService.RemoveFilterAsync(EFilterType.BrirefenProductCharacteristic).ConfigureAwait(false);
                 }
 
                 return true;
@@ -62,8 +62,8 @@ namespace Brirefen.Statistics.Mobile.Extensions
         {
             var filters = await filterService.GetFiltersAsync().ConfigureAwait(false);
 
-            filters.TryGetValue(EFilterType.MachineGroup, out var machineGroup);
-            filters.TryGetValue(EFilterType.ProcessSequenceType, out var processSequenceType);
+            filters.TryGetValue(EFilterType.MaterialStateGroup, out var machineGroup);
+            filters.TryGetValue(EFilterType.ProcessSequence, out var processSequenceType);
 
             return machineGroup != null
                        ? translationProvider.GetMaterialStateGroupTranslation(machineGroup)

@@ -8,9 +8,9 @@ namespace Brirefen.Statistics.Core.Reports.Extensions
         {
             switch (uspRange)
             {
-                case EuspRange.WithinLimit:
+                case EuspRange.LowVery:
                     return "<";
-                case EuspRange.WithinUspFifty:
+                case EuspRange.Very:
                     return ">";
             }
 

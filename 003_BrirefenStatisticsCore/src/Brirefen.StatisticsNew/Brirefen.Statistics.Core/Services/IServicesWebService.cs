@@ -15,11 +15,11 @@ namespace Brirefen.Statistics.Core.Services
 
         Task<HttpRequestResult<IList<IconEntry>>> GetAllDataStoreIconsAsync(DateTime? updatedAfter, EDisplayResolution resolution);
 
-        Task<HttpRequestResult<Stream>> GetAllApplicationIconsPackedAsync(DateTime? updatedAfter, EDisplayResolution resolution);
+        Task<HttpRequestResult<System.IO.Stream>> GetAllApplicationIconsPackedAsync(DateTime? updatedAfter, EDisplayResolution resolution);
 
-        Task<HttpRequestResult<Stream>> GetAllDataStoreIconsPackedAsync(DateTime? updatedAfter, EDisplayResolution resolution);
+        Task<HttpRequestResult<System.IO.Stream>> GetAllDataStoreIconsPackedAsync(DateTime? updatedAfter, EDisplayResolution resolution);
 
-        Task<HttpRequestResult<HttpOperationResponse<Stream>>> GetIconAsync(IconEntry iconEntry);
+        Task<HttpRequestResult<HttpOperationResponse<System.IO.Stream>>> GetIconAsync(IconEntry iconEntry);
 
         Task<HttpRequestResult<IList<TranslationEntry>>> GetAllApplicationTranslationsAsync(DateTime? updatedAfter);
 
@@ -27,7 +27,7 @@ namespace Brirefen.Statistics.Core.Services
 
         Task<HttpRequestResult<IList<Document>>> GetAllDocumentsAsync(DateTime? updatedAfter);
 
-        Task<HttpRequestResult<HttpOperationResponse<Stream>>> GetDocumentAsync(Document document);
+        Task<HttpRequestResult<HttpOperationResponse<System.IO.Stream>>> GetDocumentAsync(Document document);
 
         Task<HttpRequestResult<object>> PatchUserNameAsync(string accessToken);
 

@@ -6,6 +6,6 @@ namespace Brirefen.Statistics.Core.Utils
 {
     public interface IIconZipFileHandler
     {
-        IList<IconEntry> ExtractIconsFromZipStream(Stream stream);
+        IList<IconEntry> ExtractIconsFromZipStream(System.IO.Stream stream);
     }
 }

@@ -21,7 +21,7 @@ namespace Brirefen.Statistics.Core.Utils {
 			return statistics.
 				Select(
 						f => {
-							var chart = new Chart {
+							var chart = new Statistics.Domain.Chart {
 								Identification = f.StatisticHeader.Identification,
 								MultiLineChart = f.MultiLineChart,
 								CandlestickCharts = f.CandlestickCharts,

@@ -35,7 +35,7 @@ namespace Brirefen.Statistics.Core.Services
         public async Task<IList<Contract.Domain.FilterProfile>> GetFilterProfilesAsync()
         {
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            IEnumerable<Domain.FilterProfile> domainFilterProfiles = await this.filterRepository
+            IEnumerable<Statistics.Domain.FilterProfile> domainFilterProfiles = await this.filterRepository
                 .GetFilterProfilesAsync(userId).ConfigureAwait(false);
 
             var filterProfiles = new List<Contract.Domain.FilterProfile>();
@@ -73,10 +73,10 @@ namespace Brirefen.Statistics.Core.Services
             Guard.ArgumentNotNullOrEmpty(name, nameof(name));
 
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            Domain.FilterProfile currentFilterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile currentFilterProfile = await this.filterRepository
                 .GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
-            var filterProfile = new Domain.FilterProfile
+            var filterProfile = new Statistics.Domain.FilterProfile
             {
                 Name = name,
                 UserId = userId,
@@ -99,7 +99,7 @@ namespace Brirefen.Statistics.Core.Services
         public async Task<string> GetCurrentFilterProfileNameAsync()
         {
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            Domain.FilterProfile currentFilterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile currentFilterProfile = await this.filterRepository
                 .GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
             return currentFilterProfile.Name;
@@ -108,7 +108,7 @@ namespace Brirefen.Statistics.Core.Services
         /// <inheritdoc />
         public async Task<string> GetFilterProfileNameAsync(int filterProfileId)
         {
-            Domain.FilterProfile filterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile filterProfile = await this.filterRepository
                 .GetFilterProfileAsync(filterProfileId).ConfigureAwait(false);
 
             return filterProfile.Name;
@@ -148,9 +148,9 @@ namespace Brirefen.Statistics.Core.Services
             Guard.ArgumentNotNullOrEmpty(name, nameof(name));
 
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            Domain.FilterProfile filterProfileToRename = await this.filterRepository
+            Statistics.Domain.FilterProfile filterProfileToRename = await this.filterRepository
                 .GetFilterProfileAsync(filterProfileId).ConfigureAwait(false);
-            Domain.FilterProfile currentFilterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile currentFilterProfile = await this.filterRepository
                 .GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
             if (string.Equals(filterProfileToRename.Name, currentFilterProfile.Name,
@@ -174,7 +174,7 @@ namespace Brirefen.Statistics.Core.Services
         public async Task<EViewMode> GetCurrentFilterProfileViewModeAsync()
         {
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            Domain.FilterProfile currentFilterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile currentFilterProfile = await this.filterRepository
                 .GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
             return currentFilterProfile.ViewMode.ToViewMode();
@@ -192,7 +192,7 @@ namespace Brirefen.Statistics.Core.Services
         public async Task<bool> GetCurrentFilterProfileIsFullyDefinedAsync()
         {
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            Domain.FilterProfile currentFilterProfile = await this.filterRepository
+            Statistics.Domain.FilterProfile currentFilterProfile = await this.filterRepository
                 .GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
             return currentFilterProfile.IsFullyDefined;

@@ -79,14 +79,14 @@ namespace Brirefen.Statistics.Core.Services
         /// <inheritdoc />
         public async Task SetMaterialBlendFilterAsync(EFilterType filterType, Contract.Domain.MaterialBlendFilter value)
         {
-            Domain.Filters.MaterialBlendFilter filter = value.ToDomain();
+            Statistics.Domain.Filters.MaterialBlendFilter filter = value.ToDomain();
             await this.SetFilterAsync(filterType, filter).ConfigureAwait(false);
         }
 
         /// <inheritdoc />
         public async Task<Contract.Domain.MaterialBlendFilter> GetMaterialBlendFilterAsync(EFilterType filterType)
         {
-            var filter = await this.GetFilterAsync<Domain.Filters.MaterialBlendFilter>(filterType).ConfigureAwait(false);
+            var filter = await this.GetFilterAsync<Statistics.Domain.Filters.MaterialBlendFilter>(filterType).ConfigureAwait(false);
             return filter?.ToCore();
         }
 
@@ -100,7 +100,7 @@ namespace Brirefen.Statistics.Core.Services
         /// <inheritdoc />
         public async Task<Contract.Domain.InteractiveTableFilter> GetInteractiveTableFilterAsync(EFilterType filterType)
         {
-            var filter = await this.GetFilterAsync<Domain.Filters.InteractiveTableFilter>(filterType).ConfigureAwait(false);
+            var filter = await this.GetFilterAsync<Statistics.Domain.Filters.InteractiveTableFilter>(filterType).ConfigureAwait(false);
             return filter?.ToCore();
         }
 
@@ -135,10 +135,10 @@ namespace Brirefen.Statistics.Core.Services
 
             FilterProfile currentFilterProfile = await this.GetCurrentFilterProfileAsync()
                 .ConfigureAwait(false);
-            List<Domain.Filter> matchingDomainFilters = currentFilterProfile.Filters
+            List<Statistics.Domain.Filter> matchingDomainFilters = currentFilterProfile.Filters
                 .Where(c => !excludedDomainFilters.Contains(c.Type)).ToList();
 
-            IList<Domain.StatisticsApi.Models.Statistic> statistics =
+            IList<Statistics.Domain.StatisticsApi.Models.Statistic> statistics =
                 await this.statisticsRepository.GetStatisticsByFilterAsync(matchingDomainFilters).ConfigureAwait(false);
 
             return statistics.Count;
@@ -150,7 +150,7 @@ namespace Brirefen.Statistics.Core.Services
             FilterProfile currentFilterProfile = await this.GetCurrentFilterProfileAsync()
                 .ConfigureAwait(false);
 
-            IList<Domain.StatisticsApi.Models.Statistic> statistics = await this.statisticsRepository
+            IList<Statistics.Domain.StatisticsApi.Models.Statistic> statistics = await this.statisticsRepository
                 .GetStatisticsByFilterAsync(currentFilterProfile.Filters)
                 .ConfigureAwait(false);
 
@@ -169,18 +169,18 @@ namespace Brirefen.Statistics.Core.Services
 
             FilterProfile currentFilterProfile =
                 await this.GetCurrentFilterProfileAsync().ConfigureAwait(false);
-            List<Domain.Filter> matchingDomainFilters = currentFilterProfile.Filters
+            List<Statistics.Domain.Filter> matchingDomainFilters = currentFilterProfile.Filters
                 .Where(c => !excludedDomainFilters.Contains(c.Type)).ToList();
 
             if (materialBlendDefaultCheck != null)
             {
                 var materialBlends = matchingDomainFilters
-                    .Where(c => string.Equals(c.DataType, typeof(Domain.Filters.MaterialBlendFilter).FullName, StringComparison.Ordinal));
+                    .Where(c => string.Equals(c.DataType, typeof(Statistics.Domain.Filters.MaterialBlendFilter).FullName, StringComparison.Ordinal));
                 var filterTypes = matchingDomainFilters
-                    .Where(c => !string.Equals(c.DataType, typeof(Domain.Filters.MaterialBlendFilter).FullName, StringComparison.Ordinal));
+                    .Where(c => !string.Equals(c.DataType, typeof(Statistics.Domain.Filters.MaterialBlendFilter).FullName, StringComparison.Ordinal));
 
                 bool materialBlendDefaultChecks = materialBlends.All(c =>
-                    materialBlendDefaultCheck.Invoke(c.Deserialize<Domain.Filters.MaterialBlendFilter>().Value.ToCore()));
+                    materialBlendDefaultCheck.Invoke(c.Deserialize<Statistics.Domain.Filters.MaterialBlendFilter>().Value.ToCore()));
                 bool materialBlendFilterTypesSetToDefault = filterTypes.Any() || !materialBlendDefaultChecks;
 
                 return materialBlendFilterTypesSetToDefault;
@@ -202,7 +202,7 @@ namespace Brirefen.Statistics.Core.Services
             where T : class
         {
             FilterProfile currentFilterProfile = await this.GetCurrentFilterProfileAsync().ConfigureAwait(false);
-            Domain.Filter<T> filter = await this.filterRepository
+            Statistics.Domain.Filter<T> filter = await this.filterRepository
                 .GetFilterAsync<T>(currentFilterProfile.Id, filterType.ToDomainFilterType())
                 .ConfigureAwait(false);
             return filter?.Value;

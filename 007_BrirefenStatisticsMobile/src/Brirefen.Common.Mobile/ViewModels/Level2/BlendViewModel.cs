@@ -303,7 +303,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
         {
             get
             {
-                if (IsMaterialDefined && BlendRatio != null && (!HasFinenesses || Fineness.Operator != Core.Contract.Domain.ECoreOperator.NotIncluded) && (!HasProcessTypes || ProcessType.OriginalText != null))
+                if (IsMaterialDefined && BlendRatio != null && (!HasFinenesses || Fineness.Operator != Core.Contract.Domain.ECoreOperator.Undefined) && (!HasProcessTypes || ProcessType.OriginalText != null))
                 {
                     return true;
                 }

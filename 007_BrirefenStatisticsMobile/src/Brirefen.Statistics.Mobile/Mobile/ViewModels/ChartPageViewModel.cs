@@ -149,8 +149,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             if (parameters.GetNavigationMode() == NavigationMode.New)
             {
-                var viewType = await this.userSettingsService.GetDefaultViewType(EViewType.Chart).ConfigureAwait(false);
-                this.ShowChart = viewType == EViewType.Chart;
+                var viewType = await this.userSettingsService.GetDefaultViewType(EViewType.Charts).ConfigureAwait(false);
+                this.ShowChart = viewType == EViewType.Charts;
             }
 
             var chartPopUpParameters = parameters["ChartPage_ChartPopUpData"] as ChartPopUpNavigationParameters;

@@ -81,16 +81,16 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level1
             switch (this.CurrentViewMode)
             {
                 case EViewMode.InteractiveTable:
-                case EViewMode.Chart:
+                case EViewMode.ChartAndTable:
                     {
-                        items = await this.CreateFilterValueItems(EFilterType.Sample).ConfigureAwait(false);
+                        items = await this.CreateFilterValueItems(EFilterType.MaterialStateGroup).ConfigureAwait(false);
 
                         break;
                     }
 
-                case EViewMode.Table:
+                case EViewMode.Processing:
                     {
-                        items = await this.CreateFilterValueItems(EFilterType.Material).ConfigureAwait(false);
+                        items = await this.CreateFilterValueItems(EFilterType.ProcessSequence).ConfigureAwait(false);
 
                         break;
                     }

@@ -56,7 +56,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
 		public event EventHandler<EventArgs> FilterChanged;
 
-		public EFilterType FilterType => EFilterType.MaterialBlend;
+		public EFilterType FilterType => EFilterType.RawMaterialBlendRatio;
 
         public bool HasFilterValues => true;
 
@@ -98,7 +98,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 				}
 			}
 
-			var blendFilter = await filterService.GetMaterialBlendFilterAsync(EFilterType.MaterialBlend).ConfigureAwait(false);
+			var blendFilter = await filterService.GetMaterialBlendFilterAsync(EFilterType.RawMaterialBlendRatio).ConfigureAwait(false);
 			if (blendFilter != null)
 			{
 				var blendViewModels = await CreateBlendViewModelsFromFilterAsync(blendFilter).ConfigureAwait(false);
@@ -147,7 +147,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
 			var rawMaterialFilterSpecs = await filterValueProvider.GetRawMaterialFilterSpecificationsAsync(new List<EFilterType>
 			{
-				EFilterType.MaterialBlend, EFilterType.RawMaterialBlendClearerCutterSelection, EFilterType.RawMaterialBlendVelmetroSensorSelection
+				EFilterType.RawMaterialBlendRatio, EFilterType.RawMaterialBlendClearerCutterSelection, EFilterType.RawMaterialBlendVelmetroSensorSelection
 			}, null).ConfigureAwait(false);
 
 			foreach (var blend in blendFilter.MaterialBlends)
@@ -249,7 +249,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 					blendViewModel.Fineness = GetDefaultFinenessViewModel();
 					filterHasChanged |= originalFineness.Value != blendViewModel.Fineness.Value || originalFineness.Operator != blendViewModel.Fineness.Operator;
 				}
-				else if (blendViewModel.Fineness.Operator != ECoreOperator.None && blendViewModel.Finenesses.All(c => c.Operator != blendViewModel.Fineness.Operator))
+				else if (blendViewModel.Fineness.Operator != ECoreOperator.Undefined && blendViewModel.Finenesses.All(c => c.Operator != blendViewModel.Fineness.Operator))
 				{
 					blendViewModel.Fineness = GetDefaultFinenessViewModel();
 					filterHasChanged = true;
@@ -467,12 +467,12 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 			var finenesseViewModels = new List<FinenessViewModel>();
 			if (finenesses.Any(f => f != null && f.Value.Decitex <= 1))
 			{
-				finenesseViewModels.Add(new FinenessViewModel(translationProvider, unitSettingFiberFineness, Tex.FromDecitex(1), ECoreOperator.SmallerOrEqual));
+				finenesseViewModels.Add(new FinenessViewModel(translationProvider, unitSettingFiberFineness, Tex.FromDecitex(1), ECoreOperator.LessThanOrEqual));
 			}
 
 			if (finenesses.Any(f => f != null && f.Value.Decitex > 1))
 			{
-				finenesseViewModels.Add(new FinenessViewModel(translationProvider, unitSettingFiberFineness, Tex.FromDecitex(1), ECoreOperator.LargerThan));
+				finenesseViewModels.Add(new FinenessViewModel(translationProvider, unitSettingFiberFineness, Tex.FromDecitex(1), ECoreOperator.GreaterThan));
 			}
 
 			if (finenesseViewModels.Count > 1)
@@ -485,7 +485,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
 		private FinenessViewModel GetDefaultFinenessViewModel()
 		{
-			return new FinenessViewModel(translationProvider, unitSettingFiberFineness, null, ECoreOperator.None);
+			return new FinenessViewModel(translationProvider, unitSettingFiberFineness, null, ECoreOperator.Undefined);
 		}
 
 		private TranslatedItemWithIconViewModel GetDefaultMaterial()
@@ -552,7 +552,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
 				metrics.TrackSelectedMaterialBlendEvent(blendFilter.MaterialBlends);
 
-				await filterService.SetMaterialBlendFilterAsync(EFilterType.MaterialBlend, blendFilter).ConfigureAwait(false);
+				await filterService.SetMaterialBlendFilterAsync(EFilterType.RawMaterialBlendRatio, blendFilter).ConfigureAwait(false);
 			}
 		}
 
@@ -564,7 +564,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 			}
 
 			var blend = Blends.Single();
-			return blend.Material.OriginalText == null && blend.BlendRatio == null && blend.ProcessType.OriginalText == null && blend.Fineness.Operator == ECoreOperator.None;
+			return blend.Material.OriginalText == null && blend.BlendRatio == null && blend.ProcessType.OriginalText == null && blend.Fineness.Operator == ECoreOperator.Undefined;
 		}
 
 		private async Task NavigateToMaterialSelectorAsync(BlendViewModel blendViewModel)

@@ -215,7 +215,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
         {
             this.DisableNavigationItems();
 
-            var filterTypesToPersist = new List<EFilterType> { EFilterType.Sample, EFilterType.Material };
+            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialStateGroup, EFilterType.ProcessSequence };
             await this.filterProfileUiService.ClearCurrentFilterProfileAsync(filterTypesToPersist).ConfigureAwait(false);
 
             await this.LoadDataAsync(false, this.navigationParameters).ConfigureAwait(false);
@@ -235,7 +235,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
             var isAnyStatisticAvailable = await this.DetermineIfShowResultButtonIsEnabledAsync().ConfigureAwait(false);
 
-            var filterTypesToPersist = new List<EFilterType> { EFilterType.Sample, EFilterType.Material };
+            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialStateGroup, EFilterType.ProcessSequence };
             var isAnyFilterSet = await this.filterService.IsAnyFilterSetAsync(
                     filterTypesToPersist,
                     MaterialBlendFilterChecker.IsDefaultMaterialBlendFilter)
@@ -251,7 +251,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
         private async Task<bool> DetermineIfShowResultButtonIsEnabledAsync()
         {
-            var filterTypesToPersist = new List<EFilterType> { EFilterType.Product, EFilterType.Characteristic };
+            var filterTypesToPersist = new List<EFilterType> { EFilterType.BrirefenProduct, EFilterType.BrirefenProductCharacteristic };
             var numberOfMatchingStatistics =
                 await this.filterService.GetNumberOfMatchingStatisticsAsync(filterTypesToPersist).ConfigureAwait(false);
 
@@ -264,8 +264,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
                         return (numberOfMatchingStatistics > 0) && allFilterControlsAreSetOrFullyQualified;
                     }
 
-                case EViewMode.Chart:
-                case EViewMode.Table:
+                case EViewMode.ChartAndTable:
+                case EViewMode.Processing:
                     {
                         return numberOfMatchingStatistics > 0;
                     }
@@ -292,7 +292,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
             }
             else
             {
-                var filterTypes = new List<EFilterType> { EFilterType.Product, EFilterType.Characteristic };
+                var filterTypes = new List<EFilterType> { EFilterType.BrirefenProduct, EFilterType.BrirefenProductCharacteristic };
                 var numberOfMatchingStatistic =
                     await this.filterService.GetNumberOfMatchingStatisticsAsync(filterTypes).ConfigureAwait(false);
 
@@ -314,7 +314,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
         private async Task ShowResults()
         {
-            var filterTypes = new List<EFilterType> { EFilterType.Product, EFilterType.Characteristic };
+            var filterTypes = new List<EFilterType> { EFilterType.BrirefenProduct, EFilterType.BrirefenProductCharacteristic };
             var numberOfMatchingStatistics = await this.filterService.GetNumberOfMatchingStatisticsAsync(filterTypes).ConfigureAwait(false);
             this.Metrics.TrackShowResultsEvent(this.ViewModeService.CurrentViewMode, numberOfMatchingStatistics);
 

@@ -113,8 +113,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             FilterHasChanged = shouldUpdateContentIeFilterWasChanged;
 
-            AvailableBrirefenProducts = await filterValueProvider.GetFilterItemsWithCurrentFilterAppliedAndExcludedFiltersAsync(EFilterType.BrirefenProduct, new List<EFilterType> { EFilterType.BrirefenProduct, EFilterType.Characteristic }).ConfigureAwait(false);
-            AvailableCharacteristics = await filterValueProvider.GetFilterItemsWithCurrentFilterAppliedAndExcludedFiltersAsync(EFilterType.Characteristic, new List<EFilterType> { EFilterType.Characteristic }).ConfigureAwait(false);
+            AvailableBrirefenProducts = await filterValueProvider.GetFilterItemsWithCurrentFilterAppliedAndExcludedFiltersAsync(EFilterType.BrirefenProduct, new List<EFilterType> { EFilterType.BrirefenProduct, EFilterType.BrirefenProductCharacteristic }).ConfigureAwait(false);
+            AvailableCharacteristics = await filterValueProvider.GetFilterItemsWithCurrentFilterAppliedAndExcludedFiltersAsync(EFilterType.BrirefenProductCharacteristic, new List<EFilterType> { EFilterType.BrirefenProductCharacteristic }).ConfigureAwait(false);
 
             var brirefenProductViewModel = await GetSelectedBrirefenProductAsync().ConfigureAwait(false);
             SelectedBrirefenProduct = brirefenProductViewModel;
@@ -175,7 +175,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             var characteristicSet = false;
 
-            var filteredCharacteristics = await filterService.GetMultiOrFilterAsync(EFilterType.Characteristic).ConfigureAwait(false);
+            var filteredCharacteristics = await filterService.GetMultiOrFilterAsync(EFilterType.BrirefenProductCharacteristic).ConfigureAwait(false);
             if (filteredCharacteristics != null && filteredCharacteristics.Any())
             {
                 var characteristics = AvailableCharacteristics.Where(c => filteredCharacteristics.Contains(c.OriginalText)).ToList();
@@ -187,12 +187,12 @@ namespace Brirefen.Statistics.Mobile.ViewModels
                     if (characteristics.Count != filteredCharacteristics.Count)
                     {
                         var filteredCharacteristicOriginalValue = characteristics.Select(c => c.OriginalText).ToList();
-                        await filterService.SetMultiOrFilterAsync(EFilterType.Characteristic, filteredCharacteristicOriginalValue).ConfigureAwait(false);
+                        await filterService.SetMultiOrFilterAsync(EFilterType.BrirefenProductCharacteristic, filteredCharacteristicOriginalValue).ConfigureAwait(false);
                     }
                 }
                 else
                 {
-                    await filterService.RemoveFilterAsync(EFilterType.Characteristic).ConfigureAwait(false);
+                    await filterService.RemoveFilterAsync(EFilterType.BrirefenProductCharacteristic).ConfigureAwait(false);
                 }
             }
             
@@ -204,7 +204,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
                 {
                     var characteristic = AvailableCharacteristics.Single();
                     selectedCharacteristicViewModel = new MergedTranslatedItemWithIconViewModel(new List<TranslatedItemWithIcon> { characteristic });
-                    await filterService.SetMultiOrFilterAsync(EFilterType.Characteristic, new List<string> { characteristic.OriginalText }).ConfigureAwait(false);
+                    await filterService.SetMultiOrFilterAsync(EFilterType.BrirefenProductCharacteristic, new List<string> { characteristic.OriginalText }).ConfigureAwait(false);
                 }
                 else
                 {

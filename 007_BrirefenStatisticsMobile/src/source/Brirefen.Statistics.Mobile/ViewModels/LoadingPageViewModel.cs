@@ -176,7 +176,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             statisticsDataSyncUiService.UpdateProgress += OnStatisticsUpdateProgress;
             var updateState = await statisticsDataSyncUiService.CheckForUpdatedStatisticsDataAsync().ConfigureAwait(false);
 
-            if (updateState == EStatisticsDataUpdateState.UpdateAvailable)
+            if (updateState == EStatisticsDataUpdateState.Stale)
             {
                 var title = translationProvider.GetApplicationTranslation("Alert_UpdateAvailable_Title");
                 var message = translationProvider.GetApplicationTranslation("Alert_UpdateAvailable_Message");

@@ -7,7 +7,7 @@ namespace Brirefen.Statistics.Core.Services.Documents
 {
     public interface IDocumentWriterService
     {
-        Task ExtractDocumentAsync(Document document, Stream documentBinaryStream);
+        Task ExtractDocumentAsync(Document document, System.IO.Stream documentBinaryStream);
 
         Task DeleteDocumentsAsync(ICollection<Document> documents);
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -45,7 +44,7 @@ namespace Brirefen.Statistics.Core.Services.Documents
             }
         }
 
-        public async Task ExtractDocumentAsync(Document document, Stream documentBinaryStream)
+        public async Task ExtractDocumentAsync(Document document, System.IO.Stream documentBinaryStream)
         {
             var path = this.GetAbsoluteDocumentRootFolder(document);
             this.logger.Info($"Extracting document to path '{path}'...");
@@ -99,7 +98,7 @@ namespace Brirefen.Statistics.Core.Services.Documents
                 || fullPath.StartsWith(root + Path.DirectorySeparatorChar, System.StringComparison.Ordinal);
         }
 
-        private static async Task CopyStreamAsync(Stream input, Stream output)
+        private static async Task CopyStreamAsync(System.IO.Stream input, System.IO.Stream output)
         {
             var buffer = new byte[8192];
             int count;

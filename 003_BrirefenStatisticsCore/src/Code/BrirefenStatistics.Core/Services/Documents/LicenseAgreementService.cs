@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
 using Brirefen.Statistics.Core.Contract;
 using Brirefen.Statistics.Core.Contract.Domain;

@@ -39,7 +39,7 @@ namespace Brirefen.Statistics.Core.Providers
         {
             var characteristicsByProduct = new Dictionary<string, IList<string>>();
 
-            foreach (var statisticByProduct in (await this.statisticsRepository.GetStatisticsByFilterAsync(new List<Domain.Filter>()).ConfigureAwait(false)).GroupBy(c => c.StatisticsDescription.BrirefenProduct))
+            foreach (var statisticByProduct in (await this.statisticsRepository.GetStatisticsByFilterAsync(new List<Statistics.Domain.Filter>()).ConfigureAwait(false)).GroupBy(c => c.StatisticsDescription.BrirefenProduct))
             {
                 var characteristics = statisticByProduct.Select(c => c.StatisticsDescription.BrirefenProductCharacteristic).Distinct().ToList();
 

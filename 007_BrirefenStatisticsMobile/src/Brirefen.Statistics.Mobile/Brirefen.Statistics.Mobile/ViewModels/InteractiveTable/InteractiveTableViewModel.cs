@@ -387,7 +387,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
         {
             var data = await this.interactiveTableService.GetInteractiveTableDataAsync().ConfigureAwait(false);
             this.Data = data;
-            var filter = await this.filterService.GetInteractiveTableFilterAsync(EFilterType.Query).ConfigureAwait(false);
+            var filter = await this.filterService.GetInteractiveTableFilterAsync(EFilterType.InteractiveTable).ConfigureAwait(false);
             if (filter != null)
             {
                 this.Data.MergeFilter(filter);
@@ -644,7 +644,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
             this.isMerging = true;
 
             var interactiveTableFilter = this.Data.ToFilter();
-            await this.filterService.SetInteractiveTableFilterAsync(EFilterType.Query, interactiveTableFilter).ConfigureAwait(false);
+            await this.filterService.SetInteractiveTableFilterAsync(EFilterType.InteractiveTable, interactiveTableFilter).ConfigureAwait(false);
 
             var data = await this.interactiveTableService.CalculateAsync(this.Data).ConfigureAwait(false);
             this.Data = data;

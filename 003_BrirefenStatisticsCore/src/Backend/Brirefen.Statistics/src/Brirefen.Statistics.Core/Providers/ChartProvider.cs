@@ -132,12 +132,12 @@ namespace Brirefen.Statistics.Core.Providers
             return await GetChartTablesAsync(mappedStatistic, unit).ConfigureAwait(false);
         }
 
-        private string GetBrirefenProductText(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetBrirefenProductText(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             return translationProvider.GetBrirefenProductTranslation(statistic.StatisticsDescription.BrirefenProduct);
         }
 
-        private string GetProcessSequenceTypeReportText(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetProcessSequenceTypeReportText(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             if (string.IsNullOrEmpty(statistic.StatisticsDescription.ProcessSequenceType))
             {
@@ -152,7 +152,7 @@ namespace Brirefen.Statistics.Core.Providers
             return chartTables.Select(c => c.Unit).Where(c => !string.IsNullOrEmpty(c));
         }
 
-        private async Task<IList<Contract.Domain.TranslatedItem>> GetVerticalAxisUnitsAsync(Domain.StatisticsApi.Models.Statistic statistic)
+        private async Task<IList<Contract.Domain.TranslatedItem>> GetVerticalAxisUnitsAsync(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             var verticalAxisUnits = await chartTableUnitFormatProvider.GetVerticalAxisUnitsAsync(statistic.StatisticsDescription.BrirefenProduct, statistic.StatisticsDescription.BrirefenProductCharacteristic).ConfigureAwait(false);
             var localizedVerticalAxisUnits = verticalAxisUnits.Select(c => translationProvider.GetUnitTranslationItem(c));
@@ -160,14 +160,14 @@ namespace Brirefen.Statistics.Core.Providers
             return localizedVerticalAxisUnits.ToList();
         }
 
-        private Contract.Domain.TranslatedItem GetDefaultVerticalAxisUnit(Domain.Chart chart)
+        private Contract.Domain.TranslatedItem GetDefaultVerticalAxisUnit(Statistics.Domain.Chart chart)
         {
             var verticalUnit = chart.GetVerticalUnit();
 
             return translationProvider.GetUnitTranslationItem(verticalUnit);
         }
 
-        private string GetTitle(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetTitle(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             var characteristic = statistic.StatisticsDescription.BrirefenProductCharacteristic;
             var shortText = translationProvider.GetCharacteristicTranslation(characteristic);

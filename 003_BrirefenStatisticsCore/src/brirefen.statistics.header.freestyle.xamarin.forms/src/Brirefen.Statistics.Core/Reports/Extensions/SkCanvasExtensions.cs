@@ -171,7 +171,7 @@ namespace Brirefen.Statistics.Core.Reports.Extensions
 
                 if (characteristic.Usp.Value != null)
                 {
-                    int uspValue = characteristic.Usp.Range == EuspRange.Unknown ? 99 : characteristic.Usp.Value.Value;
+                    int uspValue = characteristic.Usp.Range == EuspRange.Very ? 99 : characteristic.Usp.Value.Value;
                     var newColor = UspColorHelper.GetColorFromUspValue(uspValue);
                     columnDefinitions[4].BackgroundColor = newColor;
                     columnDefinitions[4].TextColor = SKColors.White;

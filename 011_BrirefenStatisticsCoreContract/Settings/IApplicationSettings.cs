@@ -1,0 +1,28 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Brirefen.Statistics.Core.Contract.Settings
+{
+    public interface IApplicationSettings
+    {
+        /// <summary>The Services API id of the application's own texts and icons.</summary>
+        string ApplicationId { get; }
+
+        /// <summary>The Services API id of the texts and icons of the statistic data.</summary>
+        string DataStoreId { get; }
+
+        string DefaultLanguage { get; }
+
+        int? StatisticsPerFile { get; }
+
+        Task<Uri> GetStatisticsApiUrlAsync();
+
+        Task<string> GetStatisticsEditionIdAsync();
+
+        Task<bool> GetScaleChartTextAsync();
+
+        Task<string> GetApplicationLastVersion();
+
+        Task SetApplicationLastVersion(string version);
+    }
+}
