@@ -4,7 +4,6 @@ namespace Brirefen.Statistics.Core.Contract.Domain
     public enum EFilterType
     {
         Undefined = 0,
-        MaterialStateGroup,
         MaterialStateType,
         MaterialStateForm,
         RawMaterialProcessType,
@@ -16,6 +15,7 @@ namespace Brirefen.Statistics.Core.Contract.Domain
         BrirefenProductCharacteristic,
         ProcessSequence,
         InteractiveTable,
+        MaterialState,
 
         // No EDomainFilterType twin: CastEnum gives EDomainFilterType.Undefined for these.
         RawMaterialType,

@@ -45,4 +45,9 @@ namespace Brirefen.Statistics.Core.Contract.Required
     {
         double GetDisplayDensity();
     }
+
+    /// <summary>A service the platform registers for the user settings page; the app calls none of its members.</summary>
+    public interface IPlatformService
+    {
+    }
 }

@@ -82,7 +82,7 @@ namespace Brirefen.Statistics.Core.Providers
         /// <inheritdoc/>
         public async Task<IList<EFilterType>> GetPossibleFiltersAsync()
         {
-            var materialStateGroup = await filterService.GetSingleFilterAsync(EFilterType.MaterialStateGroup).ConfigureAwait(false);
+            var materialStateGroup = await filterService.GetSingleFilterAsync(EFilterType.MaterialState).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(materialStateGroup))
             {
                 return GetPossibleFiltersByMaterialStateGroup(materialStateGroup);

@@ -62,7 +62,7 @@ namespace Brirefen.Statistics.Core.Providers
                 var materialBlendFilter = allFilters.SingleOrDefault(c => c.Type == EDomainFilterType.RawMaterialBlendRatio);
                 if (materialBlendFilter != null)
                 {
-                    var deserialized = materialBlendFilter.Deserialize<MaterialBlendFilter>();
+                    var deserialized = materialBlendFilter.Deserialize<Statistics.Domain.Filters.MaterialBlendFilter>();
                     var filterItem = deserialized.Value.MaterialBlends.Single(c => c.Id == filter.Id);
 
                     // Only material type

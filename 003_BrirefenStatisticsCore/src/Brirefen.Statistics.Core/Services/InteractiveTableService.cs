@@ -268,7 +268,7 @@ namespace Brirefen.Statistics.Core.Services
             string statisticCriterias;
             if (usedStatisticsForRangeCalculation.Any())
             {
-                statisticCriterias = await filterTranslationProvider.GetFullStatisticDescriptionByStatisticAsync(usedStatisticsForRangeCalculation.First().Statistic, withAdditionalDimensions: true).ConfigureAwait(false);
+                statisticCriterias = await filterTranslationProvider.GetFullStatisticDescriptionByStatisticAsync(usedStatisticsForRangeCalculation.First().Statistic, withoutBrirefenProduct: true).ConfigureAwait(false);
             }
             else
             {

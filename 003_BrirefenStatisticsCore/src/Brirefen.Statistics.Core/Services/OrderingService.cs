@@ -25,7 +25,7 @@ namespace Brirefen.Statistics.Core.Services
             this.enumOrderingRepository = enumOrderingRepository;
             this.mapping = new Dictionary<EFilterType, Func<DomainModelEnumOrdering, IList<string>>>
             {
-                { EFilterType.MaterialStateGroup, o => o.GetMaterialStateGroupOrder() },
+                { EFilterType.MaterialState, o => o.GetMaterialStateGroupOrder() },
                 { EFilterType.ProcessSequence, o => o.GetProcessSequenceTypeOrder() },
                 { EFilterType.FabricApplication, o => o.GetFabricApplicationOrder() },
                 { EFilterType.MaterialStateForm, o => o.GetMaterialStateFormOrder() },
@@ -39,7 +39,7 @@ namespace Brirefen.Statistics.Core.Services
 
             this.filterTypeMapping = new Dictionary<EFilterType, Func<DomainModelEnumOrdering, int?>>
             {
-                { EFilterType.MaterialStateGroup, o => o.MaterialStateGroupOrder?.Order ?? int.MaxValue },
+                { EFilterType.MaterialState, o => o.MaterialStateGroupOrder?.Order ?? int.MaxValue },
                 { EFilterType.ProcessSequence, o => o.ProcessSequenceTypeOrder?.Order ?? int.MaxValue },
                 { EFilterType.FabricApplication, o => o.FabricApplicationOrder?.Order ?? int.MaxValue },
                 { EFilterType.MaterialStateForm, o => o.MaterialStateFormOrder?.Order ?? int.MaxValue },

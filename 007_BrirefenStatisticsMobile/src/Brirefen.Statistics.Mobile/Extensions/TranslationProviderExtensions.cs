@@ -26,7 +26,7 @@ namespace Brirefen.Statistics.Mobile.Extensions
         {
             var filterTypeKey = new Dictionary<EFilterType, string>
             {
-                { EFilterType.MaterialStateGroup, "Filter_MaterialStateGroup" },
+                { EFilterType.MaterialState, "Filter_MaterialStateGroup" },
                 { EFilterType.MaterialStateType, "Filter_MaterialStateType" },
                 { EFilterType.MaterialStateForm, "Filter_MaterialStateForm" },
                 { EFilterType.RawMaterialProcessType, "Filter_RawMaterialProcessType" },

@@ -132,7 +132,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 		private async Task SetCountTitleAsync()
 		{
 			var activeFilter = await filterService
-				.GetSingleFilterAsync(Core.Contract.Domain.EFilterType.MaterialStateGroup).ConfigureAwait(false);
+				.GetSingleFilterAsync(Core.Contract.Domain.EFilterType.MaterialState).ConfigureAwait(false);
 
 			var countTitle = new Dictionary<string, string>
 			{

@@ -62,7 +62,7 @@ namespace Brirefen.Statistics.Mobile.Extensions
         {
             var filters = await filterService.GetFiltersAsync().ConfigureAwait(false);
 
-            filters.TryGetValue(EFilterType.MaterialStateGroup, out var machineGroup);
+            filters.TryGetValue(EFilterType.MaterialState, out var machineGroup);
             filters.TryGetValue(EFilterType.ProcessSequence, out var processSequenceType);
 
             return machineGroup != null

@@ -245,7 +245,7 @@ namespace Brirefen.Statistics.Core.Reports
             };
 
             var startX = style.MarginLeft;
-            canvas.DrawTableGrid(startX, y, style.TableLineThickness, style.TablePadding, columnWidths, 1, pdfStyleDefinitions.TableTextPaint, null, null, drawLastTableLine: true);
+            canvas.DrawTableGrid(startX, y, style.TableLineThickness, style.TablePadding, columnWidths, 1, pdfStyleDefinitions.TableTextPaint, null, null, drawVerticalLines: true);
             return canvas.DrawTableRow(startX, y + style.TableLineThickness + style.TablePadding, style.TableLineThickness, style.TablePadding, legendColumnDefinitions, legendRowContent, pdfStyleDefinitions.TableTextPaint);
         }
 
@@ -463,7 +463,7 @@ namespace Brirefen.Statistics.Core.Reports
                 int totalRowsToDraw = rowCount + 1;
                 var tableWidth = style.GetTableWidth(columnWidths);
                 var startX = style.MarginLeft + ((pdfPositioning.AvailableContentWidth - tableWidth) / 2F);
-                canvas.DrawTableGrid(startX, contentStartY, style.TableLineThickness, style.TablePadding, columnWidths, totalRowsToDraw, pdfStyleDefinitions.TableTextPaint, pdfStyleDefinitions.TableRowHeaderBackgroundPaint, pdfStyleDefinitions.TableRowAlternateBackgroundPaint, drawLastTableLine: true);
+                canvas.DrawTableGrid(startX, contentStartY, style.TableLineThickness, style.TablePadding, columnWidths, totalRowsToDraw, pdfStyleDefinitions.TableTextPaint, pdfStyleDefinitions.TableRowHeaderBackgroundPaint, pdfStyleDefinitions.TableRowAlternateBackgroundPaint, drawVerticalLines: true);
                 var headerText = chartTable.Header.Columns.Select(c => c.Value.ToString()).ToList();
                 contentStartY += style.TableLineThickness + style.TablePadding;
                 int endY = canvas.DrawTableRow(startX, contentStartY, style.TableLineThickness, style.TablePadding, tableColumnHeaders, headerText, pdfStyleDefinitions.TableHeaderTextPaint);
@@ -505,7 +505,7 @@ namespace Brirefen.Statistics.Core.Reports
 
             int totalRows = interactiveTableGroup.Characteristics.Count + 1; // group header
 
-            canvas.DrawTableGrid(startX, contentStartY, style.TableLineThickness, style.TablePadding, columnWidths, totalRows, pdfStyleDefinitions.TableTextPaint, pdfStyleDefinitions.TableRowHeaderBackgroundPaint, pdfStyleDefinitions.TableRowAlternateBackgroundPaint, drawLastTableLine: false);
+            canvas.DrawTableGrid(startX, contentStartY, style.TableLineThickness, style.TablePadding, columnWidths, totalRows, pdfStyleDefinitions.TableTextPaint, pdfStyleDefinitions.TableRowHeaderBackgroundPaint, pdfStyleDefinitions.TableRowAlternateBackgroundPaint, drawVerticalLines: false);
             // add group header
             var rowCells = new List<TextWithPaint>
             {

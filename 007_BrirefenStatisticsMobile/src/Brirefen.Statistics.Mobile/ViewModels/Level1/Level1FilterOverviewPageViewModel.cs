@@ -83,7 +83,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level1
                 case EViewMode.InteractiveTable:
                 case EViewMode.ChartAndTable:
                     {
-                        items = await this.CreateFilterValueItems(EFilterType.MaterialStateGroup).ConfigureAwait(false);
+                        items = await this.CreateFilterValueItems(EFilterType.MaterialState).ConfigureAwait(false);
 
                         break;
                     }

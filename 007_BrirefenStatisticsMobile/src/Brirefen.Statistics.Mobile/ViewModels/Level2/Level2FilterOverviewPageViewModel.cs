@@ -215,7 +215,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
         {
             this.DisableNavigationItems();
 
-            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialStateGroup, EFilterType.ProcessSequence };
+            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialState, EFilterType.ProcessSequence };
             await this.filterProfileUiService.ClearCurrentFilterProfileAsync(filterTypesToPersist).ConfigureAwait(false);
 
             await this.LoadDataAsync(false, this.navigationParameters).ConfigureAwait(false);
@@ -235,7 +235,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 
             var isAnyStatisticAvailable = await this.DetermineIfShowResultButtonIsEnabledAsync().ConfigureAwait(false);
 
-            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialStateGroup, EFilterType.ProcessSequence };
+            var filterTypesToPersist = new List<EFilterType> { EFilterType.MaterialState, EFilterType.ProcessSequence };
             var isAnyFilterSet = await this.filterService.IsAnyFilterSetAsync(
                     filterTypesToPersist,
                     MaterialBlendFilterChecker.IsDefaultMaterialBlendFilter)

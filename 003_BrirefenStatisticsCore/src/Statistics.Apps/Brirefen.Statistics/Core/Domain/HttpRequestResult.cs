@@ -2,7 +2,7 @@ namespace Brirefen.Statistics.Core.Domain
 {
     public class HttpRequestResult<T> where T : class
     {
-        public HttpRequestResult(EHttpRequestState state, T payload)
+        public HttpRequestResult(EHttpRequestState state, T payload = null)
         {
             State = state;
             Payload = payload;

@@ -12,6 +12,7 @@ using Brirefen.Statistics.Core.Contract.Chart;
 using Brirefen.Statistics.Core.Contract.Providers;
 using Brirefen.Statistics.Core.Utils;
 using Brirefen.Statistics.Domain;
+using Brirefen.Statistics.Domain.Extensions;
 using Brirefen.Statistics.Helpers;
 using Brirefen.Statistics.Logging.Contract;
 using Brirefen.Statistics.Units;
