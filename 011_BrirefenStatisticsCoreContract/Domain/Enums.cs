@@ -39,7 +39,6 @@ namespace Brirefen.Statistics.Core.Contract.Domain
     {
         Undefined = 0,
         LessThanOrEqual,
-        Equal,
         GreaterThan,
 
         // No EDomainOperator twin (CastEnum gives EDomainOperator.Undefined); nothing sets it.

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Brirefen.Statistics.Core.Contract.Domain;
+using Brirefen.Statistics.Core.Contract.Required;
 
-namespace Brirefen.Statistics.Core.Contract.Required
+namespace Brirefen.Statistics
 {
-    /// <summary>The named events and metrics of the app, as <see cref="IMetrics.TrackEvent"/> and <see cref="IMetrics.TrackMetric"/> calls.</summary>
+    /// <summary>The named events and metrics of the app, as <see cref="IMetrics.TrackEvent"/> and <see cref="IMetrics.TrackMetric"/> calls;
+    /// in the namespace all of the app's code lies in, as its callers (Core and Mobile) import no common one.</summary>
     public static class MetricsExtensions
     {
         public static void TrackFilterEvent(this IMetrics metrics, EFilterType filterType, string value) => Event(metrics, "Filter", ("FilterType", filterType.ToString()), ("Value", value));
