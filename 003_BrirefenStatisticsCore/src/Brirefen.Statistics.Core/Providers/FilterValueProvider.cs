@@ -59,10 +59,10 @@ namespace Brirefen.Statistics.Core.Providers
             // Handling of filter specification
             if (filter != null)
             {
-                var materialBlendFilter = allFilters.SingleOrDefault(c => c.Type == EDomainFilterType.MaterialBlendFilter);
+                var materialBlendFilter = allFilters.SingleOrDefault(c => c.Type == EDomainFilterType.RawMaterialBlendRatio);
                 if (materialBlendFilter != null)
                 {
-                    var deserialized = materialBlendFilter.Deserialize<MaterialBlendFilter>();
+                    var deserialized = materialBlendFilter.Deserialize<Statistics.Domain.Filters.MaterialBlendFilter>();
                     var filterItem = deserialized.Value.MaterialBlends.Single(c => c.Id == filter.Id);
 
                     // Only material type
@@ -80,7 +80,7 @@ namespace Brirefen.Statistics.Core.Providers
                     // Only Fineness
                     if (filter.IgnoreFineness)
                     {
-                        filterItem.Operator = EDomainOperator.None;
+                        filterItem.Operator = EDomainOperator.Undefined;
                     }
 
                     // Only blend ratio
@@ -110,7 +110,7 @@ namespace Brirefen.Statistics.Core.Providers
                     // Only all Finenesses
                     if (filter.IgnoreAllFinenesses)
                     {
-                        deserialized.Value.MaterialBlends.ForEach(c => c.Operator = EDomainOperator.None);
+                        deserialized.Value.MaterialBlends.ForEach(c => c.Operator = EDomainOperator.Undefined);
                     }
 
                     if (filter.EnsureBlendPartnerCount)
