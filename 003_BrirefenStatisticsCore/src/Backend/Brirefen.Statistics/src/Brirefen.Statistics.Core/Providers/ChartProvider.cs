@@ -12,6 +12,7 @@ using Brirefen.Statistics.Core.Contract.Chart;
 using Brirefen.Statistics.Core.Contract.Providers;
 using Brirefen.Statistics.Core.Utils;
 using Brirefen.Statistics.Domain;
+using Brirefen.Statistics.Domain.Extensions;
 using Brirefen.Statistics.Helpers;
 using Brirefen.Statistics.Logging.Contract;
 using Brirefen.Statistics.Units;
@@ -132,12 +133,12 @@ namespace Brirefen.Statistics.Core.Providers
             return await GetChartTablesAsync(mappedStatistic, unit).ConfigureAwait(false);
         }
 
-        private string GetBrirefenProductText(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetBrirefenProductText(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             return translationProvider.GetBrirefenProductTranslation(statistic.StatisticsDescription.BrirefenProduct);
         }
 
-        private string GetProcessSequenceTypeReportText(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetProcessSequenceTypeReportText(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             if (string.IsNullOrEmpty(statistic.StatisticsDescription.ProcessSequenceType))
             {
@@ -152,7 +153,7 @@ namespace Brirefen.Statistics.Core.Providers
             return chartTables.Select(c => c.Unit).Where(c => !string.IsNullOrEmpty(c));
         }
 
-        private async Task<IList<Contract.Domain.TranslatedItem>> GetVerticalAxisUnitsAsync(Domain.StatisticsApi.Models.Statistic statistic)
+        private async Task<IList<Contract.Domain.TranslatedItem>> GetVerticalAxisUnitsAsync(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             var verticalAxisUnits = await chartTableUnitFormatProvider.GetVerticalAxisUnitsAsync(statistic.StatisticsDescription.BrirefenProduct, statistic.StatisticsDescription.BrirefenProductCharacteristic).ConfigureAwait(false);
             var localizedVerticalAxisUnits = verticalAxisUnits.Select(c => translationProvider.GetUnitTranslationItem(c));
@@ -160,14 +161,14 @@ namespace Brirefen.Statistics.Core.Providers
             return localizedVerticalAxisUnits.ToList();
         }
 
-        private Contract.Domain.TranslatedItem GetDefaultVerticalAxisUnit(Domain.Chart chart)
+        private Contract.Domain.TranslatedItem GetDefaultVerticalAxisUnit(Statistics.Domain.Chart chart)
         {
             var verticalUnit = chart.GetVerticalUnit();
 
             return translationProvider.GetUnitTranslationItem(verticalUnit);
         }
 
-        private string GetTitle(Domain.StatisticsApi.Models.Statistic statistic)
+        private string GetTitle(Statistics.Domain.StatisticsApi.Models.Statistic statistic)
         {
             var characteristic = statistic.StatisticsDescription.BrirefenProductCharacteristic;
             var shortText = translationProvider.GetCharacteristicTranslation(characteristic);
