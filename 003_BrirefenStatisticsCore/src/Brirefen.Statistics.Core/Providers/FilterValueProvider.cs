@@ -12,6 +12,7 @@ using Brirefen.Statistics.Domain;
 using Brirefen.Statistics.Domain.Extensions;
 using Brirefen.Statistics.Domain.Filters;
 using Brirefen.Statistics.Domain.StatisticsApi.Models;
+using Brirefen.Statistics.Helpers;
 using Brirefen.Statistics.Units;
 using BlendPart = Brirefen.Statistics.Domain.StatisticsApi.Models.BlendPart;
 
@@ -25,6 +26,36 @@ namespace Brirefen.Statistics.Core.Providers
         private readonly IUserSessionService userSessionService;
         private readonly IOrderingService orderingService;
         private readonly Dictionary<EFilterType, FilterMetaData> mapping;
+
+        public FilterValueProvider(IStatisticsRepository statisticsRepository, ITranslationProvider translationProvider, IFilterRepository filterRepository, IUserSessionService userSessionService, IOrderingService orderingService)
+        {
+            Guard.ArgumentNotNull(statisticsRepository, nameof(statisticsRepository));
+            Guard.ArgumentNotNull(translationProvider, nameof(translationProvider));
+            Guard.ArgumentNotNull(filterRepository, nameof(filterRepository));
+            Guard.ArgumentNotNull(userSessionService, nameof(userSessionService));
+            Guard.ArgumentNotNull(orderingService, nameof(orderingService));
+
+            this.statisticsRepository = statisticsRepository;
+            this.translationProvider = translationProvider;
+            this.filterRepository = filterRepository;
+            this.userSessionService = userSessionService;
+            this.orderingService = orderingService;
+
+            // Level 1 filters list all their values, level 2 filters the values of the statistics matching the other filters.
+            mapping = new Dictionary<EFilterType, FilterMetaData>
+            {
+                { EFilterType.MaterialState, new FilterMetaData { Prefix = "MaterialStateGroup-", GetDataDelegate = statisticsRepository.GetAllMaterialStateGroupsAsync } },
+                { EFilterType.ProcessSequence, new FilterMetaData { Prefix = "ProcessSequenceType-", GetDataDelegate = statisticsRepository.GetAllProcessSequences, GetFilteredDataDelegate = s => s.GetProcessSequenceTypes() } },
+                { EFilterType.MaterialStateType, new FilterMetaData { Prefix = "MaterialStateType-", GetFilteredDataDelegate = s => s.GetMaterialStateTypes() } },
+                { EFilterType.MaterialStateForm, new FilterMetaData { Prefix = "MaterialStateForm-", GetFilteredDataDelegate = s => s.GetMaterialStateForms() } },
+                { EFilterType.YarnApplication, new FilterMetaData { Prefix = "YarnApplication-", GetFilteredDataDelegate = s => s.GetYarnApplications() } },
+                { EFilterType.FabricApplication, new FilterMetaData { Prefix = "FabricApplication-", GetFilteredDataDelegate = s => s.GetFabricApplications() } },
+                { EFilterType.RawMaterialProcessType, new FilterMetaData { Prefix = "RawMaterialProcessType-", GetFilteredDataDelegate = s => s.GetRawMaterialProcessTypes() } },
+                { EFilterType.BrirefenProduct, new FilterMetaData { Prefix = "BrirefenProduct-", GetFilteredDataDelegate = s => s.GetBrirefenProducts() } },
+                { EFilterType.BrirefenProductCharacteristic, new FilterMetaData { Prefix = "BrirefenProductCharacteristic-", GetFilteredDataDelegate = s => s.GetBrirefenProductCharacteristics() } },
+                { EFilterType.DimensionDefinition, new FilterMetaData { Prefix = "DimensionDefinition-", GetFilteredDataDelegate = s => s.GetDimensionDefinitions() } }
+            };
+        }
 
         public async Task<IList<TranslatedItemWithIcon>> GetFilterItemsAsync(EFilterType filterType)
         {
