@@ -17,9 +17,19 @@ namespace Brirefen.Statistics.Core.Contract.Settings
 
         Task<Uri> GetStatisticsApiUrlAsync();
 
+        Task SetStatisticsApiUrlAsync(string url);
+
+        Task<Uri> GetServicesApiUrlAsync();
+
+        Task SetServicesApiUrlAsync(string url);
+
         Task<string> GetStatisticsEditionIdAsync();
 
+        Task SetStatisticsEditionIdAsync(string statisticsEditionId);
+
         Task<bool> GetScaleChartTextAsync();
+
+        Task SetScaleChartTextAsync(bool scaleChartText);
 
         Task<string> GetApplicationLastVersion();
 

@@ -36,6 +36,7 @@ namespace Brirefen.Statistics.Core
             container.RegisterSingleton<IDeveloperService, DeveloperService>();
             container.RegisterSingleton<IDataAccessExceptionLogger, Utils.DataAccessExceptionLogger>();
             container.RegisterSingleton<IInitializer, Configuration.Initializer>();
+            container.RegisterSingleton<IExceptionHandler, ExceptionHandling.ExceptionHandler>();
 
             container.RegisterSingleton<AppConfigurationService>();
             container.RegisterSingleton<IAppConfigurationService, AppConfigurationService>();

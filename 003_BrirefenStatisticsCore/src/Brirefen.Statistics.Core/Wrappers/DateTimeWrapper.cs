@@ -1,0 +1,9 @@
+using System;
+
+namespace Brirefen.Statistics.Core.Wrappers
+{
+    public class DateTimeWrapper : IDateTime
+    {
+        public DateTime UtcNow => DateTime.UtcNow;
+    }
+}
