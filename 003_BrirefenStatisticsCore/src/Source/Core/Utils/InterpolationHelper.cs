@@ -1,5 +1,4 @@
 using System;
-using Brirefen.Statistics.Chart.Contract.Model;
 using Brirefen.Statistics.Domain.StatisticsApi.Models;
 
 namespace Brirefen.Statistics.Core.Utils
@@ -59,7 +58,7 @@ namespace Brirefen.Statistics.Core.Utils
 
         private static bool IsLogarithmic(string axisType)
         {
-            return AxisConverterUtility.ConvertAxisType(axisType) == AxisType.Logarithmic;
+            return AxisConverterUtility.ConvertAxisType(axisType) == Chart.Contract.Model.AxisType.Logarithmic;
         }
 
         private static double Interpolate(bool logarithmic, double start, double end, double factor)
