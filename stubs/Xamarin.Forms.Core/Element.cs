@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms' element tree (no registry serves Xamarin.Forms): elements, visual elements, views and
-// the layouts the project uses. Children get their parent and the inherited binding context; no measuring, no drawing.
+// the layouts the project uses. Children get their parent and the inherited binding context; elements measure by their own
+// OnMeasure and are placed by their layout's code only (no platform measuring), no drawing.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -199,6 +200,16 @@ namespace Xamarin.Forms
 
         internal ResourceDictionary ResourcesIfAny => resources;
 
+        public SizeRequest Measure(double widthConstraint, double heightConstraint) => OnMeasure(widthConstraint, heightConstraint);
+
+        /// <summary>A layout places the element: it gets its size.</summary>
+        internal void Place(Rectangle bounds)
+        {
+            SetValue(WidthProperty, bounds.Width);
+            SetValue(HeightProperty, bounds.Height);
+            OnSizeAllocated(bounds.Width, bounds.Height);
+        }
+
         protected virtual SizeRequest OnMeasure(double widthConstraint, double heightConstraint)
         {
             return new SizeRequest(new Size(WidthRequest, HeightRequest));
@@ -246,6 +257,8 @@ namespace Xamarin.Forms
         }
 
         protected abstract void LayoutChildren(double x, double y, double width, double height);
+
+        protected static void LayoutChildIntoBoundingRegion(VisualElement child, Rectangle region) => child.Place(region);
     }
 
     [ContentProperty(nameof(Children))]

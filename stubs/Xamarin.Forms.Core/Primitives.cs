@@ -22,6 +22,9 @@ namespace Xamarin.Forms
 
     public enum Aspect { AspectFit, AspectFill, Fill }
 
+    [Flags]
+    public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
+
     public enum NamedSize { Default, Micro, Small, Medium, Large }
 
     public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop, TV, Watch }
@@ -164,6 +167,25 @@ namespace Xamarin.Forms
             Width = width;
             Height = height;
         }
+
+        public double Width { get; }
+
+        public double Height { get; }
+    }
+
+    public struct Rectangle
+    {
+        public Rectangle(double x, double y, double width, double height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public double X { get; }
+
+        public double Y { get; }
 
         public double Width { get; }
 

@@ -16,8 +16,6 @@ namespace Brirefen.Statistics.Mobile.Controls
 
         private bool isModifyingGrid = false;
 
-        public static readonly BindableProperty ItemSourceProperty = BindableProperty.Create(nameof(ItemSource), typeof(object), typeof(InteractiveTable), propertyChanged: OnItemSourceChanged);
-
         private static void OnItemSourceChanged(BindableObject bindable, object oldvalue, object newvalue)
         {
             var table = (InteractiveTable)bindable;
@@ -29,11 +27,6 @@ namespace Brirefen.Statistics.Mobile.Controls
         {
             get => (InteractiveTableViewModel)GetValue(ItemSourceProperty);
             set => SetValue(ItemSourceProperty, value);
-        }
-
-        public InteractiveTable()
-        {
-            this.InitializeComponent();
         }
 
         private void Initialize(InteractiveTableViewModel data)

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using System.Collections.Concurrent;
 using Xamarin.Essentials;
 using Brirefen.Statistics.Mobile.Extensions;
-using Brirefen.Statistics.Mobile.Settings;
 using FFImageLoading.Svg.Forms;
 
 namespace Brirefen.Statistics.Mobile.Controls

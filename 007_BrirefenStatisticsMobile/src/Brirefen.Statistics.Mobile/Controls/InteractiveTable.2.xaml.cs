@@ -2,16 +2,13 @@ using System;
 
 using Brirefen.Statistics.Core.Extensions;
 using Brirefen.Statistics.Mobile.Behaviors;
-using Brirefen.Statistics.Mobile.CustomEventArgs;
 using Brirefen.Statistics.Mobile.Extensions;
-using Brirefen.Statistics.Mobile.Utils;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Brirefen.Statistics.Mobile.Controls
 {
-    [XamlFilePath("Controls/InteractiveTable.xaml")]
     public partial class InteractiveTable : Grid
     {
         private object LoadUspCellTemplate()
@@ -66,16 +63,6 @@ namespace Brirefen.Statistics.Mobile.Controls
                 BackgroundColor = (Color)GetStaticResource("InteractiveTableSeparatorColor")
             };
             return separator;
-        }
-
-        private object GetStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            return Application.Current.Resources[key];
         }
     }
 }

@@ -1,9 +1,6 @@
-using EnumUtils;
 using FFImageLoading.Forms;
 using Brirefen.Statistics.Core;
-using Brirefen.Statistics.Core.Contract.Models;
 using Brirefen.Statistics.Mobile.ViewModels.InteractiveTable;
-using Brirefen.Statistics.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;

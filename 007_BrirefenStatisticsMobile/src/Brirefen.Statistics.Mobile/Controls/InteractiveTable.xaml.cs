@@ -5,10 +5,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Brirefen.Statistics.Mobile.Controls
 {
-    [XamlFilePath("Controls/InteractiveTable.xaml")]
     public partial class InteractiveTable : Grid
     {
-        private object LoadUspCellTemplate()
+        private object LoadGroupUspCellTemplate()
         {
             var view0 = new ContentView
             {

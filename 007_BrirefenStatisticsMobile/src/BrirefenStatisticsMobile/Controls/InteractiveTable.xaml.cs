@@ -9,6 +9,15 @@ namespace Brirefen.Statistics.Mobile.Controls
 
     public partial class InteractiveTable : Grid
     {
+        private Grid Control;
+        private DataTemplate GroupTemplate;
+        private DataTemplate GroupUspTemplate;
+        private DataTemplate CharacteristicTitleTemplate;
+        private DataTemplate CharacteristicValueTemplate;
+        private DataTemplate CharacteristicUnitTemplate;
+        private DataTemplate CharacteristicUspTemplate;
+        private DataTemplate SeparatorTemplate;
+
         public InteractiveTable()
         {
             InitializeComponent();
@@ -51,39 +60,25 @@ namespace Brirefen.Statistics.Mobile.Controls
             characteristicCellStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.FillAndExpand });
             resources.Add("CharacteristicCellStyle", characteristicCellStyle);
 
-            var groupTemplateLoader = new ky { root = this };
-            GroupTemplate = new DataTemplate(groupTemplateLoader.LoadDataTemplate);
-            groupTemplateLoader.parentValues = new object[] { GroupTemplate, resources, this };
+            GroupTemplate = CreateGroupTemplate();
             resources.Add("GroupTemplate", GroupTemplate);
 
-            var groupUspTemplateLoader = new kz { root = this };
-            GroupUspTemplate = new DataTemplate(groupUspTemplateLoader.LoadDataTemplate);
-            groupUspTemplateLoader.parentValues = new object[] { GroupUspTemplate, resources, this };
+            GroupUspTemplate = new DataTemplate(LoadGroupUspCellTemplate);
             resources.Add("GroupUspTemplate", GroupUspTemplate);
 
-            var characteristicTitleTemplateLoader = new la { root = this };
-            CharacteristicTitleTemplate = new DataTemplate(characteristicTitleTemplateLoader.LoadDataTemplate);
-            characteristicTitleTemplateLoader.parentValues = new object[] { CharacteristicTitleTemplate, resources, this };
+            CharacteristicTitleTemplate = new DataTemplate(LoadCharacteristicCellTemplate);
             resources.Add("CharacteristicTitleTemplate", CharacteristicTitleTemplate);
 
-            var characteristicValueTemplateLoader = new lb { root = this };
-            CharacteristicValueTemplate = new DataTemplate(characteristicValueTemplateLoader.LoadDataTemplate);
-            characteristicValueTemplateLoader.parentValues = new object[] { CharacteristicValueTemplate, resources, this };
+            CharacteristicValueTemplate = CreateCharacteristicValueTemplate();
             resources.Add("CharacteristicValueTemplate", CharacteristicValueTemplate);
 
-            var characteristicUnitTemplateLoader = new lc { root = this };
-            CharacteristicUnitTemplate = new DataTemplate(characteristicUnitTemplateLoader.LoadDataTemplate);
-            characteristicUnitTemplateLoader.parentValues = new object[] { CharacteristicUnitTemplate, resources, this };
+            CharacteristicUnitTemplate = CreateUnitTemplate();
             resources.Add("CharacteristicUnitTemplate", CharacteristicUnitTemplate);
 
-            var characteristicUspTemplateLoader = new ld { root = this };
-            CharacteristicUspTemplate = new DataTemplate(characteristicUspTemplateLoader.LoadDataTemplate);
-            characteristicUspTemplateLoader.parentValues = new object[] { CharacteristicUspTemplate, resources, this };
+            CharacteristicUspTemplate = new DataTemplate(LoadUspCellTemplate);
             resources.Add("CharacteristicUspTemplate", CharacteristicUspTemplate);
 
-            var separatorTemplateLoader = new le { root = this };
-            SeparatorTemplate = new DataTemplate(separatorTemplateLoader.LoadDataTemplate);
-            separatorTemplateLoader.parentValues = new object[] { SeparatorTemplate, resources, this };
+            SeparatorTemplate = new DataTemplate(LoadSeparatorTemplate);
             resources.Add("SeparatorTemplate", SeparatorTemplate);
 
             ColumnSpacing = 0;

@@ -1,0 +1,20 @@
+namespace Brirefen.Statistics.Mobile.Converters
+{
+  using System;
+  using System.Globalization;
+  using Xamarin.Forms;
+
+  /// <summary>True when there is a value.</summary>
+  public class NullToBoolConverter : IValueConverter
+  {
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+      return value != null;
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+      throw new NotImplementedException();
+    }
+  }
+}
