@@ -8,10 +8,12 @@ using Brirefen.Statistics.Mobile.ViewModels;
 
 namespace Brirefen.Statistics.Mobile
 {
+#if false // the fuller copy (with ChangeCanExecute) is IAsyncCommand.cs
     public interface IAsyncCommand : ICommand
     {
         Task ExecuteAsync();
     }
+#endif
 
     public class AsyncCommand : IAsyncCommand
     {

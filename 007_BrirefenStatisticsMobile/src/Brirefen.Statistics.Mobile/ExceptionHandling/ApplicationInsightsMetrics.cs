@@ -7,7 +7,7 @@ namespace Brirefen.Statistics.Mobile.ExceptionHandling
   using System.Threading.Tasks;
   using Core.Contract.Required;
   using Core.Contract.Services;
-  using Helpers;
+  using Brirefen.Statistics.Helpers;
   using Microsoft.ApplicationInsights;
   using Microsoft.ApplicationInsights.DataContracts;
   using Microsoft.ApplicationInsights.Extensibility;

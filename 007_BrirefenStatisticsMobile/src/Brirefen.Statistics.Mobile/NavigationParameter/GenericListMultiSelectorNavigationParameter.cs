@@ -14,7 +14,7 @@ namespace Brirefen.Statistics.Mobile.NavigationParameter
         private const string WithAllSelection = "withAllSelection";
 
         public static INavigationParameters ToNavigationParameter(
-            string pageTitle,
+            this string pageTitle,
             bool withAllSelection,
             IEnumerable<GenericListCheckableItemViewModel> viewModels)
         {
@@ -25,7 +25,7 @@ namespace Brirefen.Statistics.Mobile.NavigationParameter
             return navigationParameters;
         }
 
-        public static INavigationParameters ToNavigationParameter(IEnumerable<GenericListCheckableItemViewModel> viewModels)
+        public static INavigationParameters ToNavigationParameter(this IEnumerable<GenericListCheckableItemViewModel> viewModels)
         {
             var navigationParameters = new NavigationParameters();
             navigationParameters.Add(SelectedViewModelsKey, viewModels);

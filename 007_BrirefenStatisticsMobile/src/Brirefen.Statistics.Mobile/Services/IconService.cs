@@ -60,7 +60,7 @@ namespace Brirefen.Statistics.Mobile.Services
                 iconData = await this.iconProvider.GetDataStoreIconDataAsync(key).ConfigureAwait(false);
             }
 
-            return iconData.HasValue ? iconData.Value.ToImageSource() : null;
+            return iconData.HasValue ? this.iconCache.GetOrAdd(key, iconData.Value.ToImageSource()) : null;
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Brirefen.Statistics.Mobile.Wrappers
 
         public string OperatingSystemVersion => Xamarin.Essentials.DeviceInfo.VersionString;
 
-        public bool IsSimulator => Xamarin.Essentials.DeviceInfo.DeviceType == Xamarin.Essentials.DeviceType.Physical;
+        public bool IsSimulator => Xamarin.Essentials.DeviceInfo.DeviceType != Xamarin.Essentials.DeviceType.Physical;
 
         public bool IsTablet => Xamarin.Essentials.DeviceInfo.Idiom.Equals(Xamarin.Essentials.DeviceIdiom.Tablet);
 

@@ -8,12 +8,12 @@ namespace Brirefen.Statistics.Mobile.Extensions
 {
     internal static class GenericListItemViewModelExtensions
     {
-        internal static IEnumerable<GenericListItemViewModel> FillGenericListItemViewModels(IEnumerable<TranslatedItem> translatedItems, TranslatedItem selectedItem, string type, string id = null)
+        internal static IEnumerable<GenericListItemViewModel> FillGenericListItemViewModels(this IEnumerable<TranslatedItem> translatedItems, TranslatedItem selectedItem, string type, string id = null)
         {
             return FillGenericListItemViewModels(translatedItems, selectedItem, type, c => c.TranslatedText, id);
         }
 
-        internal static IEnumerable<GenericListItemViewModel> FillGenericListItemViewModels<TDto>(IEnumerable<TDto> dtos, TDto selectedDto, string type, Func<TDto, string> resolveName, string id = null, Func<TDto, string> resolveIcon = null)
+        internal static IEnumerable<GenericListItemViewModel> FillGenericListItemViewModels<TDto>(this IEnumerable<TDto> dtos, TDto selectedDto, string type, Func<TDto, string> resolveName, string id = null, Func<TDto, string> resolveIcon = null)
         {
             return dtos.Select(dto => new GenericListItemViewModel
             {

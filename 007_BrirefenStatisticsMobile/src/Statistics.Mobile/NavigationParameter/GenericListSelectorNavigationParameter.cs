@@ -19,7 +19,7 @@ namespace Brirefen.Statistics.Mobile.NavigationParameter
         /// <param name="pageTitle">Title of the page.</param>
         /// <param name="viewModels">View models to edit.</param>
         /// <returns>Navigation parameter.</returns>
-        public static INavigationParameters ToNavigationParameter(string pageTitle, IEnumerable<GenericListItemViewModel> viewModels)
+        public static INavigationParameters ToNavigationParameter(this string pageTitle, IEnumerable<GenericListItemViewModel> viewModels)
         {
             var result = new NavigationParameters();
 
@@ -34,7 +34,7 @@ namespace Brirefen.Statistics.Mobile.NavigationParameter
         /// </summary>
         /// <param name="viewModel">View model to edit.</param>
         /// <returns>Navigation parameter.</returns>
-        public static INavigationParameters ToNavigationParameter(GenericListItemViewModel viewModel)
+        public static INavigationParameters ToNavigationParameter(this GenericListItemViewModel viewModel)
         {
             var result = new NavigationParameters { { SelectedViewModelKey, viewModel } };
 

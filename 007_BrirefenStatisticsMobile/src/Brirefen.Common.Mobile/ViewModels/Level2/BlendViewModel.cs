@@ -326,7 +326,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
             return (target.Material == Material && target.ProcessType == ProcessType && target.Fineness == Fineness && target.BlendRatio == BlendRatio);
         }
 
-        public void SetBlendRatioInternal(int? blendRatio)
+        public void SetBlendRatioInternal(int? blendRatio = null)
         {
             this.blendRatio = blendRatio;
             RaisePropertyChanged(nameof(BlendRatio));

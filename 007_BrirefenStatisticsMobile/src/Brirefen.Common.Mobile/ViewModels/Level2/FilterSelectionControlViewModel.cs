@@ -83,11 +83,11 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
         {
             var items = await CreateFilterValueItemsAsync(filterType).ConfigureAwait(false);
             return ObservableCollectionUpdater.UpdateCollection(
-                sourceCollection: this.FilterValueItems,
-                targetCollection: items,
+                existingCollection: this.FilterValueItems,
+                newCollection: items,
                 keySelector: c => c.Key,
-                comparer: null,
-                mergeAction: (source, target) =>
+                compareFunction: null,
+                copyMethod: (source, target) =>
                 {
                     source.CopyTo(target, false);
                 });

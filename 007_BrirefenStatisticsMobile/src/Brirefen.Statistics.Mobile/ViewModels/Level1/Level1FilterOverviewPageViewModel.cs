@@ -43,6 +43,9 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level1
         [NotNull]
         public IAsyncCommand NavigateToFilterProfilesCommand { get; }
 
+        /// <summary>The context actions of the page: none before a level 1 filter is chosen.</summary>
+        public ObservableCollection<ActionBarTileViewModel> NavigationItems { get; } = new ObservableCollection<ActionBarTileViewModel>();
+
         public Level1FilterOverviewPageViewModel(
             [NotNull] IIconService iconService,
             [NotNull] INavigationService navigationService,

@@ -115,7 +115,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
             if (userAuthenticationSucceeded)
             {
-                loginFeedback = translationProvider.GetApplicationTranslation("SignUpOrSignInSuccessfulMessage");
+                LoginFeedback = translationProvider.GetApplicationTranslation("SignUpOrSignInSuccessfulMessage");
 
                 await NavigationService.NavigateWithoutAnimationAsync("Loading").ConfigureAwait(false);
             }

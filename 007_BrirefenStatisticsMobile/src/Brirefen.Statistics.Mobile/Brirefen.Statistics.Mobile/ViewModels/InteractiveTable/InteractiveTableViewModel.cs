@@ -555,7 +555,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
 
         internal async Task NavigateToChartAsync(string statisticId)
         {
-            var parameters = ChartPopUpNavigationParameters.GetParameters(statisticId, true);
+            var parameters = ChartPopUpNavigationParameters.GetParameters(statisticId, true, null);
             await this.navigationService.NavigateWithoutAnimationAsync("ChartPopUp", parameters).ConfigureAwait(false);
         }
 
