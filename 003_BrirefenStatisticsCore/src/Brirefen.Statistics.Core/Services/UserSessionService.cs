@@ -23,7 +23,6 @@ namespace Brirefen.Statistics.Core.Services
         private readonly IPublicClientApplicationFactory publicClientApplicationFactory;
         private readonly ICustomWebUi customWebUi;
         private readonly IUserSessionRepository userSessionRepository;
-        private readonly IUserSettingsRepository userSettingsRepository;
         private readonly IFilterRepository filterRepository;
         private readonly ILogger logger;
         private IPublicClientApplication application;
@@ -33,7 +32,6 @@ namespace Brirefen.Statistics.Core.Services
             IPublicClientApplicationFactory publicClientApplicationFactory,
             ICustomWebUi customWebUi,
             IUserSessionRepository userSessionRepository,
-            IUserSettingsRepository userSettingsRepository,
             IFilterRepository filterRepository,
             ILoggerFactory loggerFactory)
         {
@@ -41,7 +39,6 @@ namespace Brirefen.Statistics.Core.Services
             Guard.ArgumentNotNull(publicClientApplicationFactory, nameof(publicClientApplicationFactory));
             Guard.ArgumentNotNull(customWebUi, nameof(customWebUi));
             Guard.ArgumentNotNull(userSessionRepository, nameof(userSessionRepository));
-            Guard.ArgumentNotNull(userSettingsRepository, nameof(userSettingsRepository));
             Guard.ArgumentNotNull(filterRepository, nameof(filterRepository));
             Guard.ArgumentNotNull(loggerFactory, nameof(loggerFactory));
 
@@ -49,7 +46,6 @@ namespace Brirefen.Statistics.Core.Services
             this.publicClientApplicationFactory = publicClientApplicationFactory;
             this.customWebUi = customWebUi;
             this.userSessionRepository = userSessionRepository;
-            this.userSettingsRepository = userSettingsRepository;
             this.filterRepository = filterRepository;
             this.logger = loggerFactory.CreateLogger(GetType());
         }
@@ -117,15 +113,6 @@ namespace Brirefen.Statistics.Core.Services
 
             await userSessionRepository.UpdateUserSessionAsync(userSession).ConfigureAwait(false);
             await filterRepository.InitializeCurrentFilterProfileAsync(userSession.ObjectId).ConfigureAwait(false);
-
-            // A user new on this device takes over the settings made before the sign-in (the accepted licence agreement among them).
-            var userSettings = await userSettingsRepository.GetUserSettingsAsync(userSession.ObjectId).ConfigureAwait(false);
-            if (userSettings.LicenseAgreementVersion == null)
-            {
-                var tempUserSettings = await userSettingsRepository.CreateTempUserSettingsAsync().ConfigureAwait(false);
-                tempUserSettings.UserId = userSession.ObjectId;
-                await userSettingsRepository.UpdateUserSettingsAsync(tempUserSettings).ConfigureAwait(false);
-            }
 
             logger.Info($"User '{userSession.ObjectId}' signed in.");
             UserLoggedInEvent?.Invoke(this, new UserLoggedInEventArgs { UserId = userSession.ObjectId, UserName = userSession.GivenName });

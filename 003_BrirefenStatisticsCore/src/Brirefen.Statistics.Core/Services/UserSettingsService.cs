@@ -99,9 +99,11 @@ namespace Brirefen.Statistics.Core.Services
             return UpdateUserSettingsAsync(s => s.DefaultViewType = viewType.ToDomainViewType());
         }
 
+        /// <summary>The version the user accepted, else the one accepted on this device before the sign-in (the licence is asked before it).</summary>
         public async Task<Version> GetLicenseAgreementVersion()
         {
-            var version = (await GetUserSettingsAsync().ConfigureAwait(false)).LicenseAgreementVersion;
+            var version = (await GetUserSettingsAsync().ConfigureAwait(false)).LicenseAgreementVersion
+                          ?? (await userSettingsRepository.CreateTempUserSettingsAsync().ConfigureAwait(false)).LicenseAgreementVersion;
             return version == null ? null : new Version(version);
         }
 
