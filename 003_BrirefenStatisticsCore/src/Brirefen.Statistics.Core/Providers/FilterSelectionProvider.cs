@@ -37,6 +37,10 @@ namespace Brirefen.Statistics.Core.Providers
             alwaysPossibleMaterialStateGroupFilters = new List<EFilterType>
             {
                 EFilterType.MaterialStateType,
+                EFilterType.MaterialStateForm,
+                EFilterType.YarnApplication,
+                EFilterType.FabricApplication,
+                EFilterType.RawMaterialBlendRatio,
                 EFilterType.BrirefenStatisticsClearingAnalysis,
                 EFilterType.MachinePosition,
                 EFilterType.BrirefenStatisticsStandardClassification,
@@ -55,6 +59,10 @@ namespace Brirefen.Statistics.Core.Providers
             alwaysPossibleProcessSequenceFilters = new List<EFilterType>
             {
                 EFilterType.ProcessSequence,
+                EFilterType.MaterialStateForm,
+                EFilterType.YarnApplication,
+                EFilterType.FabricApplication,
+                EFilterType.RawMaterialBlendRatio,
                 EFilterType.BrirefenStatisticsClearingAnalysis,
                 EFilterType.YarnType,
                 EFilterType.MachinePosition,

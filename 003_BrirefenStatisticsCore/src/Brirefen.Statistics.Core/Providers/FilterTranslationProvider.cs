@@ -449,8 +449,8 @@ namespace Brirefen.Statistics.Core.Providers
                     if (materialBlend.Material.FinenessMinDtex != null && materialBlend.Material.FinenessMaxDtex != null)
                     {
                         var @operator = materialBlend.Material.FinenessMaxDtex > 1
-                            ? ECoreOperator.LessThanOrEqual
-                            : ECoreOperator.GreaterThan;
+                            ? ECoreOperator.GreaterThan
+                            : ECoreOperator.LessThanOrEqual;
                         var operatorText = translationProvider.GetOperatorTranslation(@operator);
                         var unitFactor = new Tex(1d, TexUnit.Dtex).ConvertTo(targetUnit);
                         var unitName = translationProvider.GetUnitTranslation(targetUnit.Name);

@@ -51,7 +51,7 @@ namespace Brirefen.Statistics.Core.Services
 		}
 		public async Task<bool> UpdateIconsAsync(DateTime? applicationIconUpdateDate, DateTime? dataStoreIconUpdateDate)
 		{
-			var displayResolution = EDisplayResolution.Large;
+			var displayResolution = EDisplayResolution.Orig;
 			var dataSyncMetadata = await dataSyncRepository.GetDataSyncMetadataAsync().ConfigureAwait(false);
 			var lastSynchronization = dataSyncMetadata.LastIconSynchronization.GetDateWithoutTime();
 
@@ -90,7 +90,7 @@ namespace Brirefen.Statistics.Core.Services
 
 		private async Task<bool> GetApplicationIconsEntries(List<IconEntry> iconEntries, DateTime? syncDate)
 		{
-			var displayResolution = EDisplayResolution.Large;
+			var displayResolution = EDisplayResolution.Orig;
 			var result = await MakeHttpCall(async () => await servicesWebService.GetAllApplicationIconsPackedAsync(syncDate, displayResolution).ConfigureAwait(false), iconEntries).ConfigureAwait(false);
 			if (!result)
 			{
@@ -101,7 +101,7 @@ namespace Brirefen.Statistics.Core.Services
 
 		private async Task<bool> GetDataStoreIconsEntries(List<IconEntry> iconEntries, DateTime? syncDate)
 		{
-			var displayResolution = EDisplayResolution.Large;
+			var displayResolution = EDisplayResolution.Orig;
 			var result = await MakeHttpCall(async () => await servicesWebService.GetAllDataStoreIconsPackedAsync(syncDate, displayResolution).ConfigureAwait(false), iconEntries).ConfigureAwait(false);
 			if (!result)
 			{

@@ -447,7 +447,7 @@ namespace Brirefen.Statistics.Core.Services
 
             string unit = filterProfile.Filters
                 .Cast<Filter<string>>()
-                .Single(c => c.Type == EDomainFilterType.AverageAxis)
+                .Single(c => c.Type == EDomainFilterType.MaterialState)
                 .Value;
             Unit defaultUnit = await chartTableUnitProvider.GetUnitAsync(unit).ConfigureAwait(false);
             return defaultUnit;

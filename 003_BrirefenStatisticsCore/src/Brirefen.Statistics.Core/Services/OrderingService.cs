@@ -94,7 +94,7 @@ namespace Brirefen.Statistics.Core.Services
                 {
                     Order = c => c.MaterialStateTypeOrder.Order,
                     OrderValues = c => c.GetMaterialStateTypeOrder(),
-                    StatisticStringSelector = c => c.StatisticsDescription.MaterialStateForm
+                    StatisticStringSelector = c => c.StatisticsDescription.MaterialStateType
                 },
                 new StatisticOrder
                 {

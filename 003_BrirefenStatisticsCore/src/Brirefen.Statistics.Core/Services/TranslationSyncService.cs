@@ -73,7 +73,7 @@ namespace Brirefen.Statistics.Core.Services
                         if (applicationTranslationUpdateDate <= lastSynchronization)
                         {
                             logger.Info($"No new application translations available(ServerDate = {applicationTranslationUpdateDate:dd.MM.yyyy}, LastSync= {lastSynchronization:dd.MM.yyyy})");
-                            return new KeyValuePair<bool, IList<TranslationEntry>>(false, null);
+                            return new KeyValuePair<bool, IList<TranslationEntry>>(true, new List<TranslationEntry>());
                         }
                         var applicationTranslations = await this.servicesWebService
                                 .GetAllApplicationTranslationsAsync(lastSynchronization)
@@ -89,13 +89,12 @@ namespace Brirefen.Statistics.Core.Services
                 },
                 async () =>
                 {
-                    if (lastSynchronization != null && lastSynchronization != default(DateTime) &&
-                        dataStoreTranslationUpdateDate != null && dataStoreTranslationUpdateDate != default(DateTime))
+                    if (dataStoreTranslationUpdateDate != null && dataStoreTranslationUpdateDate != default(DateTime))
                     {
                         if (dataStoreTranslationUpdateDate <= lastSynchronization)
                         {
                             logger.Info($"No new data store translations available(ServerDate = {dataStoreTranslationUpdateDate:dd.MM.yyyy}, LastSync= {lastSynchronization:dd.MM.yyyy})");
-                            return new KeyValuePair<bool, IList<TranslationEntry>>(false, null);
+                            return new KeyValuePair<bool, IList<TranslationEntry>>(true, new List<TranslationEntry>());
                         }
                         var dataStoreTranslations = await this.servicesWebService
                             .GetAllDataStoreTranslationsAsync(lastSynchronization)

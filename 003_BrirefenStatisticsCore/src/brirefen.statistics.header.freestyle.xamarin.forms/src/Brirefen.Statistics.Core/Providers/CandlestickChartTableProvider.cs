@@ -61,11 +61,11 @@ namespace Brirefen.Statistics.Core.Providers
 
                 var defaultVerticalAxisUnit = candleSticChart.GetVerticalUnit().ConvertAxisUnit();
 
-                verticalAxisUnit ??= defaultVerticalAxisUnit;
+                var tableUnit = verticalAxisUnit ?? defaultVerticalAxisUnit;
 
-                var verticalAxisUnitName = ChartTranslationProvider.GetUnitTranslation(verticalAxisUnit.Name);
+                var verticalAxisUnitName = ChartTranslationProvider.GetUnitTranslation(tableUnit.Name);
 
-                chartTable.Unit = ChartTranslationProvider.GetUnitTranslation(verticalAxisUnit.Name);
+                chartTable.Unit = ChartTranslationProvider.GetUnitTranslation(tableUnit.Name);
 
                 // Only the First is relevant as every other bucket is same same.
                 var percentilSets = candleSticChart.Candlesticks.First().PercentileValues.GroupBy(c => $"{c.Percentile}%").ToArray();
@@ -75,7 +75,7 @@ namespace Brirefen.Statistics.Core.Providers
                 headerRow.AddColumns(percentilSets.Select(g => g.Key.ToStringChartTableValue(ECellAlignment.Right)).ToArray());
                 chartTable.Header = headerRow;
 
-                var numberFormat = await ChartTableUnitFormatProvider.GetVerticalAxisNumberFormatAsync(statistic.StatisticsDescription.BrirefenProduct, statistic.StatisticsDescription.BrirefenProductCharacteristic, verticalAxisUnit.Name).ConfigureAwait(false);
+                var numberFormat = await ChartTableUnitFormatProvider.GetVerticalAxisNumberFormatAsync(statistic.StatisticsDescription.BrirefenProduct, statistic.StatisticsDescription.BrirefenProductCharacteristic, tableUnit.Name).ConfigureAwait(false);
 
                 foreach (var set in candleSticChart.Candlesticks.Select(c => new { Candlestick = c, Gridline = candleSticChart.HorizontalAxis.Gridlines.Single(d => string.Equals(d.Key, c.HorizontalKey, StringComparison.Ordinal)) }).OrderBy(s => s.Gridline.Order))
                 {
@@ -87,7 +87,7 @@ namespace Brirefen.Statistics.Core.Providers
 
                     foreach (var percentileValue in set.Candlestick.PercentileValues)
                     {
-                        var value = percentileValue.Value.ConvertTo(defaultVerticalAxisUnit, verticalAxisUnit!);
+                        var value = percentileValue.Value.ConvertTo(defaultVerticalAxisUnit, tableUnit);
                         row.AddColumn(value.ToDoubleChartTableValue(numberFormat, ECellAlignment.Right));
                     }
 
