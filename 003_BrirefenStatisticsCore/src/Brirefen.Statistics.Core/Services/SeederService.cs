@@ -18,9 +18,9 @@ using Newtonsoft.Json;
 namespace Brirefen.Statistics.Core.Services
 {
     /// <summary>
-    /// Stores the seed that ships in this assembly (resources "Seed/&lt;file&gt;") when the app starts without data: the statistics
-    /// the way the statistics update stores them, the other lists into their repositories, the documents' files into the documents folder,
-    /// and last the synchronization dates, so that an interrupted seeding is done again.
+    /// Stores the seed that ships in this assembly (resources "Seed/&lt;file&gt;") when the app starts without data or without statistics
+    /// (a new app version wipes them): the statistics the way the statistics update stores them, the other lists into their repositories,
+    /// the documents' files into the documents folder, and last the synchronization dates, so that an interrupted seeding is done again.
     /// </summary>
     public class SeederService : ISeederService
     {
@@ -100,7 +100,8 @@ namespace Brirefen.Statistics.Core.Services
 
         public async Task ExtractIfNecessaryAsync()
         {
-            if (this.dataSyncRepository.HasExistingFiles())
+            if (this.dataSyncRepository.HasExistingFiles()
+                && (await this.dataSyncRepository.GetDataSyncMetadataAsync().ConfigureAwait(false)).LastStatisticsSynchronization.IsNotNullOrDefault())
             {
                 return;
             }
@@ -108,6 +109,7 @@ namespace Brirefen.Statistics.Core.Services
             var statistics = this.ReadList<Statistic>("statistics.json");
             statistics.ForEach(this.statisticsApiEntityCleaner.CleanStatistic);
             var statisticsWithCharts = this.statisticAndChartSeparator.SplitChartsFromStatistic(statistics);
+            await this.statisticsRepository.DeleteAllStatisticsAsync().ConfigureAwait(false);
             await this.statisticsRepository.UpdateStatisticsAsync(statisticsWithCharts.Select(c => c.Statistic)).ConfigureAwait(false);
             await this.chartRepository.UpdateChartsAsync(statisticsWithCharts.Select(c => c.Chart)).ConfigureAwait(false);
             await this.statisticsRepository.UpdateMaterialStateGroupingsAsync(this.ReadList<MaterialStateGrouping>("materialStateGroupings.json")).ConfigureAwait(false);
