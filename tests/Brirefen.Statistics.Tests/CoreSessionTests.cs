@@ -1,17 +1,13 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using Brirefen.Statistics.Core.Contract.Configuration;
 using Brirefen.Statistics.Core.Contract.Domain;
 using Brirefen.Statistics.Core.Contract.Services;
 using Brirefen.Statistics.Core.Contract.Settings;
-using Brirefen.Statistics.Core.Services;
 using Brirefen.Statistics.DataAccess.Contract;
 using Brirefen.Statistics.Domain.ServicesApi.Models;
-using Brirefen.Statistics.Domain.StatisticsApi.Models;
 using Brirefen.Statistics.Stubs.SignIn;
 using Brirefen.Statistics.Units;
-using Newtonsoft.Json;
 using Prism.Unity;
 using Xunit;
 
@@ -23,12 +19,11 @@ namespace Brirefen.Statistics.Tests
 
         public void Dispose() => platform.Dispose();
 
-        // A start up to the Login page: the stored configuration (the seed's) sets up the sign-in.
+        // A start up to the Login page: the stored configuration (the seed's at first) sets up the sign-in.
         private async Task<UnityContainerExtension> StartAsync()
         {
             var container = platform.Start();
-            var seed = File.ReadAllText(Path.Combine(TestPlatform.RepositoryFolder, "003_BrirefenStatisticsCore", "Seed", "appConfiguration.json"));
-            await container.Resolve<IAppConfigurationUpdateService>().UpdateAppConfigurationAsync(JsonConvert.DeserializeObject<AppConfiguration>(seed));
+            await container.Resolve<ISeederService>().ExtractIfNecessaryAsync();
             await container.Resolve<IInitializer>().InitializeAsync();
             return container;
         }
