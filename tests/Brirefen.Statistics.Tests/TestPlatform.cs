@@ -1,0 +1,54 @@
+using System;
+using System.Globalization;
+using System.IO;
+using Brirefen.Statistics.Core.Contract.Required;
+using Brirefen.Statistics.DataAccess;
+using Brirefen.Statistics.DataAccess.Contract.Required;
+using Brirefen.Statistics.Domain;
+using Brirefen.Statistics.Logging;
+using Brirefen.Statistics.Logging.Contract.Required;
+using Brirefen.Statistics.Stubs.SignIn;
+using Microsoft.Identity.Client;
+using Microsoft.Identity.Client.Extensibility;
+using Prism.Unity;
+
+namespace Brirefen.Statistics.Tests
+{
+    /// <summary>
+    /// The platform's part, as a host does it: the app's modules, then the platform services (folders on a temp
+    /// folder, the device language, MSAL's web UI and HTTP from the sign-in stand-in).
+    /// </summary>
+    public sealed class TestPlatform : IDatabaseDirectoryProvider, ILogDirectoryProvider, ILocalizer, IDisposable
+    {
+        public string Folder { get; } = Directory.CreateTempSubdirectory().FullName;
+
+        // A new container on the same folder is a new start of the app.
+        public UnityContainerExtension Start()
+        {
+            var registry = new UnityContainerExtension();
+            new LoggingModule().RegisterServices(registry);
+            new DomainModule().RegisterServices(registry);
+            new DataAccessModule().RegisterServices(registry);
+            new Chart.ChartModule().RegisterServices(registry);
+            new Core.CoreModule().RegisterServices(registry);
+
+            registry.RegisterInstance<IDatabaseDirectoryProvider>(this);
+            registry.RegisterInstance<ILogDirectoryProvider>(this);
+            registry.RegisterInstance<ILocalizer>(this);
+            var signIn = new B2CSignIn();
+            registry.RegisterInstance<ICustomWebUi>(signIn);
+            registry.RegisterInstance<IMsalHttpClientFactory>(signIn);
+            return registry;
+        }
+
+        public string GetDatabaseDirectoryPath() => Folder;
+
+        public string GetLogDirectoryPath() => Folder;
+
+        public event EventHandler<CultureInfoChangedEventArgs> CultureInfoChangedEvent { add { } remove { } }
+
+        public CultureInfo GetCurrentCulture() => CultureInfo.GetCultureInfo("en");
+
+        public void Dispose() => Directory.Delete(Folder, true);
+    }
+}
