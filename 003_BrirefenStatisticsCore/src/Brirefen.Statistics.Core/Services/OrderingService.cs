@@ -45,7 +45,7 @@ namespace Brirefen.Statistics.Core.Services
                 { EFilterType.MaterialStateForm, o => o.MaterialStateFormOrder?.Order ?? int.MaxValue },
                 { EFilterType.MaterialStateType, o => o.MaterialStateTypeOrder?.Order ?? int.MaxValue },
                 { EFilterType.RawMaterialProcessType, o => o.RawMaterialProcessTypeOrder?.Order ?? int.MaxValue },
-                { EFilterType.RawMaterialType, o => o.RawMaterialTypeOrder?.Order ?? int.MaxValue },
+                { EFilterType.RawMaterialBlendRatio, o => o.RawMaterialTypeOrder?.Order ?? int.MaxValue },
                 { EFilterType.BrirefenProduct, o => o.BrirefenProductOrder?.Order ?? int.MaxValue },
                 { EFilterType.BrirefenProductCharacteristic, o => o.BrirefenProductCharacteristicOrder?.Order ?? int.MaxValue },
                 { EFilterType.YarnApplication, o => o.YarnApplicationOrder?.Order ?? int.MaxValue },

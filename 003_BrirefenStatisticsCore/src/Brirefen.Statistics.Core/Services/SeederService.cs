@@ -111,6 +111,8 @@ namespace Brirefen.Statistics.Core.Services
             var statisticsWithCharts = this.statisticAndChartSeparator.SplitChartsFromStatistic(statistics);
             await this.statisticsRepository.DeleteAllStatisticsAsync().ConfigureAwait(false);
             await this.statisticsRepository.UpdateStatisticsAsync(statisticsWithCharts.Select(c => c.Statistic)).ConfigureAwait(false);
+            // The charts' table is made when the repository is initialized, which comes after the seed.
+            await this.chartRepository.InitializeAsync().ConfigureAwait(false);
             await this.chartRepository.UpdateChartsAsync(statisticsWithCharts.Select(c => c.Chart)).ConfigureAwait(false);
             await this.statisticsRepository.UpdateMaterialStateGroupingsAsync(this.ReadList<MaterialStateGrouping>("materialStateGroupings.json")).ConfigureAwait(false);
             await this.statisticsRepository.UpdateProcessSequencesAsync(this.ReadList<ProcessSequence>("processSequences.json")).ConfigureAwait(false);

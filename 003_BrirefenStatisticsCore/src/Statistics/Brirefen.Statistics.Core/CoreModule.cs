@@ -127,6 +127,8 @@ namespace Brirefen.Statistics.Core
             {
                 var currentContainer = container.GetContainer();
                 cfg.ConstructServicesUsing(type => currentContainer.Resolve(type));
+                // No mapping from methods: AutoMapper 10 fails on the generic LINQ methods of .NET 7 and later.
+                cfg.ShouldMapMethod = method => false;
 
                 foreach (var profile in currentContainer.ResolveAll<Profile>())
                     cfg.AddProfile(profile);
