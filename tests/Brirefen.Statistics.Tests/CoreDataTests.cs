@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -19,6 +20,7 @@ using Brirefen.Statistics.Core.Domain;
 using Brirefen.Statistics.Core.Providers;
 using Brirefen.Statistics.Core.Services;
 using Brirefen.Statistics.DataAccess.Contract;
+using Brirefen.Statistics.Domain.ServicesApi.Models;
 using Brirefen.Statistics.Domain.StatisticsApi.Models;
 using Newtonsoft.Json;
 using Prism.Unity;
@@ -81,7 +83,7 @@ namespace Brirefen.Statistics.Tests
         {
             var container = await StartAsync();
             var mobileCore = container.Resolve<IMobileCore>();
-            var percentages = new System.Collections.Generic.List<int>();
+            var percentages = new List<int>();
             mobileCore.RepositoryInitializationProgress += (s, e) => percentages.Add(e.PercentageDone);
             await mobileCore.InitializeRepositoriesAsync();
             Assert.Equal(100, percentages.Last());
@@ -153,18 +155,25 @@ namespace Brirefen.Statistics.Tests
         public async Task ResourceUpdatesStoreWhatTheAppReads()
         {
             var container = await StartAsync(DispatchProxy.Create<IServicesWebService, StandIn>());
-            var lastSynchronization = (await container.Resolve<IDataSyncRepository>().GetDataSyncMetadataAsync()).LastTranslationSynchronization;
+            var translationSyncService = container.Resolve<ITranslationSyncService>();
+            var dataSyncRepository = container.Resolve<IDataSyncRepository>();
 
             // No translations newer than the last update: an update that succeeded.
-            Assert.True(await container.Resolve<ITranslationSyncService>().UpdateTranslationsAsync(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1)));
-            Assert.True((await container.Resolve<IDataSyncRepository>().GetDataSyncMetadataAsync()).LastTranslationSynchronization > lastSynchronization);
+            Assert.True(await translationSyncService.UpdateTranslationsAsync(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1)));
+
+            // Without a last update (a corrupted repository) the data store's translations are loaded too.
+            await dataSyncRepository.UpdateDataSyncMetadataAsync(d => d.LastTranslationSynchronization = null);
+            Assert.True(await translationSyncService.UpdateTranslationsAsync(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1)));
+            Assert.Equal("New", await container.Resolve<ITranslationRepository>().GetTranslationAsync("BrirefenStatisticsDataStore", "New", "en"));
+            Assert.NotNull((await dataSyncRepository.GetDataSyncMetadataAsync()).LastTranslationSynchronization);
 
             // Icons come in the resolution the icon provider shows.
             Assert.True(await container.Resolve<IIconSyncService>().UpdateIconsAsync(DateTime.UtcNow, DateTime.UtcNow));
             Assert.Equal("<svg/>", Encoding.UTF8.GetString((await container.Resolve<IIconProvider>().GetAllDataStoreIconsAsync())["New"].Binary));
         }
 
-        // Telemetry (the Mobile part's) does nothing; the Services API packs one new data store icon in the resolution asked for.
+        // Telemetry (the Mobile part's) does nothing; the Services API gives one new translation of each application
+        // and packs one new data store icon in the resolution asked for.
         public class StandIn : DispatchProxy
         {
             protected override object Invoke(MethodInfo targetMethod, object[] args)
@@ -172,6 +181,13 @@ namespace Brirefen.Statistics.Tests
                 if (targetMethod.ReturnType == typeof(void))
                 {
                     return null;
+                }
+
+                if (targetMethod.ReturnType == typeof(Task<HttpRequestResult<IList<TranslationEntry>>>))
+                {
+                    var applicationId = targetMethod.Name.Contains("DataStore") ? "BrirefenStatisticsDataStore" : "BrirefenStatisticsApp";
+                    IList<TranslationEntry> translations = new[] { new TranslationEntry(applicationId, "New", "en", "New") };
+                    return Task.FromResult(new HttpRequestResult<IList<TranslationEntry>>(EHttpRequestState.Success, translations));
                 }
 
                 var resolution = args[1].ToString();
@@ -183,7 +199,7 @@ namespace Brirefen.Statistics.Tests
                 }
 
                 zip.Position = 0;
-                return Task.FromResult(new HttpRequestResult<Stream>(EHttpRequestState.Success, zip));
+                return Task.FromResult(new HttpRequestResult<System.IO.Stream>(EHttpRequestState.Success, zip));
             }
 
             private static void Write(ZipArchive archive, string name, string text)
