@@ -51,4 +51,30 @@ namespace Brirefen.Statistics.Tests
 
         public void Dispose() => Directory.Delete(Folder, true);
     }
+
+    /// <summary>A phone platform's Bootstrapper, as a host writes it: the platform services (this platform's folders and
+    /// language, the sign-in stand-in's MSAL parts, display density, PDF viewer, platform hook).</summary>
+    public sealed class TestBootstrapper : Mobile.Bootstrapper, IDisplayDensityProvider, Mobile.Interfaces.IPdfViewer, IPlatformService
+    {
+        private readonly TestPlatform platform;
+
+        public TestBootstrapper(TestPlatform platform) => this.platform = platform;
+
+        protected override void RegisterPlatformServices(Prism.Ioc.IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterInstance<IDatabaseDirectoryProvider>(platform);
+            containerRegistry.RegisterInstance<ILogDirectoryProvider>(platform);
+            containerRegistry.RegisterInstance<ILocalizer>(platform);
+            var signIn = new B2CSignIn();
+            containerRegistry.RegisterInstance<ICustomWebUi>(signIn);
+            containerRegistry.RegisterInstance<IMsalHttpClientFactory>(signIn);
+            containerRegistry.RegisterInstance<IDisplayDensityProvider>(this);
+            containerRegistry.RegisterInstance<Mobile.Interfaces.IPdfViewer>(this);
+            containerRegistry.RegisterInstance<IPlatformService>(this);
+        }
+
+        public double GetDisplayDensity() => 2;
+
+        public System.Threading.Tasks.Task<bool> ShowPdfAsync(string path) => System.Threading.Tasks.Task.FromResult(true);
+    }
 }
