@@ -6,6 +6,7 @@ using Brirefen.Statistics.Core.Contract.Services;
 using Brirefen.Statistics.Core.Contract.Settings;
 using Brirefen.Statistics.DataAccess.Contract;
 using Brirefen.Statistics.Mobile;
+using Brirefen.Statistics.Mobile.Controls;
 using Brirefen.Statistics.Mobile.NavigationParameter;
 using Brirefen.Statistics.Mobile.ViewModels;
 using Brirefen.Statistics.Mobile.ViewModels.Level1;
@@ -38,7 +39,7 @@ namespace Brirefen.Statistics.Tests
         }
 
         // The page shown (in the Navigation page) is the route's, built from its XAML, with its view model bound and
-        // loaded; its lists' cells are built from their templates for their items.
+        // loaded; its item layouts show a view for each item, its lists' cells are built from their templates for their items.
         private static async Task<ViewModelBase> ShownAsync(App app, IContainerRegistration route)
         {
             var page = Assert.IsType<CustomNavigationPage>(app.MainPage).CurrentPage;
@@ -53,6 +54,12 @@ namespace Brirefen.Statistics.Tests
             Assert.True(viewModel.IsLoaded, route.Name + " has not loaded");
             var views = Tree(page).ToList();
             Assert.True(views.Count > 3, route.Name + " shows nothing");
+            foreach (var layout in views.OfType<Layout<View>>())
+            {
+                var items = (layout as TileGrid)?.ItemsSource ?? (layout as StackedGrid)?.ItemsSource ?? (layout as StackedList)?.ItemsSource;
+                Assert.True(items == null || items.Cast<object>().Count() == layout.Children.Count, route.Name + ": a view for each item");
+            }
+
             foreach (var list in views.OfType<ListView>())
             {
                 foreach (var item in list.ItemsSource)

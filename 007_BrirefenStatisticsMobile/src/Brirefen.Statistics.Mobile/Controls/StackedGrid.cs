@@ -1,17 +1,14 @@
 using System.Collections;
-using System.Collections.Specialized;
 using Xamarin.Forms;
 
 namespace Brirefen.Statistics.Mobile.Controls
 {
     /// <summary>A grid with a column of equal width for each item of ItemsSource, made from ItemTemplate.</summary>
-    public class StackedGrid : Grid
+    public class StackedGrid : Grid, IItemsLayout
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(
-            nameof(ItemsSource), typeof(IEnumerable), typeof(StackedGrid), null, propertyChanged: OnItemsSourceChanged);
+        public static readonly BindableProperty ItemsSourceProperty = ItemTemplates.ItemsSourceProperty(typeof(StackedGrid));
 
-        public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(
-            nameof(ItemTemplate), typeof(DataTemplate), typeof(StackedGrid), null, propertyChanged: (bindable, oldValue, newValue) => ((StackedGrid)bindable).CreateItems());
+        public static readonly BindableProperty ItemTemplateProperty = ItemTemplates.ItemTemplateProperty(typeof(StackedGrid));
 
         public IEnumerable ItemsSource
         {
@@ -25,20 +22,11 @@ namespace Brirefen.Statistics.Mobile.Controls
             set => SetValue(ItemTemplateProperty, value);
         }
 
-        private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
-        {
-            var grid = (StackedGrid)bindable;
-            ItemTemplates.Observe(oldValue, newValue, grid.OnItemsChanged);
-            grid.CreateItems();
-        }
-
-        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => CreateItems();
-
-        private void CreateItems()
+        void IItemsLayout.CreateItems()
         {
             Children.Clear();
             ColumnDefinitions.Clear();
-            foreach (var view in ItemTemplates.CreateViews(ItemsSource, ItemTemplate, this))
+            foreach (var view in ItemTemplates.CreateViews(this))
             {
                 ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
                 Children.Add(view, ColumnDefinitions.Count - 1, 0);

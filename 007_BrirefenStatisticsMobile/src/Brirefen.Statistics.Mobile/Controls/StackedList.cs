@@ -1,17 +1,14 @@
 using System.Collections;
-using System.Collections.Specialized;
 using Xamarin.Forms;
 
 namespace Brirefen.Statistics.Mobile.Controls
 {
     /// <summary>The items of ItemsSource one below the other, each made from ItemTemplate (a DataTemplateSelector picks per item).</summary>
-    public class StackedList : StackLayout
+    public class StackedList : StackLayout, IItemsLayout
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(
-            nameof(ItemsSource), typeof(IEnumerable), typeof(StackedList), null, propertyChanged: OnItemsSourceChanged);
+        public static readonly BindableProperty ItemsSourceProperty = ItemTemplates.ItemsSourceProperty(typeof(StackedList));
 
-        public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(
-            nameof(ItemTemplate), typeof(DataTemplate), typeof(StackedList), null, propertyChanged: (bindable, oldValue, newValue) => ((StackedList)bindable).CreateItems());
+        public static readonly BindableProperty ItemTemplateProperty = ItemTemplates.ItemTemplateProperty(typeof(StackedList));
 
         public IEnumerable ItemsSource
         {
@@ -25,19 +22,10 @@ namespace Brirefen.Statistics.Mobile.Controls
             set => SetValue(ItemTemplateProperty, value);
         }
 
-        private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
-        {
-            var list = (StackedList)bindable;
-            ItemTemplates.Observe(oldValue, newValue, list.OnItemsChanged);
-            list.CreateItems();
-        }
-
-        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => CreateItems();
-
-        private void CreateItems()
+        void IItemsLayout.CreateItems()
         {
             Children.Clear();
-            foreach (var view in ItemTemplates.CreateViews(ItemsSource, ItemTemplate, this))
+            foreach (var view in ItemTemplates.CreateViews(this))
             {
                 Children.Add(view);
             }

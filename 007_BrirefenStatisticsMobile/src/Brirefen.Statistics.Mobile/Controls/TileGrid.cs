@@ -1,20 +1,17 @@
 using System.Collections;
-using System.Collections.Specialized;
 using Xamarin.Forms;
 
 namespace Brirefen.Statistics.Mobile.Controls
 {
     /// <summary>Tiles made from ItemTemplate for the items of ItemsSource, ItemsPerRow in each row.</summary>
-    public class TileGrid : Grid
+    public class TileGrid : Grid, IItemsLayout
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(
-            nameof(ItemsSource), typeof(IEnumerable), typeof(TileGrid), null, propertyChanged: OnItemsSourceChanged);
+        public static readonly BindableProperty ItemsSourceProperty = ItemTemplates.ItemsSourceProperty(typeof(TileGrid));
 
-        public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(
-            nameof(ItemTemplate), typeof(DataTemplate), typeof(TileGrid), null, propertyChanged: OnLayoutChanged);
+        public static readonly BindableProperty ItemTemplateProperty = ItemTemplates.ItemTemplateProperty(typeof(TileGrid));
 
         public static readonly BindableProperty ItemsPerRowProperty = BindableProperty.Create(
-            nameof(ItemsPerRow), typeof(int), typeof(TileGrid), 3, validateValue: (bindable, value) => (int)value > 0, propertyChanged: OnLayoutChanged);
+            nameof(ItemsPerRow), typeof(int), typeof(TileGrid), 3, propertyChanged: ItemTemplates.OnLayoutChanged);
 
         public IEnumerable ItemsSource
         {
@@ -34,18 +31,7 @@ namespace Brirefen.Statistics.Mobile.Controls
             set => SetValue(ItemsPerRowProperty, value);
         }
 
-        private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
-        {
-            var grid = (TileGrid)bindable;
-            ItemTemplates.Observe(oldValue, newValue, grid.OnItemsChanged);
-            grid.CreateTiles();
-        }
-
-        private static void OnLayoutChanged(BindableObject bindable, object oldValue, object newValue) => ((TileGrid)bindable).CreateTiles();
-
-        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => CreateTiles();
-
-        private void CreateTiles()
+        void IItemsLayout.CreateItems()
         {
             Children.Clear();
             RowDefinitions.Clear();
@@ -56,7 +42,7 @@ namespace Brirefen.Statistics.Mobile.Controls
             }
 
             var index = 0;
-            foreach (var view in ItemTemplates.CreateViews(ItemsSource, ItemTemplate, this))
+            foreach (var view in ItemTemplates.CreateViews(this))
             {
                 if (index % ItemsPerRow == 0)
                 {
