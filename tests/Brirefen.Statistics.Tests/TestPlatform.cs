@@ -18,7 +18,7 @@ namespace Brirefen.Statistics.Tests
     /// The platform's part, as a host does it: the app's modules, then the platform services (folders on a temp
     /// folder, the device language, MSAL's web UI and HTTP from the sign-in stand-in).
     /// </summary>
-    public sealed class TestPlatform : IDatabaseDirectoryProvider, ILogDirectoryProvider, ILocalizer, IDisposable
+    public sealed class TestPlatform : IDatabaseDirectoryProvider, ILogDirectoryProvider, ILocalizer
     {
         public string Folder { get; } = Directory.CreateTempSubdirectory().FullName;
 
@@ -49,6 +49,7 @@ namespace Brirefen.Statistics.Tests
 
         public CultureInfo GetCurrentCulture() => CultureInfo.GetCultureInfo("en");
 
+        // Not IDisposable: Unity disposes an instance whose registration a test replaces, which would delete the folder.
         public void Dispose() => Directory.Delete(Folder, true);
     }
 }
