@@ -36,6 +36,7 @@ namespace Brirefen.Statistics.Core
             container.RegisterSingleton<IDeveloperService, DeveloperService>();
             container.RegisterSingleton<IDataAccessExceptionLogger, Utils.DataAccessExceptionLogger>();
             container.RegisterSingleton<IInitializer, Configuration.Initializer>();
+            container.RegisterSingleton<IExceptionHandler, ExceptionHandling.ExceptionHandler>();
 
             container.RegisterSingleton<AppConfigurationService>();
             container.RegisterSingleton<IAppConfigurationService, AppConfigurationService>();
@@ -126,6 +127,8 @@ namespace Brirefen.Statistics.Core
             {
                 var currentContainer = container.GetContainer();
                 cfg.ConstructServicesUsing(type => currentContainer.Resolve(type));
+                // No mapping from methods: AutoMapper 10 fails on the generic LINQ methods of .NET 7 and later.
+                cfg.ShouldMapMethod = method => false;
 
                 foreach (var profile in currentContainer.ResolveAll<Profile>())
                     cfg.AddProfile(profile);
