@@ -117,7 +117,7 @@ namespace Brirefen.Statistics.Mobile.ExceptionHandling
 
     private void SetInstrumentationKey(string instrumentationKey)
     {
-      this.telemetryClient.InstrumentationKey = instrumentationKey;
+      this.telemetryClient.InstrumentationKey = instrumentationKey ?? string.Empty;
     }
 
     private void SetUserSessionInfo(string userId, string userName)
