@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using Brirefen.Statistics.Core;
 using Brirefen.Statistics.Core.Contract;
 using Brirefen.Statistics.Core.Contract.Chart;
 using Brirefen.Statistics.Core.Contract.Configuration;
@@ -40,7 +39,6 @@ namespace Brirefen.Statistics.Tests
         private async Task<UnityContainerExtension> StartAsync(IServicesWebService servicesWebService = null)
         {
             var container = platform.Start();
-            new CoreModule().RegisterServices(container);
             container.RegisterInstance<IDisplayDensityProvider>(this);
             container.RegisterInstance(DispatchProxy.Create<IMetrics, StandIn>());
             if (servicesWebService != null)
