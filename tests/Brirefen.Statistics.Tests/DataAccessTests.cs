@@ -66,7 +66,7 @@ namespace Brirefen.Statistics.Tests
 
             Assert.Equal(new[] { "S1", "S4" }, found.Select(s => s.StatisticHeader.Identification).OrderBy(s => s));
             var file = File.ReadAllText(Path.Combine(directory, "Statistic.0.json"));
-            Assert.DoesNotContain("S1", file);
+            Assert.DoesNotContain("statisticHeader", file);
             Assert.ThrowsAny<JsonException>(() => JsonConvert.DeserializeObject<List<Statistic>>(file));
             Assert.Contains("Ring", File.ReadAllText(Path.Combine(directory, "MaterialStateGrouping.0.json")));
             Assert.False(Directory.Exists(oldBackup));
