@@ -20,6 +20,13 @@ using Xunit;
 
 namespace Brirefen.Statistics.Tests
 {
+    // An app is a static singleton (Application.Current, the view model locator): no other test may start one meanwhile.
+    [CollectionDefinition(nameof(AppStarts), DisableParallelization = true)]
+    public class AppStarts
+    {
+    }
+
+    [Collection(nameof(AppStarts))]
     public class MobileViewsTests : IDisposable
     {
         private readonly TestPlatform platform = new TestPlatform();
