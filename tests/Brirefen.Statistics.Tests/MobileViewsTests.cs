@@ -61,10 +61,9 @@ namespace Brirefen.Statistics.Tests
             Assert.True(viewModel.IsLoaded, route.Name + " has not loaded");
             var views = Tree(page).ToList();
             Assert.True(views.Count > 3, route.Name + " shows nothing");
-            foreach (var layout in views.OfType<Layout<View>>())
+            foreach (var layout in views.OfType<ItemsGrid>().Where(l => l.ItemsSource != null))
             {
-                var items = (layout as TileGrid)?.ItemsSource ?? (layout as StackedGrid)?.ItemsSource ?? (layout as StackedList)?.ItemsSource;
-                Assert.True(items == null || items.Cast<object>().Count() == layout.Children.Count, route.Name + ": a view for each item");
+                Assert.True(layout.ItemsSource.Cast<object>().Count() == layout.Children.Count, route.Name + ": a view for each item");
             }
 
             foreach (var list in views.OfType<ListView>())
