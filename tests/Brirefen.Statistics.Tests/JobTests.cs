@@ -1,0 +1,28 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Brirefen.Statistics.Mobile.ViewModels;
+using Brirefen.Statistics.Mobile.Views;
+using Xunit;
+
+namespace Brirefen.Statistics.Tests
+{
+    [Collection(nameof(AppStarts))]
+    public class JobTests
+    {
+        // Job 1 and 2: the start seeds the data and shows the licence agreement; accepted, the app goes on to Login,
+        // and starts there next time.
+        [Fact]
+        public async Task StartShowsTheLicenceAgreementAndAcceptingItLeadsToLogin()
+        {
+            var run = JobRun.Start();
+            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
+            Assert.False(licence.IsAccepted);
+            Assert.Contains("LicenseAgreement", licence.LicenseAgreement.StartFile);
+
+            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
+            await run.ShownAsync<LoginPage, LoginPageViewModel>();
+
+            await JobRun.Start(run).ShownAsync<LoginPage, LoginPageViewModel>();
+        }
+    }
+}
