@@ -34,7 +34,7 @@ namespace Brirefen.Statistics.Tests
         public void Dispose() => platform.Dispose();
 
         // The views below an element: layouts' children, contents, a cell's view.
-        private static IEnumerable<Element> Tree(Element element)
+        internal static IEnumerable<Element> Tree(Element element)
         {
             var children = element is Layout<View> layout ? layout.Children.Cast<Element>()
                 : element is ContentView contentView ? new[] { contentView.Content }

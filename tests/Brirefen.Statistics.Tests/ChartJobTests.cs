@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Brirefen.Statistics.Core.Contract.Services;
+using Brirefen.Statistics.Mobile.Controls;
+using Brirefen.Statistics.Mobile.Domain;
+using Brirefen.Statistics.Mobile.ViewModels;
+using Brirefen.Statistics.Mobile.ViewModels.Level1;
+using Brirefen.Statistics.Mobile.ViewModels.Level2;
+using Brirefen.Statistics.Mobile.Views;
+using Brirefen.Statistics.Mobile.Views.Level1;
+using Brirefen.Statistics.Mobile.Views.Level2;
+using SkiaSharp;
+using SkiaSharp.Views.Forms;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Brirefen.Statistics.Tests
+{
+    [Collection(nameof(AppStarts))]
+    public class ChartJobTests
+    {
+        // Licence → Login → sign in → Loading → Level 1, through the app's own commands.
+        private static async Task<(JobRun Run, Level1FilterOverviewPageViewModel Level1)> Level1Async()
+        {
+            var run = JobRun.Start();
+            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
+            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
+            var login = await run.ShownAsync<LoginPage, LoginPageViewModel>();
+            await login.LoginCommand.ExecuteAsync();
+            return (run, await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>());
+        }
+
+        // A Level 1 tile → Level 2 → show results.
+        private static async Task<TViewModel> ResultsAsync<TPage, TViewModel>(JobRun run, Level1FilterOverviewPageViewModel level1, string tile)
+            where TPage : Page where TViewModel : ViewModelBase
+        {
+            await level1.FilterItems.First(t => tile == null || t.Text == tile).SelectedCommand.ExecuteAsync();
+            var level2 = await run.ShownAsync<Level2FilterOverviewPage, Level2FilterOverviewPageViewModel>();
+            await level2.NavigationItems.Single(n => n.Type == EActionType.ShowResult).SelectedCommand.ExecuteAsync();
+            return await run.ShownAsync<TPage, TViewModel>();
+        }
+
+        private static Page Shown(JobRun run) => ((NavigationPage)run.App.MainPage).CurrentPage;
+
+        private static async Task UntilAsync(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
+            {
+                await Task.Delay(50);
+            }
+
+            Assert.True(condition());
+        }
+
+        // The shown page's chart canvas has drawn a chart of that kind: many pixels other than the background's.
+        private static SKCanvasView AssertDrawn(JobRun run, string kind)
+        {
+            var canvas = MobileViewsTests.Tree(Shown(run)).OfType<SKCanvasView>().Single();
+            Assert.Equal(kind, ((ChartViewModel)canvas.BindingContext).ChartData.Chart.GetType().Name);
+            using (var bitmap = SKBitmap.FromImage(canvas.LastImage))
+            {
+                var background = bitmap.GetPixel(0, 0);
+                Assert.True(bitmap.Pixels.Count(p => p != background) > 5000, kind + " not drawn");
+            }
+
+            return canvas;
+        }
+
+        private static void AssertPdf(JobRun run, int shown)
+        {
+            Assert.Equal(shown, run.Platform.ShownPdfs.Count);
+            var pdf = File.ReadAllText(run.Platform.ShownPdfs.Last(), Encoding.Latin1);
+            Assert.StartsWith("%PDF", pdf);
+            Assert.True(Regex.Matches(pdf, @"/Type\s*/Page\b").Count > 0, "no pages");
+        }
+
+        // Job 8: the chart page draws the matching statistics (all four kinds of chart), swipes to the next chart,
+        // toggles its vertical unit and the tables, and narrows by characteristic and product through the selector pages.
+        [Fact]
+        public async Task ChartPageDrawsTheMatchingChartsTablesUnitsAndFilters()
+        {
+            var (run, level1) = await Level1Async();
+            var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
+            Assert.Equal(new[] { "YRN-001", "YRN-002" }, page.Charts.Select(c => c.StatisticIdentifier));
+            AssertDrawn(run, "MultilineChart");
+
+            MobileViewsTests.Tree(Shown(run)).OfType<Carousel>().Single().ScrollRightCommand.Execute(null);
+            var tenacity = page.Charts[1];
+            await UntilAsync(() => page.SelectedChart == tenacity && tenacity.IsActive);
+            var image = AssertDrawn(run, "MultilineChart").LastImage;
+            var unit = tenacity.VerticalChartUnit;
+            await tenacity.ToggleVerticalAxisUnitCommand.ExecuteAsync();
+            Assert.NotEqual(unit, tenacity.VerticalChartUnit);
+            Assert.NotSame(image, AssertDrawn(run, "MultilineChart").LastImage);
+
+            await page.ToggleChartToTableCommand.ExecuteAsync();
+            Assert.All(page.Charts, c => Assert.False(c.ShowChart));
+            Assert.NotEmpty(MobileViewsTests.Tree(Shown(run)).OfType<ChartTableView>());
+            Assert.NotEmpty(tenacity.ChartTables);
+            await page.ToggleChartToTableCommand.ExecuteAsync();
+
+            await page.Filter.NavigateToCharacteristicSelectorCommand.ExecuteAsync();
+            var characteristics = await run.ShownAsync<GenericListMultiSelectorPage, GenericListMultiSelectorPageViewModel>();
+            characteristics.SelectedItem = characteristics.Items.Single(i => i.Name == "Tenacity");
+            await characteristics.SelectedItemChangedCommand.ExecuteAsync();
+            await characteristics.ApplyCommand.ExecuteAsync();
+            page = await run.ShownAsync<ChartPage, ChartPageViewModel>();
+            Assert.Equal(new[] { "YRN-002" }, page.Charts.Select(c => c.StatisticIdentifier));
+
+            await page.Filter.NavigateToBrirefenProductSelectorCommand.ExecuteAsync();
+            var products = await run.ShownAsync<GenericListSelectorPage, GenericListSelectorPageViewModel>();
+            products.SelectedItem = products.Items.Single(i => (string)i.Dto == "EvennessTester");
+            await products.SelectedItemChangedCommand.ExecuteAsync();
+            page = await run.ShownAsync<ChartPage, ChartPageViewModel>();
+            Assert.Equal(new[] { "YRN-001" }, page.Charts.Select(c => c.StatisticIdentifier));
+
+            await page.NavigationItems.Single(n => n.Type == EActionType.NewQuery).SelectedCommand.ExecuteAsync();
+            level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+            await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Sliver");
+            AssertDrawn(run, "MultiCandlestickChart");
+
+            await ((ChartPageViewModel)Shown(run).BindingContext).SetViewModeProcessingCommand.ExecuteAsync();
+            level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+            await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, null);
+            AssertDrawn(run, "MultiPolylineChart");
+        }
+
+        // Job 9: a chart opens in the pop-up; a finger moved over it shows the slider's intersection points; close
+        // goes back to the chart page.
+        [Fact]
+        public async Task ChartPopUpShowsSliderDataAndClosesBack()
+        {
+            var (run, level1) = await Level1Async();
+            var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
+            await page.SelectedChart.ShowPopUpCommand.ExecuteAsync();
+            var popUp = await run.ShownAsync<ChartPopUpPage, ChartPopUpPageViewModel>();
+            Assert.Equal("YRN-001", popUp.Chart.StatisticIdentifier);
+            var canvas = AssertDrawn(run, "MultilineChart");
+            bool PointsShown() => MobileViewsTests.Tree(Shown(run)).OfType<Entry>().Any(e => ((View)e.Parent).IsVisible && e.Parent.BindingContext != null);
+            Assert.False(PointsShown());
+
+            var middle = new SKPoint(canvas.CanvasSize.Width / 2, canvas.CanvasSize.Height / 2);
+            canvas.SendTouch(new SKTouchEventArgs(SKTouchAction.Pressed, middle));
+            canvas.SendTouch(new SKTouchEventArgs(SKTouchAction.Moved, middle));
+            Assert.True(PointsShown());
+
+            await popUp.CloseCommand.ExecuteAsync();
+            await run.ShownAsync<ChartPage, ChartPageViewModel>();
+        }
+
+        // Job 10 (and the interactive table's report, job 11): a count out of its range is flagged; a count and a USP
+        // give every characteristic's value, an own value gives its USP; units of a characteristic and of the count
+        // change (the count converted); the report is shown as a PDF; a characteristic opens its chart.
+        [Fact]
+        public async Task InteractiveTableCalculatesUspsChangesUnitsPrintsAndOpensCharts()
+        {
+            var (run, level1) = await Level1Async();
+            await level1.SetViewModeInteractiveTableCommand.ExecuteAsync();
+            level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+            var page = await ResultsAsync<InteractiveTablePage, InteractiveTablePageViewModel>(run, level1, "Yarn");
+            var table = page.InteractiveTableData;
+            var cvm = table.Groups[0].Characteristics.Single();
+            var tenacity = table.Groups[1].Characteristics.Single();
+
+            // Each entry is calculated before the next is typed (the table takes no entry while it calculates).
+            var service = run.Resolve<IInteractiveTableService>();
+            async Task EnterAsync(Action entry)
+            {
+                entry();
+                await Task.Delay(300);
+                await UntilAsync(() => !service.IsCalculating);
+            }
+
+            await EnterAsync(() => table.Count = 5);
+            Assert.False(table.IsCountRangeValid);
+            await EnterAsync(() => table.Count = 30);
+            await EnterAsync(() => table.Usp = 50);
+            Assert.True(table.IsCountRangeValid && table.IsUspRangeValid && cvm.Value != null && tenacity.Value != null);
+            await EnterAsync(() => cvm.Value = cvm.Value + 0.5);
+            Assert.True(cvm.Usp.Value > 50);
+            Assert.Equal(50, tenacity.Usp.Value);
+
+            var unit = tenacity.Unit;
+            await tenacity.ToggleUnitCommand.ExecuteAsync();
+            Assert.NotEqual(unit, tenacity.Unit);
+            await table.ChangeUnitCommand.ExecuteAsync();
+            var units = await run.ShownAsync<GenericListSelectorPage, GenericListSelectorPageViewModel>();
+            units.SelectedItem = units.Items.Single(i => (string)i.Dto == "Nm");
+            await units.SelectedItemChangedCommand.ExecuteAsync();
+            await run.ShownAsync<InteractiveTablePage, InteractiveTablePageViewModel>();
+            Assert.Equal("Nm", table.Unit.OriginalText);
+            Assert.Equal(50.8, table.Data.Count.Value, 1);
+
+            await page.ShowReportCommand.ExecuteAsync();
+            AssertPdf(run, 1);
+
+            await cvm.NavigateToChartCommand.ExecuteAsync();
+            var popUp = await run.ShownAsync<ChartPopUpPage, ChartPopUpPageViewModel>();
+            Assert.Equal("YRN-001", popUp.Chart.StatisticIdentifier);
+        }
+
+        // Job 11: the chart page's report, of its charts and of its tables, is shown by the PDF viewer.
+        [Fact]
+        public async Task ChartReportsOfChartsAndTablesAreShownAsPdfs()
+        {
+            var (run, level1) = await Level1Async();
+            var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Fiber");
+            await page.ShowReportCommand.ExecuteAsync();
+            AssertPdf(run, 1);
+            await page.ToggleChartToTableCommand.ExecuteAsync();
+            await page.ShowReportCommand.ExecuteAsync();
+            AssertPdf(run, 2);
+        }
+    }
+}
