@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Brirefen.Statistics.Core.Contract;
 using Brirefen.Statistics.Core.Contract.Configuration;
@@ -27,11 +29,28 @@ using Xunit;
 
 namespace Brirefen.Statistics.Tests
 {
+    // The app is one per process (Application.Current, Prism's view model factory): tests that start it run one at a time.
+    [Collection(nameof(App))]
     public class MobileLogicTests : IDisposable
     {
         private readonly TestPlatform platform = new TestPlatform();
 
-        public void Dispose() => platform.Dispose();
+        // The pages' last log lines may still be written into the folder as a test ends.
+        public void Dispose()
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    platform.Dispose();
+                    return;
+                }
+                catch (IOException) when (attempt < 20)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
 
         // The platform's services, as a phone platform's Bootstrapper registers them.
         private sealed class TestBootstrapper : Bootstrapper, IDisplayDensityProvider, IPdfViewer, IPlatformService
