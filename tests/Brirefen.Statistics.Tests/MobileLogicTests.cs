@@ -6,22 +6,13 @@ using System.Threading.Tasks;
 using Brirefen.Statistics.Core.Contract;
 using Brirefen.Statistics.Core.Contract.Configuration;
 using Brirefen.Statistics.Core.Contract.Domain;
-using Brirefen.Statistics.Core.Contract.Providers;
-using Brirefen.Statistics.Core.Contract.Required;
 using Brirefen.Statistics.Core.Contract.Services;
-using Brirefen.Statistics.DataAccess.Contract.Required;
-using Brirefen.Statistics.Logging.Contract.Required;
 using Brirefen.Statistics.Mobile;
 using Brirefen.Statistics.Mobile.Domain;
-using Brirefen.Statistics.Mobile.Interfaces;
 using Brirefen.Statistics.Mobile.ViewModels;
 using Brirefen.Statistics.Mobile.ViewModels.InteractiveTable;
 using Brirefen.Statistics.Mobile.ViewModels.Level1;
 using Brirefen.Statistics.Mobile.ViewModels.Level2;
-using Brirefen.Statistics.Stubs.SignIn;
-using Microsoft.Identity.Client;
-using Microsoft.Identity.Client.Extensibility;
-using Prism.Ioc;
 using Prism.Navigation;
 using SkiaSharp;
 using Xamarin.Forms;
@@ -29,8 +20,7 @@ using Xunit;
 
 namespace Brirefen.Statistics.Tests
 {
-    // The app is one per process (Application.Current, Prism's view model factory): tests that start it run one at a time.
-    [Collection(nameof(App))]
+    [Collection(nameof(AppStarts))]
     public class MobileLogicTests : IDisposable
     {
         private readonly TestPlatform platform = new TestPlatform();
@@ -52,31 +42,6 @@ namespace Brirefen.Statistics.Tests
             }
         }
 
-        // The platform's services, as a phone platform's Bootstrapper registers them.
-        private sealed class TestBootstrapper : Bootstrapper, IDisplayDensityProvider, IPdfViewer, IPlatformService
-        {
-            private readonly TestPlatform platform;
-
-            public TestBootstrapper(TestPlatform platform) => this.platform = platform;
-
-            protected override void RegisterPlatformServices(IContainerRegistry containerRegistry)
-            {
-                containerRegistry.RegisterInstance<IDatabaseDirectoryProvider>(platform);
-                containerRegistry.RegisterInstance<ILogDirectoryProvider>(platform);
-                containerRegistry.RegisterInstance<ILocalizer>(platform);
-                var signIn = new B2CSignIn();
-                containerRegistry.RegisterInstance<ICustomWebUi>(signIn);
-                containerRegistry.RegisterInstance<IMsalHttpClientFactory>(signIn);
-                containerRegistry.RegisterInstance<IDisplayDensityProvider>(this);
-                containerRegistry.RegisterInstance<IPdfViewer>(this);
-                containerRegistry.RegisterInstance<IPlatformService>(this);
-            }
-
-            public double GetDisplayDensity() => 2;
-
-            public Task<bool> ShowPdfAsync(string path) => Task.FromResult(true);
-        }
-
         // The view model of the page shown, once it has loaded.
         private static async Task<T> ShownAsync<T>(App app) where T : ViewModelBase
         {
@@ -93,8 +58,8 @@ namespace Brirefen.Statistics.Tests
             throw new TimeoutException(typeof(T).Name + " is not shown");
         }
 
-        // The app starts (seed, licence page); the sign-in and the Loading page's repositories; level 1 in the view mode
-        // chosen, "Yarn" chosen there: level 2.
+        // The app starts (seed, licence page); the sign-in and the Loading page's repositories; level 1, "Yarn" chosen
+        // there: level 2.
         private async Task<(App App, Level2FilterOverviewPageViewModel Level2)> StartAtLevel2Async()
         {
             var app = new App(new TestBootstrapper(platform));
