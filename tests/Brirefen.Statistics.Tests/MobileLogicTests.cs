@@ -25,22 +25,7 @@ namespace Brirefen.Statistics.Tests
     {
         private readonly TestPlatform platform = new TestPlatform();
 
-        // The pages' last log lines may still be written into the folder as a test ends.
-        public void Dispose()
-        {
-            for (var attempt = 1; ; attempt++)
-            {
-                try
-                {
-                    platform.Dispose();
-                    return;
-                }
-                catch (IOException) when (attempt < 20)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-        }
+        public void Dispose() => platform.Dispose();
 
         // The view model of the page shown, once it has loaded.
         private static async Task<T> ShownAsync<T>(App app) where T : ViewModelBase

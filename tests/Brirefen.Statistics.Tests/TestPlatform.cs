@@ -50,7 +50,22 @@ namespace Brirefen.Statistics.Tests
         public CultureInfo GetCurrentCulture() => CultureInfo.GetCultureInfo("en");
 
         // Not IDisposable: Unity disposes an instance whose registration a test replaces, which would delete the folder.
-        public void Dispose() => Directory.Delete(Folder, true);
+        // The pages' last log lines may still be written into the folder as a test ends.
+        public void Dispose()
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    Directory.Delete(Folder, true);
+                    return;
+                }
+                catch (IOException) when (attempt < 20)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+        }
     }
 
     /// <summary>A phone platform's Bootstrapper, as a host writes it: the platform services (this platform's folders and
