@@ -23,17 +23,6 @@ namespace Brirefen.Statistics.Tests
     [Collection(nameof(AppStarts))]
     public class ChartJobTests
     {
-        // Licence → Login → sign in → Loading → Level 1, through the app's own commands.
-        private static async Task<(JobRun Run, Level1FilterOverviewPageViewModel Level1)> Level1Async()
-        {
-            var run = JobRun.Start();
-            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
-            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
-            var login = await run.ShownAsync<LoginPage, LoginPageViewModel>();
-            await login.LoginCommand.ExecuteAsync();
-            return (run, await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>());
-        }
-
         // A Level 1 tile → Level 2 → show results.
         private static async Task<TViewModel> ResultsAsync<TPage, TViewModel>(JobRun run, Level1FilterOverviewPageViewModel level1, string tile)
             where TPage : Page where TViewModel : ViewModelBase
@@ -83,7 +72,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task ChartPageDrawsTheMatchingChartsTablesUnitsAndFilters()
         {
-            var (run, level1) = await Level1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             Assert.Equal(new[] { "YRN-001", "YRN-002" }, page.Charts.Select(c => c.StatisticIdentifier));
             AssertDrawn(run, "MultilineChart");
@@ -134,7 +123,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task ChartPopUpShowsSliderDataAndClosesBack()
         {
-            var (run, level1) = await Level1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             await page.SelectedChart.ShowPopUpCommand.ExecuteAsync();
             var popUp = await run.ShownAsync<ChartPopUpPage, ChartPopUpPageViewModel>();
@@ -158,7 +147,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task InteractiveTableCalculatesUspsChangesUnitsPrintsAndOpensCharts()
         {
-            var (run, level1) = await Level1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(false);
             await level1.SetViewModeInteractiveTableCommand.ExecuteAsync();
             level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
             var page = await ResultsAsync<InteractiveTablePage, InteractiveTablePageViewModel>(run, level1, "Yarn");
@@ -207,7 +196,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task ChartReportsOfChartsAndTablesAreShownAsPdfs()
         {
-            var (run, level1) = await Level1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Fiber");
             await page.ShowReportCommand.ExecuteAsync();
             AssertPdf(run, 1);

@@ -20,18 +20,6 @@ namespace Brirefen.Statistics.Tests
     {
         // Licence accepted, signed in through the Login page's command, Loading syncs (the update question answered
         // "download"): level 1.
-        private static async Task<(JobRun Run, Level1FilterOverviewPageViewModel Level1)> StartAtLevel1Async()
-        {
-            UserDialogs.Answers.Clear();
-            var run = JobRun.Start();
-            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
-            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
-            var login = await run.ShownAsync<LoginPage, LoginPageViewModel>();
-            UserDialogs.Answers.Enqueue(true);
-            await login.LoginCommand.ExecuteAsync();
-            return (run, await Level1Async(run));
-        }
-
         private static Task<Level1FilterOverviewPageViewModel> Level1Async(JobRun run) => run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
 
         private static async Task<Level2FilterOverviewPageViewModel> Level2Async(JobRun run, Level1FilterOverviewPageViewModel level1, string tile)
@@ -57,7 +45,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task SignInLoadsTheServersLaterEditionAndShowsLevel1()
         {
-            var (run, level1) = await StartAtLevel1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(true);
             var headers = (await run.Resolve<IStatisticsRepository>().GetAllStatisticHeadersAsync()).ToDictionary(h => h.Identification);
             Assert.Contains("ROV-001", headers.Keys);
             Assert.Equal(new DateTime(2024, 6, 3), headers["YRN-001"].LastUpdateUtc.Value.Date);
@@ -69,7 +57,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task ChoosingTheViewModeShowsLevel1InThatMode()
         {
-            var (run, level1) = await StartAtLevel1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(true);
             await (await Level2Async(run, level1, "Yarn")).NavigateBackCommand.ExecuteAsync();
             level1 = await Level1Async(run);
             Assert.Equal(new[] { "Yarn" }, level1.FilterItems.Where(c => c.IsSelected).Select(c => c.Key));
@@ -94,7 +82,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task Level1TileLeadsToLevel2OfItsStatistics()
         {
-            var (run, level1) = await StartAtLevel1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Roving");
             Assert.Equal("Roving", level2.Title);
             await ShowsAsync(level2, "Show 1 charts");
@@ -111,7 +99,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task Level2FiltersNarrowTheMatchingStatisticsAndShowResultsShowsThem()
         {
-            var (run, level1) = await StartAtLevel1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Yarn");
             await ShowsAsync(level2, "Show 3 charts");
             var controls = level2.FilterControlViewModels.OfType<FilterSelectionControlViewModel>().ToDictionary(c => c.FilterType);
@@ -151,7 +139,7 @@ namespace Brirefen.Statistics.Tests
         [Fact]
         public async Task FilterProfilesAreSavedListedRenamedLoadedAndDeleted()
         {
-            var (run, level1) = await StartAtLevel1Async();
+            var (run, level1) = await JobRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Yarn");
             await level2.FilterControlViewModels.OfType<YarnApplicationControlViewModel>().Single().FilterValueItems.Single(c => c.Key == "Weaving").SelectedCommand.ExecuteAsync();
             await ShowsAsync(level2, "Show 1 charts");

@@ -7,9 +7,13 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
 using Brirefen.Statistics.Host;
 using Brirefen.Statistics.Mobile;
 using Brirefen.Statistics.Mobile.ViewModels;
+using Brirefen.Statistics.Mobile.ViewModels.Level1;
+using Brirefen.Statistics.Mobile.Views;
+using Brirefen.Statistics.Mobile.Views.Level1;
 using Prism.Ioc;
 using Xamarin.Forms;
 using Xunit;
@@ -41,6 +45,20 @@ namespace Brirefen.Statistics.Tests
         /// <summary>Starts the app on a fresh data folder, or again on the folder of an earlier run.</summary>
         public static JobRun Start(JobRun earlier = null) =>
             new JobRun(earlier?.Folder ?? Directory.CreateTempSubdirectory().FullName);
+
+        /// <summary>Starts the app on a fresh folder and goes licence → Login → sign in → Loading → Level 1 through the
+        /// app's own commands; the question on Loading whether to download the newer statistics gets the answer given.</summary>
+        public static async Task<(JobRun Run, Level1FilterOverviewPageViewModel Level1)> StartAtLevel1Async(bool updateStatistics)
+        {
+            UserDialogs.Answers.Clear();
+            var run = Start();
+            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
+            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
+            var login = await run.ShownAsync<LoginPage, LoginPageViewModel>();
+            UserDialogs.Answers.Enqueue(updateStatistics);
+            await login.LoginCommand.ExecuteAsync();
+            return (run, await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>());
+        }
 
         public T Resolve<T>() => App.Container.Resolve<T>();
 

@@ -26,11 +26,7 @@ namespace Brirefen.Statistics.Tests
         // the Settings page opened from Level 1's navigation.
         private static async Task<(JobRun Run, SettingsPageViewModel Settings)> SettingsAsync()
         {
-            var run = JobRun.Start();
-            var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
-            await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
-            await (await run.ShownAsync<LoginPage, LoginPageViewModel>()).LoginCommand.ExecuteAsync();
-            var level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+            var (run, level1) = await JobRun.StartAtLevel1Async(false);
             await level1.NavigateToSettingsCommand.ExecuteAsync();
             return (run, await run.ShownAsync<SettingsPage, SettingsPageViewModel>());
         }
