@@ -33,6 +33,8 @@ namespace Xamarin.Forms
 
         public string StyleId { get; set; }
 
+        public ReadOnlyCollection<Element> LogicalChildren => logicalChildren.AsReadOnly();
+
         protected virtual void OnParentSet()
         {
         }

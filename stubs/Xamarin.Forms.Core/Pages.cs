@@ -14,12 +14,43 @@ namespace Xamarin.Forms
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
     }
 
-    /// <summary>Keeps its ControlTemplate; with no renderer the template is not instantiated around the content.</summary>
+    /// <summary>Applies its ControlTemplate: the template's content is made for the page and becomes its child, inheriting
+    /// its binding context; {TemplateBinding}s in it bind to the page, a ContentPresenter shows the page's Content.</summary>
     public class TemplatedPage : Page
     {
-        public static readonly BindableProperty ControlTemplateProperty = BindableProperty.Create(nameof(ControlTemplate), typeof(ControlTemplate), typeof(TemplatedPage));
+        public static readonly BindableProperty ControlTemplateProperty = BindableProperty.Create(nameof(ControlTemplate), typeof(ControlTemplate), typeof(TemplatedPage), null,
+            propertyChanged: (bindable, oldValue, newValue) => ((TemplatedPage)bindable).ApplyTemplate((ControlTemplate)newValue));
+
+        private Element templateRoot;
 
         public ControlTemplate ControlTemplate { get => (ControlTemplate)GetValue(ControlTemplateProperty); set => SetValue(ControlTemplateProperty, value); }
+
+        private void ApplyTemplate(ControlTemplate template)
+        {
+            RemoveLogicalChild(templateRoot);
+            templateRoot = (Element)template?.CreateContent(this);
+            AddLogicalChild(templateRoot);
+        }
+    }
+
+    /// <summary>Shows the Content of the page whose ControlTemplate holds it; the page keeps the Content as its own child.</summary>
+    public class ContentPresenter : Layout
+    {
+        public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentPresenter));
+
+        public ContentPresenter()
+        {
+            if (ControlTemplate.TemplatedParent != null)
+            {
+                SetBinding(ContentProperty, new Binding(nameof(Content), source: ControlTemplate.TemplatedParent));
+            }
+        }
+
+        public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+
+        protected override void LayoutChildren(double x, double y, double width, double height)
+        {
+        }
     }
 
     [ContentProperty(nameof(Content))]

@@ -141,8 +141,28 @@ namespace Xamarin.Forms
 
     public class ControlTemplate : ElementTemplate
     {
+        [ThreadStatic]
+        private static Element templatedParent;
+
         public ControlTemplate(Func<object> loadTemplate) : base(loadTemplate)
         {
+        }
+
+        /// <summary>The element whose template content is being made on this thread, if any.</summary>
+        internal static Element TemplatedParent => templatedParent;
+
+        internal object CreateContent(Element parent)
+        {
+            var outer = templatedParent;
+            templatedParent = parent;
+            try
+            {
+                return CreateContent();
+            }
+            finally
+            {
+                templatedParent = outer;
+            }
         }
     }
 

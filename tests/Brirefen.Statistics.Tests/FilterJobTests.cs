@@ -53,7 +53,7 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal(new[] { "Fiber", "Sliver", "Roving", "Yarn" }, level1.FilterItems.Select(c => c.Key));
         }
 
-        // Job 5: the view mode menu; level 1 again, in the mode chosen, marks the level 1 filter of that mode's last query.
+        // Job 5: the view mode menu of the navigation bar; level 1 again, in the mode chosen, marks the level 1 filter of that mode's last query.
         [Fact]
         public async Task ChoosingTheViewModeShowsLevel1InThatMode()
         {
@@ -62,9 +62,9 @@ namespace Brirefen.Statistics.Tests
             level1 = await Level1Async(run);
             Assert.Equal(new[] { "Yarn" }, level1.FilterItems.Where(c => c.IsSelected).Select(c => c.Key));
 
-            await level1.ToggleIsViewModeMenuOpenedCommand.ExecuteAsync();
+            await run.TapAsync(level1.ToggleIsViewModeMenuOpenedCommand);
             Assert.True(level1.IsViewModeMenuOpened);
-            await level1.SetViewModeInteractiveTableCommand.ExecuteAsync();
+            await run.TapAsync(level1.SetViewModeInteractiveTableCommand);
             level1 = await Level1Async(run);
             Assert.Equal(EViewMode.InteractiveTable, level1.CurrentViewMode);
             Assert.Equal(new[] { "Fiber", "Sliver", "Roving", "Yarn" }, level1.FilterItems.Select(c => c.Key));
@@ -78,7 +78,7 @@ namespace Brirefen.Statistics.Tests
             Assert.DoesNotContain(level1.FilterItems, c => c.IsSelected);
         }
 
-        // Job 6: a level 1 tile leads to level 2 of its statistics; back on level 1, the tile is marked.
+        // Job 6: a level 1 tile leads to level 2 of its statistics; back on level 1 (the bar's back button), the tile is marked.
         [Fact]
         public async Task Level1TileLeadsToLevel2OfItsStatistics()
         {
@@ -88,7 +88,7 @@ namespace Brirefen.Statistics.Tests
             await ShowsAsync(level2, "Show 1 charts");
             Assert.Equal(new[] { "Roving" }, level2.FilterControlViewModels.OfType<MaterialStateTypeControlViewModel>().Single().FilterValueItems.Select(c => c.Key));
 
-            await level2.NavigateBackCommand.ExecuteAsync();
+            await run.TapAsync(level2.NavigateBackCommand);
             level1 = await Level1Async(run);
             Assert.Equal(new[] { "Roving" }, level1.FilterItems.Where(c => c.IsSelected).Select(c => c.Key));
         }

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Acr.UserDialogs;
 using Brirefen.Statistics.Host;
 using Brirefen.Statistics.Mobile;
@@ -61,6 +62,31 @@ namespace Brirefen.Statistics.Tests
         }
 
         public T Resolve<T>() => App.Container.Resolve<T>();
+
+        /// <summary>Taps the view of the shown page, visible with all its ancestors, whose tap runs <paramref name="command"/>,
+        /// and waits until the command has run (an AsyncCommand tells its start and its end through CanExecuteChanged).</summary>
+        public async Task TapAsync(ICommand command)
+        {
+            var main = App.MainPage;
+            var view = MobileViewsTests.Tree(main is NavigationPage navigation ? navigation.CurrentPage : main).OfType<View>()
+                .Single(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == command) && IsVisible(v));
+            var changes = 0;
+            var ran = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            EventHandler changed = (sender, e) =>
+            {
+                if (Interlocked.Increment(ref changes) == 2)
+                {
+                    ran.TrySetResult(true);
+                }
+            };
+            command.CanExecuteChanged += changed;
+            view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(t => t.Command == command).SendTapped(view);
+            Assert.Same(ran.Task, await Task.WhenAny(ran.Task, Task.Delay(20000)));
+            command.CanExecuteChanged -= changed;
+        }
+
+        private static bool IsVisible(Element element) =>
+            element == null || (!(element is VisualElement visual) || visual.IsVisible) && IsVisible(element.Parent);
 
         /// <summary>The page shown, once it is a <typeparamref name="TPage"/> whose view model has loaded.</summary>
         public async Task<TViewModel> ShownAsync<TPage, TViewModel>() where TPage : Page where TViewModel : ViewModelBase

@@ -33,13 +33,13 @@ namespace Brirefen.Statistics.Tests
 
         public void Dispose() => platform.Dispose();
 
-        // The views below an element: layouts' children, contents, a cell's view.
+        // The views below an element: layouts' children, contents, a page's template and content, a cell's view.
         internal static IEnumerable<Element> Tree(Element element)
         {
             var children = element is Layout<View> layout ? layout.Children.Cast<Element>()
                 : element is ContentView contentView ? new[] { contentView.Content }
                 : element is ScrollView scrollView ? new[] { scrollView.Content }
-                : element is ContentPage page ? new[] { page.Content }
+                : element is ContentPage page ? page.LogicalChildren
                 : element is ViewCell cell ? new[] { cell.View }
                 : Enumerable.Empty<Element>();
             return new[] { element }.Concat(children.Where(c => c != null).SelectMany(Tree));
