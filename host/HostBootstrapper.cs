@@ -49,10 +49,13 @@ namespace Brirefen.Statistics.Host
             containerRegistry.RegisterInstance<ICustomWebUi>(signIn);
             containerRegistry.RegisterInstance<IMsalHttpClientFactory>(signIn);
 
-            // The API URL settings that the Developer page edits point at the server stand-in.
+            // At the first start, the API URL settings that the Developer page edits point at the server stand-in.
             var settings = containerRegistry.GetContainer().Resolve<IApplicationSettings>();
-            settings.SetStatisticsApiUrlAsync(new Uri(serverUrl, "statistics/").ToString()).GetAwaiter().GetResult();
-            settings.SetServicesApiUrlAsync(new Uri(serverUrl, "services/").ToString()).GetAwaiter().GetResult();
+            if (settings.GetStatisticsApiUrlAsync().GetAwaiter().GetResult() == null)
+            {
+                settings.SetStatisticsApiUrlAsync(new Uri(serverUrl, "statistics/").ToString()).GetAwaiter().GetResult();
+                settings.SetServicesApiUrlAsync(new Uri(serverUrl, "services/").ToString()).GetAwaiter().GetResult();
+            }
         }
 
         public string GetDatabaseDirectoryPath() => dataFolder;

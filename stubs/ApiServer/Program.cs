@@ -3,8 +3,10 @@
 // clients (006 BRIREFENStatisticsAPI under /statistics/, BRIREFENServicesAPI under /services/). Every answer is
 // computed from the files in Data/ (a later edition than the app's seed): updatedAfter filters on the data's dates,
 // last-update dates are the data's newest, zips are built on request. Operations whose callers pass a bearer token
-// refuse a request without one with 401.
+// refuse a request without one with 401. Users' display names (`me`) are kept in memory.
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080
+using System.Buffers.Text;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO.Compression;
 using System.Text;
@@ -134,6 +136,31 @@ services.MapGet("icons/{applicationId}/packed", (string applicationId, string? u
     return Results.Bytes(Zip(binaries.Prepend(("icons.json", Encoding.UTF8.GetBytes(JsonSerializer.Serialize(entries))))), "application/zip");
 });
 
+// The display name of each user (the token's oid): newDisplayName, or without it the token's name claim (B2C's after a
+// profile edit); until patched, the token's name.
+var displayNames = new ConcurrentDictionary<string, string?>();
+
+services.MapPatch("me/displayname", (HttpRequest request, string? newDisplayName) =>
+{
+    if (Token(request) is not { } token)
+    {
+        return Results.Unauthorized();
+    }
+
+    displayNames[(string)token["oid"]!] = string.IsNullOrEmpty(newDisplayName) ? (string?)token["name"] : newDisplayName;
+    return Results.NoContent();
+});
+
+services.MapGet("me", (HttpRequest request) => Token(request) is not { } token ? Results.Unauthorized() : Json(new
+{
+    tokenInfo = new
+    {
+        oid = (string?)token["oid"], scopes = ((string?)token["scp"])?.Split(' '),
+        expirationTimeUtc = DateTimeOffset.FromUnixTimeSeconds((long)token["exp"]!).UtcDateTime
+    },
+    activeDirectoryUser = new { objectId = (string?)token["oid"], displayName = displayNames.GetValueOrDefault((string)token["oid"]!, (string?)token["name"]) }
+}));
+
 app.Run();
 
 static IResult Json(object? value) => Results.Text(JsonSerializer.Serialize(value), "application/json", Encoding.UTF8);
@@ -165,6 +192,10 @@ static bool HasBearerToken(HttpRequest request)
     var authorization = request.Headers.Authorization.ToString();
     return authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) && authorization[7..].Trim().Length > 0;
 }
+
+// The claims of the request's bearer token (a JWT); null without one.
+static JsonNode? Token(HttpRequest request) =>
+    HasBearerToken(request) ? JsonNode.Parse(Base64Url.DecodeFromChars(request.Headers.Authorization.ToString()[7..].Trim().Split('.')[1])) : null;
 
 static byte[] Zip(IEnumerable<(string Name, byte[] Content)> files)
 {

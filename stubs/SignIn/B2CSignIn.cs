@@ -19,6 +19,8 @@ namespace Brirefen.Statistics.Stubs.SignIn
         public const string UserObjectId = "4f1d2c1e-6a8b-4a55-9d3e-2f8c3b7a9e10";
         public const string UserName = "Test User";
         private const string TenantId = "7d3c4b2a-1e0f-4a9b-8c7d-6e5f4a3b2c1d";
+        private const string ProfileEditingPolicy = "B2C_1_ProfileEditing";
+        private string name = UserName;
 
         public B2CSignIn()
         {
@@ -27,13 +29,27 @@ namespace Brirefen.Statistics.Stubs.SignIn
 
         private HttpClient HttpClient { get; }
 
+        /// <summary>The display name the user types on the profile-edit policy's page.</summary>
+        public string NewDisplayName { get; set; }
+
         public HttpClient GetHttpClient() => HttpClient;
 
-        // The user signs in at once: the redirect carries an authorization code and the request's state.
+        // The user signs in at once: the redirect carries an authorization code and the request's state. On the
+        // profile-edit page the user enters a new display name; without one, the mandatory field ends the flow in an error.
         public Task<Uri> AcquireAuthorizationCodeAsync(Uri authorizationUri, Uri redirectUri, CancellationToken cancellationToken)
         {
             var query = ParseQuery(authorizationUri.Query);
             var policy = authorizationUri.AbsolutePath.Split('/').FirstOrDefault(s => s.StartsWith("b2c_", StringComparison.OrdinalIgnoreCase)) ?? string.Empty;
+            if (string.Equals(policy, ProfileEditingPolicy, StringComparison.OrdinalIgnoreCase))
+            {
+                if (string.IsNullOrEmpty(NewDisplayName))
+                {
+                    return Task.FromResult(new Uri($"{redirectUri}?error=access_denied&error_description={Uri.EscapeDataString("Display Name: This information is required.")}&state={Uri.EscapeDataString(query["state"])}"));
+                }
+
+                name = NewDisplayName;
+            }
+
             var code = Base64Url(policy);
             return Task.FromResult(new Uri($"{redirectUri}?code={code}&state={Uri.EscapeDataString(query["state"])}"));
         }
@@ -52,8 +68,8 @@ namespace Brirefen.Statistics.Stubs.SignIn
             var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             var idToken = Jwt($"{{\"ver\":\"1.0\",\"iss\":\"https://{request.RequestUri.Host}/{TenantId}/v2.0/\",\"sub\":\"{UserObjectId}\"," +
                               $"\"aud\":\"{form["client_id"]}\",\"exp\":{now + 3600},\"iat\":{now},\"nbf\":{now},\"oid\":\"{UserObjectId}\"," +
-                              $"\"tid\":\"{TenantId}\",\"name\":\"{UserName}\",\"tfp\":\"{policy}\"}}");
-            var accessToken = Jwt($"{{\"sub\":\"{UserObjectId}\",\"oid\":\"{UserObjectId}\",\"scp\":\"{form["scope"]}\",\"exp\":{now + 3600}}}");
+                              $"\"tid\":\"{TenantId}\",\"name\":\"{name}\",\"tfp\":\"{policy}\"}}");
+            var accessToken = Jwt($"{{\"sub\":\"{UserObjectId}\",\"oid\":\"{UserObjectId}\",\"scp\":\"{form["scope"]}\",\"name\":\"{name}\",\"exp\":{now + 3600}}}");
             var clientInfo = Base64Url($"{{\"uid\":\"{UserObjectId}-{policy.ToLowerInvariant()}\",\"utid\":\"{TenantId}\"}}");
             var scope = string.Join(" ", form["scope"].Split(' ').Where(s => s != "openid" && s != "profile" && s != "offline_access"));
             var body = $"{{\"token_type\":\"Bearer\",\"scope\":\"{scope}\",\"expires_in\":3600,\"ext_expires_in\":3600," +

@@ -6,6 +6,7 @@ using Brirefen.Statistics.Core.Contract.Services;
 using Brirefen.Statistics.Core.Contract.Settings;
 using Brirefen.Statistics.DataAccess.Contract;
 using Brirefen.Statistics.Domain;
+using Brirefen.Statistics.Domain.Factories;
 using Brirefen.Statistics.Mobile.Controls;
 using Brirefen.Statistics.Mobile.ViewModels;
 using Brirefen.Statistics.Mobile.ViewModels.Level1;
@@ -13,6 +14,7 @@ using Brirefen.Statistics.Mobile.Views;
 using Brirefen.Statistics.Mobile.Views.Level1;
 using Brirefen.Statistics.Stubs.SignIn;
 using Brirefen.Statistics.Units;
+using Microsoft.Identity.Client.Extensibility;
 using Plugin.Messaging;
 using Xamarin.Forms;
 using Xunit;
@@ -91,8 +93,8 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal(TexUnit.Tex, (await run.Resolve<IUserSettingsService>().GetUnitSettingsAsync()).UnitSettingYarn);
         }
 
-        // Job 15: the profile edited (the name stored differs from the profile's), the session takes the profile's name;
-        // signing out leads to Login and clears the session.
+        // Job 15: the profile edited with an empty name is refused (nothing changes); with a new name, the page opened
+        // again shows it and the Services API holds it; signing out leads to Login and clears the session.
         [Fact]
         public async Task UserSettingsEditTheProfileAndSignOutToLogin()
         {
@@ -101,10 +103,21 @@ namespace Brirefen.Statistics.Tests
             var user = await run.ShownAsync<UserSettingsPage, UserSettingsPageViewModel>();
             Assert.Equal(B2CSignIn.UserName, user.Title);
 
-            await run.Resolve<IUserSessionRepository>().UpdateUserSessionAsync(new UserSession { ObjectId = B2CSignIn.UserObjectId, GivenName = "Old Name" });
+            var signIn = (B2CSignIn)run.Resolve<ICustomWebUi>();
+            signIn.NewDisplayName = string.Empty;
             await user.EditProfileCommand.ExecuteAsync();
             var session = run.Resolve<IUserSessionService>();
             Assert.Equal(B2CSignIn.UserName, await session.GetUserNameAsync());
+
+            signIn.NewDisplayName = "Edited User";
+            await user.EditProfileCommand.ExecuteAsync();
+            await user.NavigateBackCommand.ExecuteAsync();
+            await (await run.ShownAsync<SettingsPage, SettingsPageViewModel>()).NavigateToUserSettingsCommand.ExecuteAsync();
+            user = await run.ShownAsync<UserSettingsPage, UserSettingsPageViewModel>();
+            Assert.Equal("Edited User", user.Title);
+            var servicesApi = run.Resolve<IServicesApiClientFactory>().CreateClient(await run.Resolve<IApplicationSettings>().GetServicesApiUrlAsync());
+            using var me = await servicesApi.GetMeWithHttpMessagesAsync(new CustomHeadersDictionary().AddBearerToken(await session.GetAccessTokenSilentAsync()));
+            Assert.Equal("Edited User", me.Body.ActiveDirectoryUser.DisplayName);
 
             await user.LogoutCommand.ExecuteAsync();
             await run.ShownAsync<LoginPage, LoginPageViewModel>();
@@ -162,8 +175,8 @@ namespace Brirefen.Statistics.Tests
             return (run, developer);
         }
 
-        // Job 19: unlocked, the developer page changes the API URLs and the edition (stored when the page is left), the
-        // telemetry mode, and deletes the statistics.
+        // Job 19: unlocked, the developer page changes the API URLs and the edition (stored when the page is left; the URLs
+        // stand after a restart), the telemetry mode, and deletes the statistics.
         [Fact]
         public async Task DeveloperPageUnlocksAndChangesSettingsAndDeletesStatistics()
         {
@@ -190,6 +203,10 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("http://127.0.0.1:9/statistics/", (await applicationSettings.GetStatisticsApiUrlAsync()).ToString());
             Assert.Equal("http://127.0.0.1:9/services/", (await applicationSettings.GetServicesApiUrlAsync()).ToString());
             Assert.Equal("Red2024", await applicationSettings.GetStatisticsEditionIdAsync());
+
+            var restarted = JobRun.Start(run);
+            await restarted.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+            Assert.Equal("http://127.0.0.1:9/statistics/", (await restarted.Resolve<IApplicationSettings>().GetStatisticsApiUrlAsync()).ToString());
         }
 
         // Job 18: the log page (from the developer page) shows the log, clears it and sends it by e-mail.

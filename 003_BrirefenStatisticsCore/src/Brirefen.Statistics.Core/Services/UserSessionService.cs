@@ -24,6 +24,7 @@ namespace Brirefen.Statistics.Core.Services
         private readonly ICustomWebUi customWebUi;
         private readonly IUserSessionRepository userSessionRepository;
         private readonly IFilterRepository filterRepository;
+        private readonly IUserPatchService userPatchService;
         private readonly ILogger logger;
         private IPublicClientApplication application;
 
@@ -33,6 +34,7 @@ namespace Brirefen.Statistics.Core.Services
             ICustomWebUi customWebUi,
             IUserSessionRepository userSessionRepository,
             IFilterRepository filterRepository,
+            IUserPatchService userPatchService,
             ILoggerFactory loggerFactory)
         {
             Guard.ArgumentNotNull(azureSettings, nameof(azureSettings));
@@ -40,6 +42,7 @@ namespace Brirefen.Statistics.Core.Services
             Guard.ArgumentNotNull(customWebUi, nameof(customWebUi));
             Guard.ArgumentNotNull(userSessionRepository, nameof(userSessionRepository));
             Guard.ArgumentNotNull(filterRepository, nameof(filterRepository));
+            Guard.ArgumentNotNull(userPatchService, nameof(userPatchService));
             Guard.ArgumentNotNull(loggerFactory, nameof(loggerFactory));
 
             this.azureSettings = azureSettings;
@@ -47,6 +50,7 @@ namespace Brirefen.Statistics.Core.Services
             this.customWebUi = customWebUi;
             this.userSessionRepository = userSessionRepository;
             this.filterRepository = filterRepository;
+            this.userPatchService = userPatchService;
             this.logger = loggerFactory.CreateLogger(GetType());
         }
 
@@ -105,7 +109,7 @@ namespace Brirefen.Statistics.Core.Services
 
         public async Task<bool> SignUpOrInAsync()
         {
-            var userSession = await AcquireUserSessionAsync(Application).ConfigureAwait(false);
+            var (userSession, _) = await AcquireUserSessionAsync(Application).ConfigureAwait(false);
             if (userSession == null)
             {
                 return false;
@@ -133,10 +137,11 @@ namespace Brirefen.Statistics.Core.Services
 
         public async Task EditProfileAsync()
         {
-            var userSession = await AcquireUserSessionAsync(CreateApplication(azureSettings.AuthorityEditProfile)).ConfigureAwait(false);
+            var (userSession, accessToken) = await AcquireUserSessionAsync(CreateApplication(azureSettings.AuthorityEditProfile)).ConfigureAwait(false);
             if (userSession != null)
             {
                 await userSessionRepository.UpdateUserSessionAsync(userSession).ConfigureAwait(false);
+                await userPatchService.PatchUsernameAsync(accessToken).ConfigureAwait(false);
             }
         }
 
@@ -146,8 +151,9 @@ namespace Brirefen.Statistics.Core.Services
             return publicClientApplicationFactory.CreatePublicClientApplication(authority);
         }
 
-        // The user signs in through the web UI; the session holds the user's object id and name from the id token.
-        private async Task<UserSession> AcquireUserSessionAsync(IPublicClientApplication publicClientApplication)
+        // The user signs in through the web UI; the session holds the user's object id and name from the id token, given with
+        // the access token.
+        private async Task<(UserSession Session, string AccessToken)> AcquireUserSessionAsync(IPublicClientApplication publicClientApplication)
         {
             try
             {
@@ -156,16 +162,16 @@ namespace Brirefen.Statistics.Core.Services
                     .ExecuteAsync()
                     .ConfigureAwait(false);
 
-                return new UserSession
+                return (new UserSession
                 {
                     ObjectId = result.ClaimsPrincipal.FindFirst("oid")?.Value,
                     GivenName = result.ClaimsPrincipal.FindFirst("name")?.Value
-                };
+                }, result.AccessToken);
             }
             catch (MsalException e)
             {
                 logger.Warning($"Sign-in failed: {e.ErrorCode} {e.Message}");
-                return null;
+                return (null, null);
             }
         }
     }
