@@ -59,12 +59,14 @@ namespace Brirefen.Statistics.Tests
             return canvas;
         }
 
-        private static void AssertPdf(JobRun run, int shown)
+        private static int AssertPdf(JobRun run, int shown)
         {
             Assert.Equal(shown, run.Platform.ShownPdfs.Count);
             var pdf = File.ReadAllText(run.Platform.ShownPdfs.Last(), Encoding.Latin1);
             Assert.StartsWith("%PDF", pdf);
-            Assert.True(Regex.Matches(pdf, @"/Type\s*/Page\b").Count > 0, "no pages");
+            var pages = Regex.Matches(pdf, @"/Type\s*/Page\b").Count;
+            Assert.True(pages > 0, "no pages");
+            return pages;
         }
 
         // Job 8: the chart page draws the matching statistics (all four kinds of chart), swipes to the next chart,
@@ -192,14 +194,16 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("YRN-001", popUp.Chart.StatisticIdentifier);
         }
 
-        // Job 11: the chart page's report, of its charts and of its tables, is shown by the PDF viewer.
+        // Job 11: the chart page's report, of its charts (a page for each, the charts not yet shown too) and of its
+        // tables, is shown by the PDF viewer.
         [Fact]
         public async Task ChartReportsOfChartsAndTablesAreShownAsPdfs()
         {
             var (run, level1) = await JobRun.StartAtLevel1Async(false);
-            var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Fiber");
+            var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
+            Assert.Null(page.Charts[1].ChartData);
             await page.ShowReportCommand.ExecuteAsync();
-            AssertPdf(run, 1);
+            Assert.Equal(page.Charts.Count, AssertPdf(run, 1));
             await page.ToggleChartToTableCommand.ExecuteAsync();
             await page.ShowReportCommand.ExecuteAsync();
             AssertPdf(run, 2);

@@ -1,7 +1,10 @@
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using Brirefen.Statistics.Core.Contract.Chart;
 using Brirefen.Statistics.Core.Contract.Domain;
 using Brirefen.Statistics.Core.Contract.InteractiveTable;
+using Brirefen.Statistics.Core.Contract.Providers;
 using Brirefen.Statistics.Core.Contract.Services;
 using Brirefen.Statistics.Core.Reports;
 using Brirefen.Statistics.DataAccess.Contract.Required;
@@ -10,7 +13,8 @@ using Brirefen.Statistics.Helpers;
 namespace Brirefen.Statistics.Core.Services
 {
     /// <summary>
-    /// Writes the PDF reports into the app's folder; each report replaces the one before.
+    /// Writes the PDF reports into the app's folder; each report replaces the one before. A statistic given without its
+    /// chart data (a chart not yet shown) gets it as the chart page loads it.
     /// </summary>
     public class ReportService : IReportService
     {
@@ -19,18 +23,28 @@ namespace Brirefen.Statistics.Core.Services
 
         private readonly IPdfReport pdfReport;
         private readonly IDatabaseDirectoryProvider databaseDirectoryProvider;
+        private readonly IChartProvider chartProvider;
 
-        public ReportService(IPdfReport pdfReport, IDatabaseDirectoryProvider databaseDirectoryProvider)
+        public ReportService(IPdfReport pdfReport, IDatabaseDirectoryProvider databaseDirectoryProvider, IChartProvider chartProvider)
         {
             Guard.ArgumentNotNull(pdfReport, nameof(pdfReport));
             Guard.ArgumentNotNull(databaseDirectoryProvider, nameof(databaseDirectoryProvider));
+            Guard.ArgumentNotNull(chartProvider, nameof(chartProvider));
 
             this.pdfReport = pdfReport;
             this.databaseDirectoryProvider = databaseDirectoryProvider;
+            this.chartProvider = chartProvider;
         }
 
         public async Task<string> CreateReportAsync(ReportConfig reportConfig)
         {
+            Guard.ArgumentNotNull(reportConfig, nameof(reportConfig));
+
+            foreach (var statistic in reportConfig.Statistics.Where(s => s.ChartData == null))
+            {
+                statistic.ChartData = await this.chartProvider.GetChartDataAsync(statistic.StatisticId, new ChartDataConfig()).ConfigureAwait(false);
+            }
+
             var path = this.GetPath(ReportFileName);
             await this.pdfReport.CreateReportAsync(path, reportConfig).ConfigureAwait(false);
             return path;
