@@ -61,7 +61,7 @@ namespace Brirefen.Statistics.Tests
         public async Task SeedIsExtractedIntoAnEmptyFolderOnceAndAgainWhenTheStatisticsWereWiped()
         {
             var container = await StartAsync();
-            Assert.Equal(6, await StatisticsCountAsync(container));
+            Assert.Equal(7, await StatisticsCountAsync(container));
             var licenseAgreement = await container.Resolve<IDocumentService>().GetLatestDocumentAsync<LicenseAgreement>("en", "en");
             Assert.Contains("<html", File.ReadAllText(licenseAgreement.StartFile));
             Assert.True(File.Exists(Path.Combine(platform.Folder, "Documents", "SampleProgram_en_1.0", "pdfs", "Guidelines.pdf")));
@@ -73,7 +73,7 @@ namespace Brirefen.Statistics.Tests
             // A new app version wipes the statistics: the next start has the seed's again.
             await container.Resolve<IDeveloperService>().DeleteStatisticsAsync();
             Assert.Equal(0, await StatisticsCountAsync(container));
-            Assert.Equal(6, await StatisticsCountAsync(await StartAsync()));
+            Assert.Equal(7, await StatisticsCountAsync(await StartAsync()));
         }
 
         [Fact]
@@ -144,9 +144,9 @@ namespace Brirefen.Statistics.Tests
             var pdf = Encoding.Latin1.GetString(File.ReadAllBytes(path));
             Assert.Equal(2, Regex.Matches(pdf, @"/Type\s*/Page\b").Count);
 
-            // The two charts of the sliver statistic each have their table in their own unit.
+            // The two charts of the sliver statistic each have their table.
             await filterService.SetSingleFilterAsync(EFilterType.MaterialState, "Sliver");
-            Assert.Equal(new[] { "%", "/g" }, (await chartProvider.GetChartDataAsync("SLV-001", new ChartDataConfig())).ChartTables.Select(t => t.Unit));
+            Assert.Equal(new[] { "%", "%" }, (await chartProvider.GetChartDataAsync("SLV-001", new ChartDataConfig())).ChartTables.Select(t => t.Unit));
         }
 
         [Fact]

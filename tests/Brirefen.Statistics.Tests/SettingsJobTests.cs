@@ -76,7 +76,8 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("https://brirefen.invalid/privacy", Device.OpenedUris.Last().ToString());
         }
 
-        // Job 14: a unit changed through the list selector is stored in the user's settings.
+        // Job 14: units changed through the list selector (of the units of the group's statistics) are stored in the
+        // user's settings.
         [Fact]
         public async Task UnitSettingsStoreTheChosenUnit()
         {
@@ -87,8 +88,12 @@ namespace Brirefen.Statistics.Tests
 
             units.NavigateToUnitSettingSelectorCommand.Execute("UnitSettingYarn");
             units = await SelectAsync<UnitSettingsPage, UnitSettingsPageViewModel>(run, i => Equals(i.Dto, TexUnit.Tex));
+            units.NavigateToUnitSettingSelectorCommand.Execute("UnitSettingSliver");
+            units = await SelectAsync<UnitSettingsPage, UnitSettingsPageViewModel>(run, i => Equals(i.Dto, TexUnit.Ne));
             Assert.Equal(TexUnit.Tex, units.UnitSettingYarn.Unit);
-            Assert.Equal(TexUnit.Tex, (await run.Resolve<IUserSettingsService>().GetUnitSettingsAsync()).UnitSettingYarn);
+            Assert.Equal(TexUnit.Ne, units.UnitSettingSliver.Unit);
+            var stored = await run.Resolve<IUserSettingsService>().GetUnitSettingsAsync();
+            Assert.Equal(new[] { TexUnit.Tex, TexUnit.Ne }, new[] { stored.UnitSettingYarn, stored.UnitSettingSliver });
         }
 
         // Job 15: the profile edited (the name stored differs from the profile's), the session takes the profile's name;
