@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms' bindings (no registry serves Xamarin.Forms): a binding follows a dotted path from the
 // binding context (or Source), listens to INotifyPropertyChanged on every step, converts, and writes back when TwoWay.
+// View models raise changes from any thread (there is no UI thread): the list of sources listened to is kept under a lock.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -109,12 +110,17 @@ namespace Xamarin.Forms
 
         public void Unapply()
         {
-            foreach (var source in listened)
+            INotifyPropertyChanged[] sources;
+            lock (listened)
+            {
+                sources = listened.ToArray();
+                listened.Clear();
+            }
+
+            foreach (var source in sources)
             {
                 source.PropertyChanged -= OnSourceChanged;
             }
-
-            listened.Clear();
         }
 
         public void PushToSource(object value)
@@ -152,7 +158,10 @@ namespace Xamarin.Forms
                 if (listen && value is INotifyPropertyChanged notifying)
                 {
                     notifying.PropertyChanged += OnSourceChanged;
-                    listened.Add(notifying);
+                    lock (listened)
+                    {
+                        listened.Add(notifying);
+                    }
                 }
 
                 var member = FindProperty(value.GetType(), parts[i]);
@@ -173,7 +182,12 @@ namespace Xamarin.Forms
 
         private void OnSourceChanged(object sender, PropertyChangedEventArgs e)
         {
-            var index = listened.IndexOf((INotifyPropertyChanged)sender);
+            int index;
+            lock (listened)
+            {
+                index = listened.IndexOf((INotifyPropertyChanged)sender);
+            }
+
             if (index >= 0 && index < parts.Length && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == parts[index]))
             {
                 Apply(context);

@@ -46,10 +46,11 @@ namespace Brirefen.Statistics.Tests
         }
 
         // The shown page's chart canvas has drawn a chart of that kind: many pixels other than the background's.
-        private static SKCanvasView AssertDrawn(JobRun run, string kind)
+        private static async Task<SKCanvasView> AssertDrawnAsync(JobRun run, string kind)
         {
             var canvas = MobileViewsTests.Tree(Shown(run)).OfType<SKCanvasView>().Single();
             Assert.Equal(kind, ((ChartViewModel)canvas.BindingContext).ChartData.Chart.GetType().Name);
+            await UntilAsync(() => canvas.LastImage != null); // the canvas paints once the chart data has reached it
             using (var bitmap = SKBitmap.FromImage(canvas.LastImage))
             {
                 var background = bitmap.GetPixel(0, 0);
@@ -77,16 +78,16 @@ namespace Brirefen.Statistics.Tests
             var (run, level1) = await JobRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             Assert.Equal(new[] { "YRN-001", "YRN-002" }, page.Charts.Select(c => c.StatisticIdentifier));
-            AssertDrawn(run, "MultilineChart");
+            await AssertDrawnAsync(run, "MultilineChart");
 
             MobileViewsTests.Tree(Shown(run)).OfType<Carousel>().Single().ScrollRightCommand.Execute(null);
             var tenacity = page.Charts[1];
             await UntilAsync(() => page.SelectedChart == tenacity && tenacity.IsActive);
-            var image = AssertDrawn(run, "MultilineChart").LastImage;
+            var image = (await AssertDrawnAsync(run, "MultilineChart")).LastImage;
             var unit = tenacity.VerticalChartUnit;
             await tenacity.ToggleVerticalAxisUnitCommand.ExecuteAsync();
             Assert.NotEqual(unit, tenacity.VerticalChartUnit);
-            Assert.NotSame(image, AssertDrawn(run, "MultilineChart").LastImage);
+            Assert.NotSame(image, (await AssertDrawnAsync(run, "MultilineChart")).LastImage);
 
             await page.ToggleChartToTableCommand.ExecuteAsync();
             Assert.All(page.Charts, c => Assert.False(c.ShowChart));
@@ -112,12 +113,12 @@ namespace Brirefen.Statistics.Tests
             await page.NavigationItems.Single(n => n.Type == EActionType.NewQuery).SelectedCommand.ExecuteAsync();
             level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
             await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Sliver");
-            AssertDrawn(run, "MultiCandlestickChart");
+            await AssertDrawnAsync(run, "MultiCandlestickChart");
 
             await ((ChartPageViewModel)Shown(run).BindingContext).SetViewModeProcessingCommand.ExecuteAsync();
             level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
             await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, null);
-            AssertDrawn(run, "MultiPolylineChart");
+            await AssertDrawnAsync(run, "MultiPolylineChart");
         }
 
         // Job 9: a chart opens in the pop-up; a finger moved over it shows the slider's intersection points; close
@@ -130,7 +131,7 @@ namespace Brirefen.Statistics.Tests
             await page.SelectedChart.ShowPopUpCommand.ExecuteAsync();
             var popUp = await run.ShownAsync<ChartPopUpPage, ChartPopUpPageViewModel>();
             Assert.Equal("YRN-001", popUp.Chart.StatisticIdentifier);
-            var canvas = AssertDrawn(run, "MultilineChart");
+            var canvas = await AssertDrawnAsync(run, "MultilineChart");
             bool PointsShown() => MobileViewsTests.Tree(Shown(run)).OfType<Entry>().Any(e => ((View)e.Parent).IsVisible && e.Parent.BindingContext != null);
             Assert.False(PointsShown());
 
