@@ -54,7 +54,11 @@ namespace Brirefen.Statistics.Chart.Charts
             {
                 // Create Intersection point
                 int percentile = this.InterpolationService.InterpolateUspFromCandlestick(candlestick, valueY).Value;
-                var unitLabel = candleStickUnitLabels.Single(n => string.Equals(n.Key, candlestick.HorizontalKey));
+                var unitLabel = candleStickUnitLabels.SingleOrDefault(n => string.Equals(n.Key, candlestick.HorizontalKey));
+                if (unitLabel == null)
+                {
+                    continue;
+                }
 
                 double percntileValueTemp = percentile;
                 var intersectionPoint = new SliderIntersectionPoint { X = unitLabel.Value, Y = positionY, Text = NumberFormatHelper.FormatNumber(percntileValueTemp, "%"), PercentileValue = NumberFormatHelper.FormatNumber(percntileValueTemp, "%"), Percentile = this.ChartTranslationProvider.GetTranslation(unitLabel.Group1) + this.ChartTranslationProvider.GetTranslation(unitLabel.Tag), IsLongLabel = true, IsLongValue = false };
@@ -156,8 +160,8 @@ namespace Brirefen.Statistics.Chart.Charts
             {
                 if (!string.IsNullOrEmpty(unitLabel))
                 {
-                    int minPosition = grouping1Labels.Where(n => n.Group2.Equals(unitLabel, StringComparison.Ordinal)).Select(n => n.Value).Min();
-                    int maxPosition = grouping1Labels.Where(n => n.Group2.Equals(unitLabel, StringComparison.Ordinal)).Select(n => n.Value).Max();
+                    int minPosition = grouping1Labels.Where(n => string.Equals(n.Group2, unitLabel, StringComparison.Ordinal)).Select(n => n.Value).Min();
+                    int maxPosition = grouping1Labels.Where(n => string.Equals(n.Group2, unitLabel, StringComparison.Ordinal)).Select(n => n.Value).Max();
                     int offset = this.GetSingleStepXOffset();
                     minPosition = (minPosition - offset / 2);
                     maxPosition = (maxPosition + offset / 2);
