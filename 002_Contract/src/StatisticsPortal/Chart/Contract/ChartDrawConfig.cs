@@ -50,7 +50,16 @@ namespace Brirefen.Statistics.Chart.Contract
                 return false;
             }
 
-            return GetHashCode() == other.GetHashCode();
+            return Width == other.Width
+                && Height == other.Height
+                && OffsetX.Equals(other.OffsetX)
+                && OffsetY.Equals(other.OffsetY)
+                && PreserveRatio == other.PreserveRatio
+                && DrawSliderHandle == other.DrawSliderHandle
+                && EqualityComparer<Unit>.Default.Equals(VerticalAxisUnit, other.VerticalAxisUnit)
+                && DrawSliderWithoutIntersectionPoints == other.DrawSliderWithoutIntersectionPoints
+                && VerticallyCenterChart == other.VerticallyCenterChart
+                && HorizontallyCenterChart == other.HorizontallyCenterChart;
         }
 
         public override bool Equals(object obj)
