@@ -173,8 +173,8 @@ namespace Brirefen.Statistics.Core.Providers
                     }
                     var processTypes = rawMaterialTypeGroup.Where(c => !string.IsNullOrEmpty(c.Material.RawMaterialProcessType)).Select(f => f.Material.RawMaterialProcessType).GroupBy(f => f)
                         .Select(f => translationProvider.GetDataStoreTranslationItemWithIcon("RawMaterialProcessType-", f.Key)).ToList();
-                    var valueLow = (int)rawMaterialTypeGroup.Where(m => m.PartPercentMin.HasValue).Min(f => f.PartPercentMin.Value);
-                    var valueHigh = (int)rawMaterialTypeGroup.Where(m => m.PartPercentMax.HasValue).Max(f => f.PartPercentMax.Value);
+                    var valueLow = (int)(rawMaterialTypeGroup.Where(m => m.PartPercentMin.HasValue).Min(f => f.PartPercentMin) ?? 0);
+                    var valueHigh = (int)(rawMaterialTypeGroup.Where(m => m.PartPercentMax.HasValue).Max(f => f.PartPercentMax) ?? 100);
 
                     materialDto = new RawMaterialFilterSpecification
                     {
