@@ -117,8 +117,16 @@ namespace Brirefen.Statistics.Core.Providers
                     row.AddColumn(interpolationRowValue.ToDoubleChartTableValue(mainAxisValueColumnUnitNumberFormat, ECellAlignment.Center));
 
                     // Add values of each percentile separately
-                    foreach (var group in linesInRange)
+                    foreach (var percentileGroup in lines)
                     {
+                        var group = linesInRange.FirstOrDefault(g => g.Key == percentileGroup.Key);
+
+                        if (group == null)
+                        {
+                            row.AddColumn(string.Empty.ToStringChartTableValue(ECellAlignment.Right));
+                            continue;
+                        }
+
                         // Get value through interpolation
                         var interpolatedValueInMainAxisUnit =
                             this.interpolationService.Interpolate(
