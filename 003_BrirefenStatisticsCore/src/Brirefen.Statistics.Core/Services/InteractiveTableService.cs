@@ -208,7 +208,7 @@ namespace Brirefen.Statistics.Core.Services
                                                     interactiveTableCharacteristics.SingleOrDefault(c => string.Equals(c.Name.OriginalText, characteristic, StringComparison.Ordinal));
                                     if (newInteractiveTableCharacteristic != null)
                                     {
-                                        newInteractiveTableCharacteristic.StatisticIdToDimensionDefinitionMapping.Add(statisticWithChart.Statistic.StatisticHeader.Identification, statisticWithChart.Statistic.StatisticsDescription.DimensionDefinition);
+                                        newInteractiveTableCharacteristic.StatisticIdToDimensionDefinitionMapping[statisticWithChart.Statistic.StatisticHeader.Identification] = statisticWithChart.Statistic.StatisticsDescription.DimensionDefinition;
                                     }
                                     else
                                     {
