@@ -250,7 +250,7 @@ namespace Brirefen.Statistics.Core.Services
                 }
                 else if (order.StatisticStringMultiSelector != null)
                 {
-                    orderedStatistics = orderedStatistics.ThenBy(c => order.StatisticStringMultiSelector(c).Min(v => orderValues.IndexOf(v)));
+                    orderedStatistics = orderedStatistics.ThenBy(c => order.StatisticStringMultiSelector(c).Select(v => orderValues.IndexOf(v)).DefaultIfEmpty(-1).Min());
                 }
                 else if (order.StatisticDoubleMultiSelector != null)
                 {
