@@ -54,39 +54,52 @@ namespace Brirefen.Statistics.Core.Services.Documents
                 this.fileSystemAccess.CreateDirectory(path);
             }
 
-            using (var zipInputStream = new ZipInputStream(documentBinaryStream))
+            try
             {
-                while (zipInputStream.GetNextEntry() is { } entry)
+                using (var zipInputStream = new ZipInputStream(documentBinaryStream))
                 {
-                    var directoryName = Path.GetDirectoryName(entry.Name);
-                    var fileName = Path.GetFileName(entry.Name);
-
-                    var directoryPath = path;
-                    if (directoryName?.Length > 0)
+                    while (zipInputStream.GetNextEntry() is { } entry)
                     {
-                        directoryPath = Path.Combine(path, directoryName);
-                        if (!IsWithinFolder(path, directoryPath))
+                        var directoryName = Path.GetDirectoryName(entry.Name);
+                        var fileName = Path.GetFileName(entry.Name);
+
+                        var directoryPath = path;
+                        if (directoryName?.Length > 0)
                         {
-                            this.logger.Warning($"Skipping archive entry '{entry.Name}' located outside of '{path}'");
-                            continue;
+                            directoryPath = Path.Combine(path, directoryName);
+                            if (!IsWithinFolder(path, directoryPath))
+                            {
+                                this.logger.Warning($"Skipping archive entry '{entry.Name}' located outside of '{path}'");
+                                continue;
+                            }
+
+                            this.fileSystemAccess.CreateDirectory(directoryPath);
                         }
 
-                        this.fileSystemAccess.CreateDirectory(directoryPath);
-                    }
-
-                    if (!string.IsNullOrEmpty(fileName))
-                    {
-                        var filePath = Path.Combine(directoryPath, fileName);
-                        if (!IsWithinFolder(path, filePath))
+                        if (!string.IsNullOrEmpty(fileName))
                         {
-                            this.logger.Warning($"Skipping archive entry '{entry.Name}' located outside of '{path}'");
-                            continue;
-                        }
+                            var filePath = Path.Combine(directoryPath, fileName);
+                            if (!IsWithinFolder(path, filePath))
+                            {
+                                this.logger.Warning($"Skipping archive entry '{entry.Name}' located outside of '{path}'");
+                                continue;
+                            }
 
-                        using var streamWriter = this.fileSystemAccess.CreateFile(filePath);
-                        await CopyStreamAsync(zipInputStream, streamWriter).ConfigureAwait(false);
+                            using var streamWriter = this.fileSystemAccess.CreateFile(filePath);
+                            await CopyStreamAsync(zipInputStream, streamWriter).ConfigureAwait(false);
+                        }
                     }
                 }
+            }
+            catch
+            {
+                this.logger.Warning($"Extraction of document to path '{path}' failed; removing incomplete folder");
+                if (this.fileSystemAccess.DirectoryExists(path))
+                {
+                    this.fileSystemAccess.DeleteDirectory(path, true);
+                }
+
+                throw;
             }
         }
 
