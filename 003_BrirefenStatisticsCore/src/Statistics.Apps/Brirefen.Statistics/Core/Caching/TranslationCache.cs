@@ -22,9 +22,12 @@ namespace Brirefen.Statistics.Core.Caching
             Guard.ArgumentNotNullOrEmpty(applicationId, nameof(applicationId));
             Guard.ArgumentNotNullOrEmpty(key, nameof(key));
 
-            if (translationMapping.TryGetValue(applicationId, out var translations) && translations.TryGetValue(key, out var translation))
+            lock (lockObject)
             {
-                return translation;
+                if (translationMapping.TryGetValue(applicationId, out var translations) && translations.TryGetValue(key, out var translation))
+                {
+                    return translation;
+                }
             }
 
             return "$" + key + "$";
