@@ -258,16 +258,16 @@ namespace Brirefen.Statistics.DataAccess.Repositories
 
 
 			// Handle the default StringFilter
-			IList<string> materialStateTypesByGroup = new List<string>();
+			IList<MaterialStateGrouping> materialStateGroupings = new List<MaterialStateGrouping>();
 			var materialStateTypeFilter = filters.FirstOrDefault(d => d.Type == EDomainFilterType.MaterialState);
 			if (materialStateTypeFilter != null)
 			{
-				materialStateTypesByGroup = await this.GetMaterialStateTypesByMaterialStateGroupAsync(materialStateTypeFilter.Value).ConfigureAwait(false);
+				materialStateGroupings = (await this.MaterialStateGroupingJsonFileStorage.GetAsync().ConfigureAwait(false)).ToList();
 			}
 
 			var stringFilterFunctions = new Dictionary<EDomainFilterType, Func<Statistic, string, bool>>
 			{
-				{ EDomainFilterType.MaterialState, (d, v) => d.StatisticsDescription.ProcessSequenceType == null && materialStateTypesByGroup.Contains(d.StatisticsDescription.MaterialStateType)},
+				{ EDomainFilterType.MaterialState, (d, v) => d.StatisticsDescription.ProcessSequenceType == null && materialStateGroupings.Single(g => string.Equals(g.MaterialStateGroup, v, StringComparison.Ordinal)).MaterialStateTypes.Contains(d.StatisticsDescription.MaterialStateType)},
 				{ EDomainFilterType.ProcessSequence, (d, v) => string.Equals(d.StatisticsDescription.ProcessSequenceType, v, StringComparison.Ordinal) },
 				{ EDomainFilterType.MaterialStateType, (d, v) => string.Equals(d.StatisticsDescription.MaterialStateType, v, StringComparison.Ordinal) },
 				{ EDomainFilterType.MaterialStateForm, (d, v) => string.Equals(d.StatisticsDescription.MaterialStateForm, v, StringComparison.Ordinal)},
