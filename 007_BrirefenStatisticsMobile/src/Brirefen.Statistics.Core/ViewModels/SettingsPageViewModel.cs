@@ -245,17 +245,22 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             StatisticsUpdateState = null;
             TextStatisticsUpdateState = null;
 
-            // Check if statistic data could be updated (because new statistic data from web server is currently available)
-            var updateState = await statisticsDataSyncUiService.CheckForUpdatedStatisticsDataAsync().ConfigureAwait(false);
-            if (updateState == EStatisticsDataUpdateState.Stale)
+            try
             {
-                await statisticsDataSyncUiService.UpdateStatisticsDataWithAskingForUserCredentialsAsync().ConfigureAwait(false);
+                // Check if statistic data could be updated (because new statistic data from web server is currently available)
+                var updateState = await statisticsDataSyncUiService.CheckForUpdatedStatisticsDataAsync().ConfigureAwait(false);
+                if (updateState == EStatisticsDataUpdateState.Stale)
+                {
+                    await statisticsDataSyncUiService.UpdateStatisticsDataWithAskingForUserCredentialsAsync().ConfigureAwait(false);
+                }
+
+                await CheckStatisticsUpdateStateAsync().ConfigureAwait(false);
             }
-
-            await CheckStatisticsUpdateStateAsync().ConfigureAwait(false);
-
-            UpdateStatisticsDataCommand.ChangeCanExecute();
-            IsUpdatingStatisticsData = false;
+            finally
+            {
+                IsUpdatingStatisticsData = false;
+                UpdateStatisticsDataCommand.ChangeCanExecute();
+            }
         }
 
         private async Task CheckStatisticsUpdateStateAsync()
