@@ -69,7 +69,7 @@ namespace Brirefen.Statistics.Mobile.Behaviors
 
         private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!IsValid(e.NewTextValue))
+            if (!IsValid(e.NewTextValue) && IsValid(e.OldTextValue))
             {
                 ((Entry)sender).Text = e.OldTextValue;
             }
