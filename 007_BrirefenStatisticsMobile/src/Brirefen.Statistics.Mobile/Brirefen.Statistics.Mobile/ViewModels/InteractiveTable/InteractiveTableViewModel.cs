@@ -643,14 +643,19 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
         {
             this.isMerging = true;
 
-            var interactiveTableFilter = this.Data.ToFilter();
-            await this.filterService.SetInteractiveTableFilterAsync(EFilterType.InteractiveTable, interactiveTableFilter).ConfigureAwait(false);
+            try
+            {
+                var interactiveTableFilter = this.Data.ToFilter();
+                await this.filterService.SetInteractiveTableFilterAsync(EFilterType.InteractiveTable, interactiveTableFilter).ConfigureAwait(false);
 
-            var data = await this.interactiveTableService.CalculateAsync(this.Data).ConfigureAwait(false);
-            this.Data = data;
-            this.MergeData(this.Data);
-
-            this.isMerging = false;
+                var data = await this.interactiveTableService.CalculateAsync(this.Data).ConfigureAwait(false);
+                this.Data = data;
+                this.MergeData(this.Data);
+            }
+            finally
+            {
+                this.isMerging = false;
+            }
         }
 
         private void SetCountRange()
