@@ -160,7 +160,7 @@ namespace Brirefen.Statistics.Mobile.Controls
         
         private async Task HandleOutOfBoundPansAsync(double currentX)
         {
-            await Task.Delay(TimeSpan.FromMilliseconds(1000)).ConfigureAwait(false);
+            await Task.Delay(TimeSpan.FromMilliseconds(1000));
             if (_panData != null && currentX == _panData.TransitionX)
             {
                 HandlePanCompleted();
@@ -292,7 +292,13 @@ namespace Brirefen.Statistics.Mobile.Controls
                     _bindingContextToViewMapping.Remove(removableData.Key);
                 }
 
-                if (SelectedItem == null || removableCachedData.Any(c => c.Key == SelectedItem))
+                if (iList.Count == 0)
+                {
+                    SelectedItem = null;
+                    _contentView.Content = null;
+                    EvaluateNavigation();
+                }
+                else if (SelectedItem == null || removableCachedData.Any(c => c.Key == SelectedItem))
                 {
                     SetFirstItem();
                 }
