@@ -38,7 +38,15 @@ namespace Brirefen.Statistics.Mobile.Controls
         /// <summary>Asks the platform's web view to find the next match of <paramref name="searchText"/>.</summary>
         public Task UpdateSearchText(string searchText)
         {
-            SearchText = searchText;
+            if (SearchText == searchText)
+            {
+                OnPropertyChanged(nameof(SearchText));
+            }
+            else
+            {
+                SearchText = searchText;
+            }
+
             return Task.CompletedTask;
         }
 
