@@ -10,7 +10,7 @@ namespace Brirefen.Statistics.Mobile.Controls
         protected override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value is double && !((double)value < 0))
-                return (GridLength)((double)value - 12);
+                return (GridLength)Math.Max(0, (double)value - 12);
             return (GridLength)48;
         }
     }
