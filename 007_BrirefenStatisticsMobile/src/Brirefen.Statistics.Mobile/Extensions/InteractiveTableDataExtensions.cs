@@ -51,7 +51,7 @@ namespace Brirefen.Statistics.Mobile.Extensions
             {
                 Name = characteristic.Name.OriginalText,
                 Value = characteristic.Value,
-                Unit = characteristic.Unit.OriginalText,
+                Unit = characteristic.Unit?.OriginalText,
                 Usp = characteristic.Usp.Value,
                 UspRange = characteristic.Usp.Range
             };
