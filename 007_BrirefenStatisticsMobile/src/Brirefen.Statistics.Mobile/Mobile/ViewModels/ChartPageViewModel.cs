@@ -110,12 +110,16 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 
         private async void InitChartData()
         {
-            var chartIndex = this.Charts.IndexOf(this.selectedChart) + 1;
+            var chart = this.selectedChart;
+            var chartIndex = this.Charts.IndexOf(chart) + 1;
             var chartCount = this.Charts.Count;
             Logger.Info(string.Format("Selected chart [{0}/{1}]", chartIndex, chartCount));
 
-            await this.LoadChartDataAsync(this.selectedChart).ConfigureAwait(false);
-            this.selectedChart.IsActive = true;
+            await this.LoadChartDataAsync(chart).ConfigureAwait(false);
+            if (ReferenceEquals(chart, this.selectedChart))
+            {
+                chart.IsActive = true;
+            }
         }
 
         public bool ShowChart
