@@ -137,6 +137,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             target.SelectedFilterCriterias = this.SelectedFilterCriterias;
             target.RemainingStatisticDescriptions = this.RemainingStatisticDescriptions;
             target.ChartData = this.ChartData;
+            target.ChartTables = this.ChartTables;
             target.VerticalChartUnit = this.VerticalChartUnit;
             target.HasVerticalUnits = this.HasVerticalUnits;
         }
