@@ -282,7 +282,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 				if (rawMaterialFilterSpecs.Any())
 				{
 					var alreadyUsedMaterials = GetAlreadyUsedMaterialsExceptCurrent(blendViewModel);
-					minBlendRatio = rawMaterialFilterSpecs.Where(c => !alreadyUsedMaterials.Contains(c.YarnMaterial.OriginalText)).Min(c => c.MaterialPercentageMin);
+					minBlendRatio = rawMaterialFilterSpecs.Where(c => !alreadyUsedMaterials.Contains(c.YarnMaterial.OriginalText)).Select(c => c.MaterialPercentageMin).DefaultIfEmpty(UnknownBlendRatio).Min();
 				}
 
 				return minBlendRatio;
@@ -314,7 +314,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.Level2
 				if (rawMaterialFilterSpecs.Any())
 				{
 					var alreadyUsedMaterials = GetAlreadyUsedMaterialsExceptCurrent(blendViewModel);
-					maxBlendRatio = rawMaterialFilterSpecs.Where(c => !alreadyUsedMaterials.Contains(c.YarnMaterial.OriginalText)).Max(c => c.MaterialPercentageMax);
+					maxBlendRatio = rawMaterialFilterSpecs.Where(c => !alreadyUsedMaterials.Contains(c.YarnMaterial.OriginalText)).Select(c => c.MaterialPercentageMax).DefaultIfEmpty(UnknownBlendRatio).Max();
 				}
 
 				return maxBlendRatio;
