@@ -76,9 +76,15 @@ namespace Brirefen.Statistics.Mobile.ViewModels
         public override async Task LoadDataAsync(bool isFirstTimeInitialization, INavigationParameters parameters)
         {
             IsBusy = true;
-            LoadLocalizedTexts();
-            LoadDocuments();
-            IsBusy = false;
+            try
+            {
+                LoadLocalizedTexts();
+                await LoadDocuments().ConfigureAwait(false);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private async void ShowJoinSampleProcessPdfAsync()
@@ -113,7 +119,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             }
         }
     
-        private async void LoadDocuments()
+        private async Task LoadDocuments()
         {
             var currentLanguage = await userSettingsService.GetLanguageAsync().ConfigureAwait(false);
             var defaultLanguage = applicationSettings.DefaultLanguage;
