@@ -19,6 +19,14 @@ namespace Brirefen.Statistics.Mobile.Controls
         private static void OnItemSourceChanged(BindableObject bindable, object oldvalue, object newvalue)
         {
             var table = (InteractiveTable)bindable;
+            if (oldvalue is InteractiveTableViewModel oldSource)
+            {
+                oldSource.PropertyChanged -= table.InteractiveTableOnPropertyChanged;
+                foreach (var group in oldSource.Groups)
+                {
+                    group.PropertyChanged -= table.GroupOnPropertyChanged;
+                }
+            }
             table.Initialize((InteractiveTableViewModel)newvalue);
         }
 
@@ -173,7 +181,7 @@ namespace Brirefen.Statistics.Mobile.Controls
             foreach (var group in ItemSource.Groups)
             {
                 rowIndex += 2;
-                var isVisible = GetElementsInRow(rowIndex).First().IsVisible;
+                var isVisible = GetElementsInRow(rowIndex).FirstOrDefault()?.IsVisible ?? false;
                 if (isVisible && !group.IsSelected)
                 {
                     for (var i = 0; i < group.Characteristics.Count; ++i)
