@@ -20,9 +20,9 @@ namespace Brirefen.Statistics.Mobile.Controls
         public static readonly BindableProperty IsActiveChartProperty =
             BindableProperty.Create(nameof(IsActiveChart), typeof(bool), typeof(ChartView), true, propertyChanged: OnIsActiveChartChanged);
 
-        public bool InvalidateCanvasFlag
+        public int InvalidateCanvasFlag
         {
-            get => (bool)GetValue(InvalidateCanvasFlagProperty);
+            get => (int)GetValue(InvalidateCanvasFlagProperty);
             set => SetValue(InvalidateCanvasFlagProperty, value);
         }
 
