@@ -102,6 +102,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             catch (HttpRequestException)
             {
                 Logger.Warning("Failed to initialize LastUpdateService, no connection to the internet.");
+                mobileCore.ResourceInitializationProgress -= OnResourceInitializationProgress;
+                IsBusy = false;
                 return;
             }
 
