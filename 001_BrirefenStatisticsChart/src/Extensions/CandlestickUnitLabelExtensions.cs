@@ -19,8 +19,8 @@ namespace Brirefen.Statistics.Chart.Extensions
             var labels = unitLabels.ToList();
             foreach (var group2Label in labels.Select((n) => n.Group2).Distinct())
             {
-                var min = labels.Where((n) => n.Group2.Equals(group2Label, StringComparison.Ordinal)).Select((n) => n.Value).Min();
-                var max = labels.Where((n) => n.Group2.Equals(group2Label, StringComparison.Ordinal)).Select((n) => n.Value).Max();
+                var min = labels.Where((n) => string.Equals(n.Group2, group2Label, StringComparison.Ordinal)).Select((n) => n.Value).Min();
+                var max = labels.Where((n) => string.Equals(n.Group2, group2Label, StringComparison.Ordinal)).Select((n) => n.Value).Max();
                 var translatedLabel = chartTranslationProvider.GetTranslation(group2Label);
                 axisLabels.Add(new AxisLabel(translatedLabel, (min + max) / 2.0));
             }
