@@ -199,7 +199,7 @@ namespace Brirefen.Statistics.Core.Services
                                 string unit = candlestickChart.VerticalAxis.AxisUnit;
                                 var gridlineOrder = candlestickChart.HorizontalAxis.Gridlines.OrderBy(c => c.Order).Select(c => c.Tag).ToList();
                                 var orderedCandlesticks = candlestickChart.Candlesticks.Where(c => !String.IsNullOrEmpty(c.BrirefenProductCharacteristic))
-                                                                          .OrderBy(_ => gridlineOrder.IndexOf(candlestickChart.HorizontalAxis.Gridlines.Single(g => string.Equals(g.Key, _.HorizontalKey, StringComparison.Ordinal)).Tag));
+                                                                          .OrderBy(_ => gridlineOrder.IndexOf(candlestickChart.HorizontalAxis.Gridlines.SingleOrDefault(g => string.Equals(g.Key, _.HorizontalKey, StringComparison.Ordinal))?.Tag));
 
                                 foreach (DomainStatisticsApi.Candlestick candlestick in orderedCandlesticks)
                                 {

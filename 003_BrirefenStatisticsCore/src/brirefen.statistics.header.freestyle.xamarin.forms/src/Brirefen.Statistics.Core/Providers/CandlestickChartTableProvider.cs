@@ -77,7 +77,7 @@ namespace Brirefen.Statistics.Core.Providers
 
                 var numberFormat = await ChartTableUnitFormatProvider.GetVerticalAxisNumberFormatAsync(statistic.StatisticsDescription.BrirefenProduct, statistic.StatisticsDescription.BrirefenProductCharacteristic, tableUnit.Name).ConfigureAwait(false);
 
-                foreach (var set in candleSticChart.Candlesticks.Select(c => new { Candlestick = c, Gridline = candleSticChart.HorizontalAxis.Gridlines.Single(d => string.Equals(d.Key, c.HorizontalKey, StringComparison.Ordinal)) }).OrderBy(s => s.Gridline.Order))
+                foreach (var set in candleSticChart.Candlesticks.Select(c => new { Candlestick = c, Gridline = candleSticChart.HorizontalAxis.Gridlines.SingleOrDefault(d => string.Equals(d.Key, c.HorizontalKey, StringComparison.Ordinal)) }).Where(s => s.Gridline != null).OrderBy(s => s.Gridline.Order))
                 {
                     var row = new ChartTableRow();
 
