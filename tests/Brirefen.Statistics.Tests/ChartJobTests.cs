@@ -93,6 +93,8 @@ namespace Brirefen.Statistics.Tests
             Assert.All(page.Charts, c => Assert.False(c.ShowChart));
             Assert.NotEmpty(MobileViewsTests.Tree(Shown(run)).OfType<ChartTableView>());
             Assert.NotEmpty(tenacity.ChartTables);
+            // YRN-002's 5% line starts at Ne 20: the rows below keep a cell for it, so no value moves under another percentile.
+            Assert.All(tenacity.ChartTables.SelectMany(t => t.Rows), r => Assert.Equal(tenacity.ChartTables.First().Header.ColumnsCount, r.ColumnsCount));
             await page.ToggleChartToTableCommand.ExecuteAsync();
 
             await page.Filter.NavigateToCharacteristicSelectorCommand.ExecuteAsync();
