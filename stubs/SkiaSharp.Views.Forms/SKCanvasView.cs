@@ -1,7 +1,8 @@
 // Stand-in for SkiaSharp.Views.Forms' SKCanvasView (no registry serves SkiaSharp.Views.Forms): invalidating it paints
 // at once on a real offscreen SKSurface (SkiaSharp) of CanvasSize, raising PaintSurface; the drawn image is kept in
-// LastImage. With no layout pass the size is not measured: CanvasSize is set by a host or test (default: the full width
-// of a 1080x1920 phone screen). Touches come from the platform through SendTouch.
+// LastImage; a canvas paints too when it gets its binding context, as a platform draws a canvas once it is shown. With
+// no layout pass the size is not measured: CanvasSize is set by a host or test (default: the full width of a 1080x1920
+// phone screen). Touches come from the platform through SendTouch.
 using System;
 using Xamarin.Forms;
 
@@ -30,6 +31,12 @@ namespace SkiaSharp.Views.Forms
                 PaintSurface?.Invoke(this, new SKPaintSurfaceEventArgs(surface, info));
                 LastImage = surface.Snapshot();
             }
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            InvalidateSurface();
         }
 
         /// <summary>What a platform does when the user touches the canvas (only with EnableTouchEvents).</summary>
