@@ -190,7 +190,7 @@ namespace Xamarin.Forms
 
             if (index >= 0 && index < parts.Length && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == parts[index]))
             {
-                Apply(context);
+                Device.BeginInvokeOnMainThread(() => Apply(context));
             }
         }
 

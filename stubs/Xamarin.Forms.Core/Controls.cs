@@ -336,7 +336,7 @@ namespace Xamarin.Forms
 
         public bool CanExecute(object parameter) => true;
 
-        public void Execute(object parameter) => execute(parameter);
+        public void Execute(object parameter) => Device.BeginInvokeOnMainThread(() => execute(parameter));
     }
 
     public sealed class Command<T> : Command

@@ -195,8 +195,17 @@ namespace Xamarin.Forms
         /// <summary>The URIs handed to the system browser, in order (nothing is opened).</summary>
         public static IReadOnlyList<Uri> OpenedUris => OpenedUriList;
 
-        /// <summary>There is no separate UI thread: the action runs at once on the calling thread.</summary>
-        public static void BeginInvokeOnMainThread(Action action) => action();
+        /// <summary>There is no separate UI thread: the action runs at once on the calling thread, one UI action at a
+        /// time (bindings applying a source's change and commands run under the same lock).</summary>
+        public static void BeginInvokeOnMainThread(Action action)
+        {
+            lock (MainThread)
+            {
+                action();
+            }
+        }
+
+        internal static readonly object MainThread = new object();
 
         public static void OpenUri(Uri uri)
         {
