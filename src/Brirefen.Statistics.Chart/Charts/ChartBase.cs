@@ -206,14 +206,14 @@ namespace Brirefen.Statistics.Chart.Charts
         var yAbstractPosition = this.chartTransformation.TransformBackY(y);
 
         // Transform abstract chart position to chart position
-        var xPosition = (float)(DrawableBuilder.TransformBackX(xAbstractPosition));
-        var yPosition = (float)(DrawableBuilder.TransformBackY(yAbstractPosition));
+        var xPosition = DrawableBuilder.TransformBackX(xAbstractPosition);
+        var yPosition = DrawableBuilder.TransformBackY(yAbstractPosition);
 
         xPosition = xPosition > 0 ? xPosition : 0;
-        xPosition = xPosition < DrawableBuilder.MaxX ? xPosition : (float)DrawableBuilder.MaxX;
+        xPosition = xPosition < DrawableBuilder.MaxX ? xPosition : DrawableBuilder.MaxX;
 
         yPosition = yPosition > 0 ? yPosition : 0;
-        yPosition = yPosition < DrawableBuilder.MaxY ? yPosition : (float)DrawableBuilder.MaxY;
+        yPosition = yPosition < DrawableBuilder.MaxY ? yPosition : DrawableBuilder.MaxY;
 
         this.sliderPosition = new Point((int)(xPosition), (int)(yPosition));
 
@@ -392,10 +392,10 @@ namespace Brirefen.Statistics.Chart.Charts
     {
       foreach (var line in ChartLines)
       {
-        var xPosStart = (int)GetPositionFromValueX(line.StartHorizontalValue);
-        var yPosStart = (int)GetPositionFromValueY(line.StartVerticalValue);
-        var xPosEnd = (int)GetPositionFromValueX(line.EndHorizontalValue);
-        var yPosEnd = (int)GetPositionFromValueY(line.EndVerticalValue);
+        var xPosStart = GetPositionFromValueX(line.StartHorizontalValue);
+        var yPosStart = GetPositionFromValueY(line.StartVerticalValue);
+        var xPosEnd = GetPositionFromValueX(line.EndHorizontalValue);
+        var yPosEnd = GetPositionFromValueY(line.EndVerticalValue);
         DrawableBuilder.AddDataLine(xPosStart, yPosStart, xPosEnd, yPosEnd);
       }
     }
@@ -406,8 +406,8 @@ namespace Brirefen.Statistics.Chart.Charts
       {
         foreach (var percentile in this.ChartLines.GetLeftPercentiles())
         {
-          var xPosStart = (int)GetPositionFromValueX(percentile.StartHorizontalValue);
-          var yPosStart = (int)GetPositionFromValueY(percentile.StartVerticalValue);
+          var xPosStart = GetPositionFromValueX(percentile.StartHorizontalValue);
+          var yPosStart = GetPositionFromValueY(percentile.StartVerticalValue);
 
           DrawableBuilder.AddPercentile(xPosStart - 15, yPosStart, $"{percentile.Percentile}%", true);
         }
@@ -416,8 +416,8 @@ namespace Brirefen.Statistics.Chart.Charts
       {
         foreach (var percentile in this.ChartLines.GetRightPercentiles())
         {
-          var xPosEnd = (int)GetPositionFromValueX(percentile.EndHorizontalValue);
-          var yPosEnd = (int)GetPositionFromValueY(percentile.EndVerticalValue);
+          var xPosEnd = GetPositionFromValueX(percentile.EndHorizontalValue);
+          var yPosEnd = GetPositionFromValueY(percentile.EndVerticalValue);
 
           DrawableBuilder.AddPercentile(xPosEnd + 15, yPosEnd, $"{percentile.Percentile}%", false);
         }
@@ -451,8 +451,7 @@ namespace Brirefen.Statistics.Chart.Charts
     {
       foreach (var n in GridLinesMinorX.OrderBy(n => n))
       {
-        var xpos = GetPositionFromValueX(n);
-        DrawableBuilder.AddFullLineVertical((int)xpos, false);
+        DrawableBuilder.AddFullLineVertical(GetPositionFromValueX(n), false);
       }
     }
 
@@ -460,8 +459,7 @@ namespace Brirefen.Statistics.Chart.Charts
     {
       foreach (var n in GridLinesMajorX.OrderBy(n => n))
       {
-        var xpos = GetPositionFromValueX(n);
-        DrawableBuilder.AddFullLineVertical((int)xpos, true);
+        DrawableBuilder.AddFullLineVertical(GetPositionFromValueX(n), true);
       }
     }
 
@@ -469,8 +467,7 @@ namespace Brirefen.Statistics.Chart.Charts
     {
       foreach (var n in GridLinesMinorY)
       {
-        var ypos = GetPositionFromValueY(n);
-        DrawableBuilder.AddFullLineHorizontal((int)ypos, false);
+        DrawableBuilder.AddFullLineHorizontal(GetPositionFromValueY(n), false);
       }
     }
 
@@ -478,8 +475,7 @@ namespace Brirefen.Statistics.Chart.Charts
     {
       foreach (var n in GridLinesMajorY)
       {
-        var ypos = GetPositionFromValueY(n);
-        DrawableBuilder.AddFullLineHorizontal((int)ypos, true);
+        DrawableBuilder.AddFullLineHorizontal(GetPositionFromValueY(n), true);
       }
     }
 

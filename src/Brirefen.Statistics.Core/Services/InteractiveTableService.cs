@@ -586,7 +586,7 @@ namespace Brirefen.Statistics.Core.Services
                 }
 
                 double? valueDelta = endLine.Value - startLine.Value;
-                double? valueStep = valueDelta / (double?)percentileDelta;
+                double? valueStep = valueDelta / percentileDelta;
 
                 int delta = usp - startLine.Percentile.Value;
                 double? valueOffset = delta * valueStep;

@@ -185,7 +185,7 @@ namespace Brirefen.Statistics.Core.Services
         {
             var domainModelEnumOrdering = await this.enumOrderingRepository.GetDomainModelEnumOrderingAsync().ConfigureAwait(false);
             var rawMaterialTypeOrder = domainModelEnumOrdering.GetRawMaterialTypeOrder();
-            var orderedRawMaterialSpecifications = rawMaterialFilterSpecifications.OrderBy(c => rawMaterialTypeOrder.IndexOf(((TranslatedItem)c.YarnMaterial).OriginalText));
+            var orderedRawMaterialSpecifications = rawMaterialFilterSpecifications.OrderBy(c => rawMaterialTypeOrder.IndexOf(c.YarnMaterial.OriginalText));
             return orderedRawMaterialSpecifications.ToList();
         }
 

@@ -161,12 +161,12 @@ namespace Brirefen.Statistics.Mobile.Controls
 
         private static ImageSource CreateIcon(string source)
         {
-            return (ImageSource)((IMarkupExtension)new IconServiceImageExtension { Source = source }).ProvideValue(null);
+            return (ImageSource)new IconServiceImageExtension { Source = source }.ProvideValue(null);
         }
 
         private static BindingBase Translate(string key)
         {
-            return ((IMarkupExtension<BindingBase>)new DynamicTranslateExtension { Text = key }).ProvideValue(null);
+            return new DynamicTranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static object GetAppResource(string key)
