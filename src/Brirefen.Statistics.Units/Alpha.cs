@@ -56,8 +56,7 @@ namespace Brirefen.Statistics.Units
 
         private string ToString(AlphaUnit alphaUnit)
         {
-            var convert = ConvertTo(alphaUnit);
-            return $"{convert} {alphaUnit}";
+            return $"{ConvertTo(alphaUnit)} {alphaUnit}";
         }
 
         #region Equality

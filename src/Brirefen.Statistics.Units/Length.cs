@@ -112,8 +112,7 @@ namespace Brirefen.Statistics.Units
 
         public string ToString(LengthUnit lengthUnit)
         {
-            var convert = ConvertTo(lengthUnit);
-            return $"{convert} {lengthUnit}";
+            return $"{ConvertTo(lengthUnit)} {lengthUnit}";
         }
 
         #region Equality

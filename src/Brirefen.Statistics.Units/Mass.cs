@@ -57,8 +57,7 @@ namespace Brirefen.Statistics.Units
 
         public string ToString(MassUnit massUnit)
         {
-            var convert = ConvertTo(massUnit);
-            return string.Format("{0} {1}", convert, massUnit);
+            return string.Format("{0} {1}", ConvertTo(massUnit), massUnit);
         }
 
         #region Equality

@@ -61,8 +61,7 @@ namespace Brirefen.Statistics.Units
 
         private string ToString(PerTexUnit perTexUnit)
         {
-            var convert = ConvertTo(perTexUnit);
-            return $"{convert} {perTexUnit}";
+            return $"{ConvertTo(perTexUnit)} {perTexUnit}";
         }
 
         #region Equality

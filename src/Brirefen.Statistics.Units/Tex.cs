@@ -109,8 +109,7 @@ namespace Brirefen.Statistics.Units
 
         public string ToString(TexUnit texUnit)
         {
-            var convert = ConvertTo(texUnit);
-            return $"{convert} {texUnit}";
+            return $"{ConvertTo(texUnit)} {texUnit}";
         }
 
         #region Equality

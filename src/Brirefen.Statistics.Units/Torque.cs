@@ -51,8 +51,7 @@ namespace Brirefen.Statistics.Units
 
         private string ToString(TorqueUnit torqueUnit)
         {
-            var convert = ConvertTo(torqueUnit);
-            return $"{convert} {torqueUnit}";
+            return $"{ConvertTo(torqueUnit)} {torqueUnit}";
         }
 
         #region Equality

@@ -60,8 +60,7 @@ namespace Brirefen.Statistics.Units
 
         private string ToString(TwistPerLengthUnit twistPerLengthUnit)
         {
-            var convert = ConvertTo(twistPerLengthUnit);
-            return $"{convert} {twistPerLengthUnit}";
+            return $"{ConvertTo(twistPerLengthUnit)} {twistPerLengthUnit}";
         }
 
         #region Equality

@@ -25,11 +25,9 @@ namespace Brirefen.Statistics.Core.Providers
         public async Task<Version> GetEditionRedVersionAsync()
         {
             var statistics = await this.statisticsRepository.GetStatisticsByFilterAsync(Array.Empty<Statistics.Domain.Filter>()).ConfigureAwait(false);
-            var result = statistics.Select(s => new Version(s.StatisticsDescription.EditionRed.Version))
+            return statistics.Select(s => new Version(s.StatisticsDescription.EditionRed.Version))
                 .OrderByDescending(s => s)
                 .FirstOrDefault();
-
-            return result;
         }
     }
 }

@@ -58,8 +58,7 @@ namespace Brirefen.Statistics.Core.Providers
             Guard.ArgumentNotNullOrEmpty(key, nameof(key));
 
             var text = this.GetApplicationTranslation(prefix + key);
-            var item = new TranslatedItem(key, text);
-            return item;
+            return new TranslatedItem(key, text);
         }
 
         public TranslatedItem GetDataStoreTranslationItem(string prefix, string key)
@@ -68,8 +67,7 @@ namespace Brirefen.Statistics.Core.Providers
             Guard.ArgumentNotNullOrEmpty(key, nameof(key));
 
             var text = this.GetDataStoreTranslation(prefix + key);
-            var item = new TranslatedItem(key, text);
-            return item;
+            return new TranslatedItem(key, text);
         }
 
         public IList<TranslatedItem> GetApplicationTranslationItems(string prefix, IEnumerable<string> keys)
@@ -126,8 +124,7 @@ namespace Brirefen.Statistics.Core.Providers
             var iconKey = prefix + key;
 
             var translationValue = this.GetDataStoreTranslation(translationKey);
-            var item = new TranslatedItemWithIcon(key, translationValue, iconKey);
-            return item;
+            return new TranslatedItemWithIcon(key, translationValue, iconKey);
         }
 
         public async Task RefreshCacheAsync()

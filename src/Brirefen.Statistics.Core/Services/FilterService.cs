@@ -211,9 +211,8 @@ namespace Brirefen.Statistics.Core.Services
         private async Task<FilterProfile> GetCurrentFilterProfileAsync()
         {
             var userId = await this.userSessionService.GetUserIdAsync().ConfigureAwait(false);
-            FilterProfile filterProfile = await this.filterRepository.GetCurrentFilterProfileAsync(userId)
+            return await this.filterRepository.GetCurrentFilterProfileAsync(userId)
                 .ConfigureAwait(false);
-            return filterProfile;
         }
 
         #endregion

@@ -425,8 +425,7 @@ namespace Brirefen.Statistics.Core.Services
             string userId = await userSessionService.GetUserIdAsync().ConfigureAwait(false);
             FilterProfile filterProfile = await filterRepository.GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
-            var statisticsWithCharts = await statisticWithChartProvider.GetStatisticsWithChartByFilterAsync(filterProfile.Filters).ConfigureAwait(false);
-            return statisticsWithCharts;
+            return await statisticWithChartProvider.GetStatisticsWithChartByFilterAsync(filterProfile.Filters).ConfigureAwait(false);
         }
 
         private async Task<IDictionary<string, Chart>> GetChartsAsync(IEnumerable<string> statisticIds)
@@ -449,8 +448,7 @@ namespace Brirefen.Statistics.Core.Services
                 .Cast<Filter<string>>()
                 .Single(c => c.Type == EDomainFilterType.MaterialState)
                 .Value;
-            Unit defaultUnit = await chartTableUnitProvider.GetUnitAsync(unit).ConfigureAwait(false);
-            return defaultUnit;
+            return await chartTableUnitProvider.GetUnitAsync(unit).ConfigureAwait(false);
         }
 
         private Task<IList<string>> GetUnitsAsync(IEnumerable<Chart> charts)

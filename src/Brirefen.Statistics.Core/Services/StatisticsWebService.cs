@@ -40,9 +40,8 @@ namespace Brirefen.Statistics.Core.Services
 				.ConfigureAwait(false);
 			string statisticsEditionId = await this.settings.GetStatisticsEditionIdAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<Statistic>> statistics = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticsAsync(updatedAfter, statisticsEditionId, customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticsAsync(updatedAfter, statisticsEditionId, customHeaders))
 				.ConfigureAwait(false);
-			return statistics;
 		}
 
 		public async Task<HttpRequestResult<Stream>> GetStatisticsCompressedAsync(DateTime updatedAfter, string accessToken)
@@ -54,10 +53,9 @@ namespace Brirefen.Statistics.Core.Services
 			string statisticsEditionId = await this.settings.GetStatisticsEditionIdAsync()
 				.ConfigureAwait(false);
 			int? statisticsPerFile = this.settings.StatisticsPerFile;
-			HttpRequestResult<Stream> statisticsCompressed = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticsCompressedAsync(
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticsCompressedAsync(
 				statisticsEditionId, updatedAfter, statisticsPerFile, customHeaders))
 				.ConfigureAwait(false);
-			return statisticsCompressed;
 		}
 
 		public async Task<HttpRequestResult<IList<StatisticHeader>>> GetStatisticHeadersAsync(DateTime updatedAfter)
@@ -66,9 +64,8 @@ namespace Brirefen.Statistics.Core.Services
 				.ConfigureAwait(false);
 			string statisticsEditionId = await this.settings.GetStatisticsEditionIdAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<StatisticHeader>> statistics = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticHeadersAsync(updatedAfter, statisticsEditionId))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetRedStatisticHeadersAsync(updatedAfter, statisticsEditionId))
 				.ConfigureAwait(false);
-			return statistics;
 		}
 
 		public async Task<HttpRequestResult<IList<MaterialStateGrouping>>> GetMaterialStateGroupingsAsync(string accessToken)
@@ -77,9 +74,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<MaterialStateGrouping>> materialStateGroupings = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetMaterialStateGroupingsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetMaterialStateGroupingsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return materialStateGroupings;
 		}
 
 		public async Task<HttpRequestResult<IList<ProcessSequence>>> GetProcessSequencesAsync(string accessToken)
@@ -88,9 +84,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<ProcessSequence>> processSequences = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetProcessSequencesAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetProcessSequencesAsync(customHeaders))
 				.ConfigureAwait(false);
-			return processSequences;
 		}
 
 		public async Task<HttpRequestResult<IList<CharacteristicUnitFormat>>> GetCharacteristicUnitFormatsAsync(string accessToken)
@@ -99,9 +94,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<CharacteristicUnitFormat>> characteristicUnitFormats = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetCharacteristicUnitFormatsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetCharacteristicUnitFormatsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return characteristicUnitFormats;
 		}
 
 		public async Task<HttpRequestResult<IList<MaterialStateGroupUnitFormat>>> GetMaterialStateGroupUnitFormatsAsync(string accessToken)
@@ -110,9 +104,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<MaterialStateGroupUnitFormat>> materialStateGroupUnitFormats = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetMaterialStateGroupUnitFormatsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetMaterialStateGroupUnitFormatsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return materialStateGroupUnitFormats;
 		}
 
 		public async Task<HttpRequestResult<IList<BrirefenProductCharacteristicGrouping>>> GetUserProductCharacteristicGroupingsAsync(string accessToken)
@@ -121,9 +114,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<BrirefenProductCharacteristicGrouping>> brirefenProductCharacteristicGroupings = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetUserProductCharacteristicGroupingsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetUserProductCharacteristicGroupingsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return brirefenProductCharacteristicGroupings;
 		}
 
 		public async Task<HttpRequestResult<DomainModelEnumOrdering>> GetDomainModelEnumOrderingAsync(string accessToken)
@@ -132,9 +124,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<DomainModelEnumOrdering> domainModelEnumOrdering = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDomainModelEnumOrderingAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDomainModelEnumOrderingAsync(customHeaders))
 				.ConfigureAwait(false);
-			return domainModelEnumOrdering;
 		}
 
 		public async Task<HttpRequestResult<IList<DimensionDefinitionEntry>>> GetDimensionDefinitionsAsync(string accessToken)
@@ -143,9 +134,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<IList<DimensionDefinitionEntry>> dimensionDefinitions = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDimensionDefinitionsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDimensionDefinitionsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return dimensionDefinitions;
 		}
 
 		public async Task<HttpRequestResult<DomainModelEnums>> GetDomainModelEnumsAsync(string accessToken)
@@ -154,9 +144,8 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<DomainModelEnums> domainModelEnums = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDomainModelEnumsAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetDomainModelEnumsAsync(customHeaders))
 				.ConfigureAwait(false);
-			return domainModelEnums;
 		}
 
 		public async Task<HttpRequestResult<AppConfiguration>> GetAppConfigurationAsync(string accessToken)
@@ -165,18 +154,16 @@ namespace Brirefen.Statistics.Core.Services
 			CustomHeadersDictionary customHeaders = new CustomHeadersDictionary().AddBearerToken(accessToken);
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			HttpRequestResult<AppConfiguration> appConfiguration = await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetAppConfigurationAsync(customHeaders))
+			return await webServiceErrorHandler.HandleResponseAsync(() => webServiceClient.GetAppConfigurationAsync(customHeaders))
 				.ConfigureAwait(false);
-			return appConfiguration;
 		}
 		
 		public async Task<LastUpdates> GetLastUpdatesAsync()
 		{
 			IUSTERStatisticsAPI webServiceClient = await this.GetClientAsync()
 				.ConfigureAwait(false);
-			LastUpdates lastUpdates = await webServiceClient.GetLastUpdatesAsync()
+			return await webServiceClient.GetLastUpdatesAsync()
 				.ConfigureAwait(false);
-			return lastUpdates;
 		}
 
 		private async Task<IUSTERStatisticsAPI> GetClientAsync()

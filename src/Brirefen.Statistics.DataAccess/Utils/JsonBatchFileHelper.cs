@@ -21,8 +21,7 @@ namespace Brirefen.Statistics.DataAccess.Utils
 
             string fileNameNoExtension = Path.GetFileNameWithoutExtension(filePath);
             string extension = Path.GetExtension(filePath);
-            string fileName = Path.Combine(Path.GetDirectoryName(filePath), $"{fileNameNoExtension}.{index}{extension}");
-            return fileName;
+            return Path.Combine(Path.GetDirectoryName(filePath), $"{fileNameNoExtension}.{index}{extension}");
         }
     }
 }

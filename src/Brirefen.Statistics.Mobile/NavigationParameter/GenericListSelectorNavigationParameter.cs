@@ -36,9 +36,7 @@ namespace Brirefen.Statistics.Mobile.NavigationParameter
         /// <returns>Navigation parameter.</returns>
         public static INavigationParameters ToNavigationParameter(this GenericListItemViewModel viewModel)
         {
-            var result = new NavigationParameters { { SelectedViewModelKey, viewModel } };
-
-            return result;
+            return new NavigationParameters { { SelectedViewModelKey, viewModel } };
         }
 
         /// <summary>

@@ -295,8 +295,7 @@ namespace Brirefen.Statistics.Mobile.Services
 
         public async Task<EViewMode> GetCurrentFilterProfileViewModeAsync()
         {
-            var result = await filterProfileService.GetCurrentFilterProfileViewModeAsync().ConfigureAwait(false);
-            return result;
+            return await filterProfileService.GetCurrentFilterProfileViewModeAsync().ConfigureAwait(false);
         }
 
         public async Task SetCurrentFilterProfileIsFullyDefinedAsync(bool isFullyDefined)
@@ -306,8 +305,7 @@ namespace Brirefen.Statistics.Mobile.Services
 
         public async Task<bool> GetCurrentFilterProfileIsFullyDefinedAsync()
         {
-            var result = await filterProfileService.GetCurrentFilterProfileIsFullyDefinedAsync().ConfigureAwait(false);
-            return result;
+            return await filterProfileService.GetCurrentFilterProfileIsFullyDefinedAsync().ConfigureAwait(false);
         }
     }
 }

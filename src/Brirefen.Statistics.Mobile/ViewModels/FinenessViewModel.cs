@@ -59,9 +59,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 			var unit = translationProvider.GetUnitTranslation(unitSettingFiberFineness.Name);
 			var @operator = translationProvider.GetOperatorTranslation(this.Operator);
 			var value = Math.Round(Value.Value.ConvertTo(unitSettingFiberFineness), 2);
-			var result = $"{@operator}{value} {unit}";
-
-			return result;
+			return $"{@operator}{value} {unit}";
 		}
 
 		public override bool Equals(object? obj)

@@ -14,10 +14,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
         {
             Guard.ArgumentNotNull(items, nameof(items));
 
-            IEnumerable<string> result = items.Select(c => c.TranslatedText);
-            var text = string.Join(", ", result);
-
-            TranslatedText = text;
+            TranslatedText = string.Join(", ", items.Select(c => c.TranslatedText));
             Items = items;
         }
 

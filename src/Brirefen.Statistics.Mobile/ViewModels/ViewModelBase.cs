@@ -242,8 +242,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
 			IsActive = true;
             IsViewModeMenuOpened = false;
 
-			var initData = isFirstTimeInitialization;
-			await StartLoadDataAsync(initData, parameters).ConfigureAwait(false);
+			await StartLoadDataAsync(isFirstTimeInitialization, parameters).ConfigureAwait(false);
 			isFirstTimeInitialization = false;
 
 			message = $"Navigate to '{GetType().Name}' finished.";

@@ -41,8 +41,7 @@ namespace Brirefen.Statistics.Core.Services.Documents
 
             var fallbackLanguage = this.applicationSettings.DefaultLanguage;
             
-            var licenseAgreement = await this.documentService.GetLatestDocumentAsync<LicenseAgreement>(translationLanguage?.OriginalText ?? fallbackLanguage, fallbackLanguage).ConfigureAwait(false);
-            return licenseAgreement;
+            return await this.documentService.GetLatestDocumentAsync<LicenseAgreement>(translationLanguage?.OriginalText ?? fallbackLanguage, fallbackLanguage).ConfigureAwait(false);
         }
 
         public async Task AcceptLicenseAgreementAsync(LicenseAgreement licenseAgreement)

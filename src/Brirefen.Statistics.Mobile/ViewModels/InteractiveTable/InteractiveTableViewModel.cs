@@ -385,8 +385,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
 
         public async Task LoadDataAsync(bool isFirstTimeInitialization, INavigationParameters parameters)
         {
-            var data = await this.interactiveTableService.GetInteractiveTableDataAsync().ConfigureAwait(false);
-            this.Data = data;
+            this.Data = await this.interactiveTableService.GetInteractiveTableDataAsync().ConfigureAwait(false);
             var filter = await this.filterService.GetInteractiveTableFilterAsync(EFilterType.InteractiveTable).ConfigureAwait(false);
             if (filter != null)
             {
@@ -648,8 +647,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
                 var interactiveTableFilter = this.Data.ToFilter();
                 await this.filterService.SetInteractiveTableFilterAsync(EFilterType.InteractiveTable, interactiveTableFilter).ConfigureAwait(false);
 
-                var data = await this.interactiveTableService.CalculateAsync(this.Data).ConfigureAwait(false);
-                this.Data = data;
+                this.Data = await this.interactiveTableService.CalculateAsync(this.Data).ConfigureAwait(false);
                 this.MergeData(this.Data);
             }
             finally
@@ -663,8 +661,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels.InteractiveTable
             var start = Math.Min(this.CountRangeStart, this.CountRangeEnd);
             var end = Math.Max(this.CountRangeStart, this.CountRangeEnd);
             var unit = this.Unit.TranslatedText;
-            var countRange = $"({start}-{end}{unit})";
-            this.CountRange = countRange;
+            this.CountRange = $"({start}-{end}{unit})";
         }
 
         private void ValidateCountRange()
