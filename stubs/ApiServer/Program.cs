@@ -1,6 +1,6 @@
 // Stand-in for the maker's two servers, the Statistics API and the Services API, which can't be had: a small working
-// replacement serving on one port the operations the app's services call at run time, on the routes of the rebuilt
-// clients (006 BRIREFENStatisticsAPI under /statistics/, BRIREFENServicesAPI under /services/). Every answer is
+// replacement serving on one port the operations the app's services call at run time, on the routes of the app's
+// clients (BRIREFENStatisticsAPI under /statistics/, BRIREFENServicesAPI under /services/). Every answer is
 // computed from the files in Data/ (a later edition than the app's seed): updatedAfter filters on the data's dates,
 // last-update dates are the data's newest, zips are built on request. Operations whose callers pass a bearer token
 // refuse a request without one with 401. Users' display names (`me`) are kept in memory.

@@ -1,4 +1,4 @@
-// Stand-in for the Azure AD B2C sign-in service (not rebuilt): MSAL's platform parts, its web UI (ICustomWebUi)
+// Stand-in for the Azure AD B2C sign-in service, which can't be had: MSAL's platform parts, its web UI (ICustomWebUi)
 // and its HTTP (IMsalHttpClientFactory), answering MSAL's authorize and token requests for one local test user
 // with no network. The app's own UserSessionService and PublicClientApplicationFactory use real MSAL on top of it.
 using System;

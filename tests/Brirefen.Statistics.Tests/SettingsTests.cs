@@ -22,19 +22,19 @@ using Xunit;
 namespace Brirefen.Statistics.Tests
 {
     [Collection(nameof(AppStarts))]
-    public class SettingsJobTests
+    public class SettingsTests
     {
         // Licence accepted, signed in through the Login page, the data loaded (the offered statistics update declined):
         // the Settings page opened from Level 1's navigation.
-        private static async Task<(JobRun Run, SettingsPageViewModel Settings)> SettingsAsync()
+        private static async Task<(AppRun Run, SettingsPageViewModel Settings)> SettingsAsync()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(false);
+            var (run, level1) = await AppRun.StartAtLevel1Async(false);
             await level1.NavigateToSettingsCommand.ExecuteAsync();
             return (run, await run.ShownAsync<SettingsPage, SettingsPageViewModel>());
         }
 
         // Picks an item in the list selector shown, and waits for the page it returns to.
-        private static async Task<TViewModel> SelectAsync<TPage, TViewModel>(JobRun run, System.Func<GenericListItemViewModel, bool> item)
+        private static async Task<TViewModel> SelectAsync<TPage, TViewModel>(AppRun run, System.Func<GenericListItemViewModel, bool> item)
             where TPage : Page where TViewModel : ViewModelBase
         {
             var selector = await run.ShownAsync<GenericListSelectorPage, GenericListSelectorPageViewModel>();
@@ -43,7 +43,7 @@ namespace Brirefen.Statistics.Tests
             return await run.ShownAsync<TPage, TViewModel>();
         }
 
-        // Job 13: the language and the default view type are chosen through the list selector and stored (choosing the
+        // The language and the default view type are chosen through the list selector and stored (choosing the
         // language already chosen changes nothing); the update brings the stale statistics up to date; the support
         // e-mail and the privacy policy go to the configured address; the versions are shown.
         [Fact]
@@ -78,7 +78,7 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("https://brirefen.invalid/privacy", Device.OpenedUris.Last().ToString());
         }
 
-        // Job 14: units changed through the list selector (of the units of the group's statistics) are stored in the
+        // Units changed through the list selector (of the units of the group's statistics) are stored in the
         // user's settings.
         [Fact]
         public async Task UnitSettingsStoreTheChosenUnit()
@@ -98,7 +98,7 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal(new[] { TexUnit.Tex, TexUnit.Ne }, new[] { stored.UnitSettingYarn, stored.UnitSettingSliver });
         }
 
-        // Job 15: the profile edited with an empty name is refused (nothing changes); with a new name, the page opened
+        // The profile edited with an empty name is refused (nothing changes); with a new name, the page opened
         // again shows it and the Services API holds it; signing out leads to Login and clears the session.
         [Fact]
         public async Task UserSettingsEditTheProfileAndSignOutToLogin()
@@ -129,7 +129,7 @@ namespace Brirefen.Statistics.Tests
             Assert.False(await session.IsSignedInAsync());
         }
 
-        // Job 16: the FAQ in the user's language is shown and searched.
+        // The FAQ in the user's language is shown and searched.
         [Fact]
         public async Task FaqShowsTheDocumentAndSearchesIt()
         {
@@ -147,7 +147,7 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("updated", webView.SearchText);
         }
 
-        // Job 17: the sample program's documents are shown by the PDF viewer.
+        // The sample program's documents are shown by the PDF viewer.
         [Fact]
         public async Task SampleProgramShowsItsPdfs()
         {
@@ -161,7 +161,7 @@ namespace Brirefen.Statistics.Tests
         }
 
         // Settings → app version tapped until the developer entry shows → Developer page, unlocked (a wrong password refused).
-        private static async Task<(JobRun Run, DeveloperPageViewModel Developer)> DeveloperAsync()
+        private static async Task<(AppRun Run, DeveloperPageViewModel Developer)> DeveloperAsync()
         {
             var (run, settings) = await SettingsAsync();
             while (!settings.DeveloperMode.Unlocked)
@@ -180,7 +180,7 @@ namespace Brirefen.Statistics.Tests
             return (run, developer);
         }
 
-        // Job 19: unlocked, the developer page changes the API URLs and the edition (stored when the page is left; the URLs
+        // Unlocked, the developer page changes the API URLs and the edition (stored when the page is left; the URLs
         // stand after a restart), the telemetry mode, and deletes the statistics.
         [Fact]
         public async Task DeveloperPageUnlocksAndChangesSettingsAndDeletesStatistics()
@@ -209,12 +209,12 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("http://127.0.0.1:9/services/", (await applicationSettings.GetServicesApiUrlAsync()).ToString());
             Assert.Equal("Red2024", await applicationSettings.GetStatisticsEditionIdAsync());
 
-            var restarted = JobRun.Start(run);
+            var restarted = AppRun.Start(run);
             await restarted.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
             Assert.Equal("http://127.0.0.1:9/statistics/", (await restarted.Resolve<IApplicationSettings>().GetStatisticsApiUrlAsync()).ToString());
         }
 
-        // Job 18: the log page (from the developer page) shows the log, clears it and sends it by e-mail.
+        // The log page (from the developer page) shows the log, clears it and sends it by e-mail.
         [Fact]
         public async Task LogPageShowsClearsAndSendsTheLog()
         {

@@ -16,13 +16,13 @@ using Xunit;
 namespace Brirefen.Statistics.Tests
 {
     [Collection(nameof(AppStarts))]
-    public class FilterJobTests
+    public class FilterTests
     {
         // Licence accepted, signed in through the Login page's command, Loading syncs (the update question answered
         // "download"): level 1.
-        private static Task<Level1FilterOverviewPageViewModel> Level1Async(JobRun run) => run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
+        private static Task<Level1FilterOverviewPageViewModel> Level1Async(AppRun run) => run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
 
-        private static async Task<Level2FilterOverviewPageViewModel> Level2Async(JobRun run, Level1FilterOverviewPageViewModel level1, string tile)
+        private static async Task<Level2FilterOverviewPageViewModel> Level2Async(AppRun run, Level1FilterOverviewPageViewModel level1, string tile)
         {
             await level1.FilterItems.Single(c => c.Key == tile).SelectedCommand.ExecuteAsync();
             return await run.ShownAsync<Level2FilterOverviewPage, Level2FilterOverviewPageViewModel>();
@@ -41,11 +41,11 @@ namespace Brirefen.Statistics.Tests
             await Task.Delay(300); // the reload stores the profile after showing the count; a user reads it before going on
         }
 
-        // Job 3 and 4: signed in, the app loads the server's later edition: the added and the revised statistic, FAQ 1.1.
+        // Signed in, the app loads the server's later edition: the added and the revised statistic, FAQ 1.1.
         [Fact]
         public async Task SignInLoadsTheServersLaterEditionAndShowsLevel1()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(true);
+            var (run, level1) = await AppRun.StartAtLevel1Async(true);
             var headers = (await run.Resolve<IStatisticsRepository>().GetAllStatisticHeadersAsync()).ToDictionary(h => h.Identification);
             Assert.Contains("ROV-001", headers.Keys);
             Assert.Equal(new DateTime(2024, 6, 3), headers["YRN-001"].LastUpdateUtc.Value.Date);
@@ -53,11 +53,11 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal(new[] { "Fiber", "Sliver", "Roving", "Yarn" }, level1.FilterItems.Select(c => c.Key));
         }
 
-        // Job 5: the view mode menu of the navigation bar; level 1 again, in the mode chosen, marks the level 1 filter of that mode's last query.
+        // The view mode menu of the navigation bar; level 1 again, in the mode chosen, marks the level 1 filter of that mode's last query.
         [Fact]
         public async Task ChoosingTheViewModeShowsLevel1InThatMode()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(true);
+            var (run, level1) = await AppRun.StartAtLevel1Async(true);
             await (await Level2Async(run, level1, "Yarn")).NavigateBackCommand.ExecuteAsync();
             level1 = await Level1Async(run);
             Assert.Equal(new[] { "Yarn" }, level1.FilterItems.Where(c => c.IsSelected).Select(c => c.Key));
@@ -78,11 +78,11 @@ namespace Brirefen.Statistics.Tests
             Assert.DoesNotContain(level1.FilterItems, c => c.IsSelected);
         }
 
-        // Job 6: a level 1 tile leads to level 2 of its statistics; back on level 1 (the bar's back button), the tile is marked.
+        // A level 1 tile leads to level 2 of its statistics; back on level 1 (the bar's back button), the tile is marked.
         [Fact]
         public async Task Level1TileLeadsToLevel2OfItsStatistics()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(true);
+            var (run, level1) = await AppRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Roving");
             Assert.Equal("Roving", level2.Title);
             await ShowsAsync(level2, "Show 1 charts");
@@ -93,13 +93,13 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal(new[] { "Roving" }, level1.FilterItems.Where(c => c.IsSelected).Select(c => c.Key));
         }
 
-        // Job 7: level 2 of yarns: state type, form and application narrow the matching statistics, reset widens them
+        // Level 2 of yarns: state type, form and application narrow the matching statistics, reset widens them
         // again; a blend partner's process type is chosen on the list selector page; a second partner is added, whose
         // ratio out of its bounds is refused; the results are shown as charts.
         [Fact]
         public async Task Level2FiltersNarrowTheMatchingStatisticsAndShowResultsShowsThem()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(true);
+            var (run, level1) = await AppRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Yarn");
             await ShowsAsync(level2, "Show 3 charts");
             var controls = level2.FilterControlViewModels.OfType<FilterSelectionControlViewModel>().ToDictionary(c => c.FilterType);
@@ -134,12 +134,12 @@ namespace Brirefen.Statistics.Tests
             Assert.Single((await run.ShownAsync<ChartPage, ChartPageViewModel>()).Charts);
         }
 
-        // Job 12: the query saved as a profile (an empty name and an existing one refused first), listed, renamed,
+        // The query saved as a profile (an empty name and an existing one refused first), listed, renamed,
         // loaded (its results shown again), deleted; a new query starts over on level 1.
         [Fact]
         public async Task FilterProfilesAreSavedListedRenamedLoadedAndDeleted()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(true);
+            var (run, level1) = await AppRun.StartAtLevel1Async(true);
             var level2 = await Level2Async(run, level1, "Yarn");
             await level2.FilterControlViewModels.OfType<YarnApplicationControlViewModel>().Single().FilterValueItems.Single(c => c.Key == "Weaving").SelectedCommand.ExecuteAsync();
             await ShowsAsync(level2, "Show 1 charts");

@@ -7,14 +7,14 @@ using Xunit;
 namespace Brirefen.Statistics.Tests
 {
     [Collection(nameof(AppStarts))]
-    public class JobTests
+    public class StartTests
     {
-        // Job 1 and 2: the start seeds the data and shows the licence agreement; accepted, the app goes on to Login,
+        // The start seeds the data and shows the licence agreement; accepted, the app goes on to Login,
         // and starts there next time.
         [Fact]
         public async Task StartShowsTheLicenceAgreementAndAcceptingItLeadsToLogin()
         {
-            var run = JobRun.Start();
+            var run = AppRun.Start();
             var licence = await run.ShownAsync<LicenseAgreementPage, LicenseAgreementPageViewModel>();
             Assert.False(licence.IsAccepted);
             Assert.Contains("LicenseAgreement", licence.LicenseAgreement.StartFile);
@@ -22,7 +22,7 @@ namespace Brirefen.Statistics.Tests
             await licence.NavigationItems.First().SelectedCommand.ExecuteAsync();
             await run.ShownAsync<LoginPage, LoginPageViewModel>();
 
-            await JobRun.Start(run).ShownAsync<LoginPage, LoginPageViewModel>();
+            await AppRun.Start(run).ShownAsync<LoginPage, LoginPageViewModel>();
         }
     }
 }

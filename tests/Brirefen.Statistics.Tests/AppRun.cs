@@ -22,14 +22,14 @@ using Xunit;
 namespace Brirefen.Statistics.Tests
 {
     /// <summary>
-    /// One run of the app for a job test, started as host/ starts it (its bootstrapper, new App, the start) on a fresh
+    /// One run of the app for a test, started as host/ starts it (its bootstrapper, new App, the start) on a fresh
     /// data folder, against the server stand-in run in this process on 127.0.0.1.
     /// </summary>
-    public sealed class JobRun
+    public sealed class AppRun
     {
         private static readonly Lazy<Uri> Server = new Lazy<Uri>(StartServer);
 
-        private JobRun(string folder)
+        private AppRun(string folder)
         {
             Folder = folder;
             Platform = new HostBootstrapper(folder, Server.Value);
@@ -44,12 +44,12 @@ namespace Brirefen.Statistics.Tests
         public App App { get; }
 
         /// <summary>Starts the app on a fresh data folder, or again on the folder of an earlier run.</summary>
-        public static JobRun Start(JobRun earlier = null) =>
-            new JobRun(earlier?.Folder ?? Directory.CreateTempSubdirectory().FullName);
+        public static AppRun Start(AppRun earlier = null) =>
+            new AppRun(earlier?.Folder ?? Directory.CreateTempSubdirectory().FullName);
 
         /// <summary>Starts the app on a fresh folder and goes licence → Login → sign in → Loading → Level 1 through the
         /// app's own commands; the question on Loading whether to download the newer statistics gets the answer given.</summary>
-        public static async Task<(JobRun Run, Level1FilterOverviewPageViewModel Level1)> StartAtLevel1Async(bool updateStatistics)
+        public static async Task<(AppRun Run, Level1FilterOverviewPageViewModel Level1)> StartAtLevel1Async(bool updateStatistics)
         {
             UserDialogs.Answers.Clear();
             var run = Start();

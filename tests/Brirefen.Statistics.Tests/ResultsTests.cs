@@ -21,10 +21,10 @@ using Xunit;
 namespace Brirefen.Statistics.Tests
 {
     [Collection(nameof(AppStarts))]
-    public class ChartJobTests
+    public class ResultsTests
     {
         // A Level 1 tile → Level 2 → show results.
-        private static async Task<TViewModel> ResultsAsync<TPage, TViewModel>(JobRun run, Level1FilterOverviewPageViewModel level1, string tile)
+        private static async Task<TViewModel> ResultsAsync<TPage, TViewModel>(AppRun run, Level1FilterOverviewPageViewModel level1, string tile)
             where TPage : Page where TViewModel : ViewModelBase
         {
             await level1.FilterItems.First(t => tile == null || t.Text == tile).SelectedCommand.ExecuteAsync();
@@ -33,7 +33,7 @@ namespace Brirefen.Statistics.Tests
             return await run.ShownAsync<TPage, TViewModel>();
         }
 
-        private static Page Shown(JobRun run) => ((NavigationPage)run.App.MainPage).CurrentPage;
+        private static Page Shown(AppRun run) => ((NavigationPage)run.App.MainPage).CurrentPage;
 
         private static async Task UntilAsync(Func<bool> condition)
         {
@@ -46,7 +46,7 @@ namespace Brirefen.Statistics.Tests
         }
 
         // The shown page's chart canvas has drawn a chart of that kind: many pixels other than the background's.
-        private static async Task<SKCanvasView> AssertDrawnAsync(JobRun run, string kind)
+        private static async Task<SKCanvasView> AssertDrawnAsync(AppRun run, string kind)
         {
             var canvas = MobileViewsTests.Tree(Shown(run)).OfType<SKCanvasView>().Single();
             Assert.Equal(kind, ((ChartViewModel)canvas.BindingContext).ChartData.Chart.GetType().Name);
@@ -60,7 +60,7 @@ namespace Brirefen.Statistics.Tests
             return canvas;
         }
 
-        private static int AssertPdf(JobRun run, int shown)
+        private static int AssertPdf(AppRun run, int shown)
         {
             Assert.Equal(shown, run.Platform.ShownPdfs.Count);
             var pdf = File.ReadAllText(run.Platform.ShownPdfs.Last(), Encoding.Latin1);
@@ -70,12 +70,12 @@ namespace Brirefen.Statistics.Tests
             return pages;
         }
 
-        // Job 8: the chart page draws the matching statistics (all four kinds of chart), swipes to the next chart,
+        // The chart page draws the matching statistics (all four kinds of chart), swipes to the next chart,
         // toggles its vertical unit and the tables, and narrows by characteristic and product through the selector pages.
         [Fact]
         public async Task ChartPageDrawsTheMatchingChartsTablesUnitsAndFilters()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(false);
+            var (run, level1) = await AppRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             Assert.Equal(new[] { "YRN-001", "YRN-002" }, page.Charts.Select(c => c.StatisticIdentifier));
             await AssertDrawnAsync(run, "MultilineChart");
@@ -123,12 +123,12 @@ namespace Brirefen.Statistics.Tests
             await AssertDrawnAsync(run, "MultiPolylineChart");
         }
 
-        // Job 9: a chart opens in the pop-up; a finger moved over it shows the slider's intersection points; close
+        // A chart opens in the pop-up; a finger moved over it shows the slider's intersection points; close
         // goes back to the chart page.
         [Fact]
         public async Task ChartPopUpShowsSliderDataAndClosesBack()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(false);
+            var (run, level1) = await AppRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             await page.SelectedChart.ShowPopUpCommand.ExecuteAsync();
             var popUp = await run.ShownAsync<ChartPopUpPage, ChartPopUpPageViewModel>();
@@ -146,13 +146,13 @@ namespace Brirefen.Statistics.Tests
             await run.ShownAsync<ChartPage, ChartPageViewModel>();
         }
 
-        // Job 10 (and the interactive table's report, job 11): a count out of its range is flagged; a count and a USP
+        // A count out of its range is flagged; a count and a USP
         // give every characteristic's value, an own value gives its USP; units of a characteristic and of the count
         // change (the count converted); the report is shown as a PDF; a characteristic opens its chart.
         [Fact]
         public async Task InteractiveTableCalculatesUspsChangesUnitsPrintsAndOpensCharts()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(false);
+            var (run, level1) = await AppRun.StartAtLevel1Async(false);
             await level1.SetViewModeInteractiveTableCommand.ExecuteAsync();
             level1 = await run.ShownAsync<Level1FilterOverviewPage, Level1FilterOverviewPageViewModel>();
             var page = await ResultsAsync<InteractiveTablePage, InteractiveTablePageViewModel>(run, level1, "Yarn");
@@ -197,12 +197,12 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("YRN-001", popUp.Chart.StatisticIdentifier);
         }
 
-        // Job 11: the chart page's report, of its charts (a page for each, the charts not yet shown too) and of its
+        // The chart page's report, of its charts (a page for each, the charts not yet shown too) and of its
         // tables, is shown by the PDF viewer.
         [Fact]
         public async Task ChartReportsOfChartsAndTablesAreShownAsPdfs()
         {
-            var (run, level1) = await JobRun.StartAtLevel1Async(false);
+            var (run, level1) = await AppRun.StartAtLevel1Async(false);
             var page = await ResultsAsync<ChartPage, ChartPageViewModel>(run, level1, "Yarn");
             Assert.Null(page.Charts[1].ChartData);
             await page.ShowReportCommand.ExecuteAsync();
