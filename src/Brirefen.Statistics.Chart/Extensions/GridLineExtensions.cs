@@ -3,7 +3,7 @@ using Brirefen.Statistics.Chart.Domain;
 
 namespace Brirefen.Statistics.Chart.Extensions
 {
-    public static class GridLineExensions
+    public static class GridLineExtensions
     {
         public static HorizontalGridLine ToHorizontalGridLine(this GridLine gridLine)
         {
