@@ -14,9 +14,9 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 
 var app = WebApplication.CreateBuilder(args).Build();
-var data = Path.Combine(AppContext.BaseDirectory, "Data");
+var dataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
 
-JsonNode Load(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(data, name + ".json")))!;
+JsonNode Load(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(dataFolder, name + ".json")))!;
 IEnumerable<JsonNode> Items(string name) => Load(name).AsArray().Select(item => item!);
 IEnumerable<JsonNode> Of(string name, string applicationId) => Items(name).Where(item => Is(item["applicationId"], applicationId));
 
@@ -108,7 +108,7 @@ services.MapGet("documents/{applicationId}", (string applicationId, string? lang
 // The document's zip: the files of its folder Documents/<key>_<language>_<version>/, paths relative to it.
 services.MapGet("documents/{applicationId}/{key}/{language}/{version}", (string applicationId, string key, string language, string version) =>
 {
-    var folder = Path.Combine(data, "Documents", $"{key}_{language}_{version}");
+    var folder = Path.Combine(dataFolder, "Documents", $"{key}_{language}_{version}");
     var listed = Of("documents", applicationId).Any(d => Is(d["key"], key) && Is(d["language"], language) && Is(d["version"], version));
     if (!listed || !Directory.Exists(folder))
     {

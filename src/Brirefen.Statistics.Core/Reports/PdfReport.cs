@@ -322,10 +322,10 @@ namespace Brirefen.Statistics.Core.Reports
             // center chart horizontally
             var x = (pdfData.CurrentPageWidth - chartSize.Width) / 2;
 
-            var chartDraw = chartProvider.DrawChart(chartData, canvas, chartSize.Width, chartSize.Height, x, y, false, true, false, false);
+            var chartBounds = chartProvider.DrawChart(chartData, canvas, chartSize.Width, chartSize.Height, x, y, false, true, false, false);
 
-            var characteristicX = chartDraw.Right + style.CharacteristicHorizontalOffset;
-            var characteristicY = chartDraw.Top + pdfStyleDefinitions.ChartCharacteristicPaint.TextSize + style.CharacteristicVerticalOffset;
+            var characteristicX = chartBounds.Right + style.CharacteristicHorizontalOffset;
+            var characteristicY = chartBounds.Top + pdfStyleDefinitions.ChartCharacteristicPaint.TextSize + style.CharacteristicVerticalOffset;
             float availableWidth = pdfPositioning.PageWidth - style.MarginRight - characteristicX;
             canvas.DrawLocalizedTextWithDecreasingTextSize(chartData.Characteristic, characteristicX, characteristicY, pdfStyleDefinitions.ChartCharacteristicPaint, availableWidth);
             
@@ -335,11 +335,11 @@ namespace Brirefen.Statistics.Core.Reports
         private async Task<float> AddProvisionalInfoAsync(SKCanvas canvas, float y)
         {
             var provisionIcon = await GetProvisionalIconAsync().ConfigureAwait(false);
-            const string text = "Chart_Provisional";
-            var translatedText = translationProvider.GetApplicationTranslation(text);
-            float textSize = pdfStyleDefinitions.ProvisionalInfoPaint.MeasureLocalizedText(translatedText);
+            const string translationKey = "Chart_Provisional";
+            var translatedText = translationProvider.GetApplicationTranslation(translationKey);
+            float textWidth = pdfStyleDefinitions.ProvisionalInfoPaint.MeasureLocalizedText(translatedText);
 
-            float x = pdfPositioning.PageWidth - style.MarginRight - textSize;
+            float x = pdfPositioning.PageWidth - style.MarginRight - textWidth;
             float textY = y;
 
             // draw svg right where the localized text starts and center in on Y Axis with text.
@@ -431,7 +431,7 @@ namespace Brirefen.Statistics.Core.Reports
         private float AddInteractiveTableTitle(SKCanvas canvas, InteractiveTableData interactiveTableData)
         {
             var selectedFilterCriteriaString = interactiveTableData.SelectedFilterCriterias;
-            var entriesCount = $"{interactiveTableData.Count} {interactiveTableData.Unit.TranslatedText}".Trim();
+            var countText = $"{interactiveTableData.Count} {interactiveTableData.Unit.TranslatedText}".Trim();
             float x = style.MarginLeft;
             float y = pdfPositioning.ContentStartY;
             // draw selected filter criteria
@@ -439,7 +439,7 @@ namespace Brirefen.Statistics.Core.Reports
             // draw entries count
             x = style.MarginLeft;
 
-            newY = canvas.DrawLocalizedMultilineText(entriesCount, x, newY, pdfPositioning.AvailableContentWidth, style.TitleLineSpacing, pdfStyleDefinitions.TitlePaint);
+            newY = canvas.DrawLocalizedMultilineText(countText, x, newY, pdfPositioning.AvailableContentWidth, style.TitleLineSpacing, pdfStyleDefinitions.TitlePaint);
             return newY;
         }
 

@@ -172,8 +172,8 @@ namespace Brirefen.Statistics.Core.Services
             {
                 if (this.filterTypeMapping.ContainsKey(filterType))
                 {
-                    var fo = this.filterTypeMapping[filterType].Invoke(domainModelEnumOrdering) ?? 0;
-                    filterTypeMappings.Add(filterType, fo);
+                    var filterTypeOrder = this.filterTypeMapping[filterType].Invoke(domainModelEnumOrdering) ?? 0;
+                    filterTypeMappings.Add(filterType, filterTypeOrder);
                 }
             }
 

@@ -37,24 +37,24 @@ namespace Brirefen.Statistics.Domain.Extensions
             return chart.CandlestickCharts != null && chart.CandlestickCharts.Any();
         }
 
-        public static bool AreAllMulilineCharts(this IEnumerable<Chart> chart)
+        public static bool AreAllMulilineCharts(this IEnumerable<Chart> charts)
         {
-            return chart.All(c => c.IsMultilineChart());
+            return charts.All(c => c.IsMultilineChart());
         }
 
-        public static bool AreAllCandlestickCharts(this IEnumerable<Chart> chart)
+        public static bool AreAllCandlestickCharts(this IEnumerable<Chart> charts)
         {
-            return chart.All(c => c.IsCandlestickChart());
+            return charts.All(c => c.IsCandlestickChart());
         }
 
-        public static bool HasMultilineChart(this IEnumerable<Chart> chart)
+        public static bool HasMultilineChart(this IEnumerable<Chart> charts)
         {
-            return chart.Any(c => c.IsMultilineChart());
+            return charts.Any(c => c.IsMultilineChart());
         }
 
-        public static bool HasCandlestickChart(this IEnumerable<Chart> chart)
+        public static bool HasCandlestickChart(this IEnumerable<Chart> charts)
         {
-            return chart.Any(c => c.IsCandlestickChart());
+            return charts.Any(c => c.IsCandlestickChart());
         }
 
         /// <summary>
@@ -78,13 +78,13 @@ namespace Brirefen.Statistics.Domain.Extensions
         /// gets a list of horizontal units depending on the chart types
         /// </summary>
         /// <returns></returns>
-        public static IList<string> GetHorizontalUnits(this IEnumerable<Chart> chart)
+        public static IList<string> GetHorizontalUnits(this IEnumerable<Chart> charts)
         {
             var horizontalUnits = new List<string>();
 
-            foreach (var meta in chart)
+            foreach (var chart in charts)
             {
-                horizontalUnits.AddRange(meta.GetHorizontalUnits());
+                horizontalUnits.AddRange(chart.GetHorizontalUnits());
             }
 
             return horizontalUnits.Distinct().ToList();

@@ -346,16 +346,16 @@ namespace Brirefen.Statistics.Mobile.Controls
 
         private void UpdateCanvasFromStatic()
         {
-            foreach (var view1 in ChartGridContainer.Children)
+            foreach (var containerChild in ChartGridContainer.Children)
             {
-                var chartCanvas = view1.FindByName<SkiaSharp.Views.Forms.SKCanvasView>("ChartCanvas");
+                var chartCanvas = containerChild.FindByName<SkiaSharp.Views.Forms.SKCanvasView>("ChartCanvas");
                 if (chartCanvas != null)
                 {
                     UpdateCanvas(chartCanvas);
                 }
-                else if (view1 is Grid)
+                else if (containerChild is Grid)
                 {
-                    foreach (var view in ((Grid)view1).Children)
+                    foreach (var view in ((Grid)containerChild).Children)
                     {
                         var skCanvasView = view.FindByName<SkiaSharp.Views.Forms.SKCanvasView>("ChartCanvas");
                         UpdateCanvas(skCanvasView);

@@ -9,54 +9,54 @@ namespace Brirefen.Statistics.Mobile.Controls
     {
         private object LoadGroupUspCellTemplate()
         {
-            var view0 = new ContentView
+            var cell = new ContentView
             {
                 BackgroundColor = (Color)FindStaticResource("InteractiveTableGroupColor"),
                 Padding = new Thickness(5.0),
             };
-            var entry0 = new Entry();
-            entry0.SetBinding(Entry.TextProperty, new Binding("Usp", BindingMode.TwoWay, (IValueConverter)FindStaticResource("NullableConverter")));
-            entry0.Keyboard = Keyboard.Numeric;
-            entry0.BackgroundColor = (Color)FindStaticResource("WindowBackground");
-            entry0.HorizontalTextAlignment = TextAlignment.End;
-            var isNumericBehavior0 = new IsNumericBehavior();
-            isNumericBehavior0.SetValue(IsNumericBehavior.MinValueProperty, 0);
-            isNumericBehavior0.SetValue(IsNumericBehavior.MaxValueProperty, 99);
-            isNumericBehavior0.SetValue(IsNumericBehavior.EmptyAllowedProperty, true);
-            entry0.Behaviors.Add(isNumericBehavior0);
-            view0.Content = entry0;
-            return view0;
+            var uspEntry = new Entry();
+            uspEntry.SetBinding(Entry.TextProperty, new Binding("Usp", BindingMode.TwoWay, (IValueConverter)FindStaticResource("NullableConverter")));
+            uspEntry.Keyboard = Keyboard.Numeric;
+            uspEntry.BackgroundColor = (Color)FindStaticResource("WindowBackground");
+            uspEntry.HorizontalTextAlignment = TextAlignment.End;
+            var numericBehavior = new IsNumericBehavior();
+            numericBehavior.SetValue(IsNumericBehavior.MinValueProperty, 0);
+            numericBehavior.SetValue(IsNumericBehavior.MaxValueProperty, 99);
+            numericBehavior.SetValue(IsNumericBehavior.EmptyAllowedProperty, true);
+            uspEntry.Behaviors.Add(numericBehavior);
+            cell.Content = uspEntry;
+            return cell;
         }
 
         private object LoadCharacteristicCellTemplate()
         {
-            var view0 = new ContentView
+            var cell = new ContentView
             {
                 Style = (Style)FindStaticResource("CharacteristicCellStyle"),
             };
-            var grid0 = new Grid();
-            grid0.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            grid0.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            var grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            var tapGestureRecognizer0 = new TapGestureRecognizer();
-            tapGestureRecognizer0.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("NavigateToChartCommand", BindingMode.OneWay));
-            grid0.GestureRecognizers.Add(tapGestureRecognizer0);
+            var tapGesture = new TapGestureRecognizer();
+            tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("NavigateToChartCommand", BindingMode.OneWay));
+            grid.GestureRecognizers.Add(tapGesture);
 
-            var label0 = new Label();
-            Grid.SetColumn(label0, 0);
-            label0.SetBinding(Label.TextProperty, new Binding("Name.TranslatedText"));
-            grid0.Children.Add(label0);
+            var nameLabel = new Label();
+            Grid.SetColumn(nameLabel, 0);
+            nameLabel.SetBinding(Label.TextProperty, new Binding("Name.TranslatedText"));
+            grid.Children.Add(nameLabel);
 
-            var provisionalInfo0 = new ProvisionalInfo();
-            Grid.SetColumn(provisionalInfo0, 1);
-            provisionalInfo0.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsProvisional"));
-            provisionalInfo0.SetValue(ProvisionalInfo.IsRightSideTextProperty, true);
-            provisionalInfo0.VerticalOptions = LayoutOptions.Center;
-            provisionalInfo0.HorizontalOptions = LayoutOptions.Start;
-            grid0.Children.Add(provisionalInfo0);
+            var provisionalInfo = new ProvisionalInfo();
+            Grid.SetColumn(provisionalInfo, 1);
+            provisionalInfo.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsProvisional"));
+            provisionalInfo.SetValue(ProvisionalInfo.IsRightSideTextProperty, true);
+            provisionalInfo.VerticalOptions = LayoutOptions.Center;
+            provisionalInfo.HorizontalOptions = LayoutOptions.Start;
+            grid.Children.Add(provisionalInfo);
 
-            view0.Content = grid0;
-            return view0;
+            cell.Content = grid;
+            return cell;
         }
 
         private object FindStaticResource(string key)

@@ -68,36 +68,36 @@ namespace Brirefen.Statistics.Mobile.Controls
             foreach (var group in ItemSource.Groups)
             {
                 RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-                var view = (View)groupTemplate.CreateContent();
-                view.BindingContext = group;
-                base.Children.Add(view, 0, rowIndex);
-                Grid.SetColumnSpan(view, 3);
-                var view1 = (View)groupUspTemplate.CreateContent();
-                view1.BindingContext = group;
-                base.Children.Add(view1, 3, rowIndex);
+                var groupView = (View)groupTemplate.CreateContent();
+                groupView.BindingContext = group;
+                base.Children.Add(groupView, 0, rowIndex);
+                Grid.SetColumnSpan(groupView, 3);
+                var groupUspView = (View)groupUspTemplate.CreateContent();
+                groupUspView.BindingContext = group;
+                base.Children.Add(groupUspView, 3, rowIndex);
                 rowIndex++;
 
                 AddSeparator(separatorTemplate, ref rowIndex, true);
-                foreach (var ch in group.Characteristics)
+                foreach (var characteristic in group.Characteristics)
                 {
                     var rowHeight = group.IsSelected ? GridLength.Auto : new GridLength(0);
                     RowDefinitions.Add(new RowDefinition { Height = rowHeight });
-                    var view2 = (View)characteristicTitleTemplate.CreateContent();
-                    view2.BindingContext = ch;
-                    view2.IsVisible = group.IsSelected;
-                    base.Children.Add(view2, 0, rowIndex);
-                    var view3 = (View)characteristicValueTemplate.CreateContent();
-                    view3.BindingContext = ch;
-                    view3.IsVisible = group.IsSelected;
-                    base.Children.Add(view3, 1, rowIndex);
-                    var view4 = (View)characteristicUnitTemplate.CreateContent();
-                    view4.BindingContext = ch;
-                    view4.IsVisible = group.IsSelected;
-                    base.Children.Add(view4, 2, rowIndex);
-                    var view5 = (View)characteristicUspTemplate.CreateContent();
-                    view5.BindingContext = ch;
-                    view5.IsVisible = group.IsSelected;
-                    base.Children.Add(view5, 3, rowIndex);
+                    var titleView = (View)characteristicTitleTemplate.CreateContent();
+                    titleView.BindingContext = characteristic;
+                    titleView.IsVisible = group.IsSelected;
+                    base.Children.Add(titleView, 0, rowIndex);
+                    var valueView = (View)characteristicValueTemplate.CreateContent();
+                    valueView.BindingContext = characteristic;
+                    valueView.IsVisible = group.IsSelected;
+                    base.Children.Add(valueView, 1, rowIndex);
+                    var unitView = (View)characteristicUnitTemplate.CreateContent();
+                    unitView.BindingContext = characteristic;
+                    unitView.IsVisible = group.IsSelected;
+                    base.Children.Add(unitView, 2, rowIndex);
+                    var uspView = (View)characteristicUspTemplate.CreateContent();
+                    uspView.BindingContext = characteristic;
+                    uspView.IsVisible = group.IsSelected;
+                    base.Children.Add(uspView, 3, rowIndex);
                     
                     rowIndex++;
                     //second row of characteristic representes separator

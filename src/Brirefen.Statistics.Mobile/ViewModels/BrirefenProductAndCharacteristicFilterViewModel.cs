@@ -221,14 +221,14 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             var uiItemsFromDataConversion = new List<GenericListItemViewModel>();
 
             // Erster Eintrag -> alle BrirefenProducts
-            var allYarns = new GenericListItemViewModel
+            var allProductsItem = new GenericListItemViewModel
             {
                 Name = translationProvider.GetApplicationTranslation("Chart_FilterTextAll"),
                 Type = BrirefenProductType,
                 Dto = BrirefenProductAllSelectionOption,
                 IsSelected = string.Equals(selectedBrirefenProduct.OriginalText, BrirefenProductAllSelectionOption, StringComparison.Ordinal)
             };
-            uiItemsFromDataConversion.Add(allYarns);
+            uiItemsFromDataConversion.Add(allProductsItem);
 
             foreach (var brirefenProduct in AvailableBrirefenProducts)
             {
@@ -246,8 +246,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels
                 uiItemsFromDataConversion.Add(item);
             }
 
-            var p = uiTitle.ToNavigationParameter(uiItemsFromDataConversion);
-            await navigationService.NavigateWithoutAnimationAsync("GenericListSelectorPage", p).ConfigureAwait(false);
+            var navigationParameters = uiTitle.ToNavigationParameter(uiItemsFromDataConversion);
+            await navigationService.NavigateWithoutAnimationAsync("GenericListSelectorPage", navigationParameters).ConfigureAwait(false);
         }
 
         private async Task NavigateToCharacteristicSelectorAsync()
@@ -270,8 +270,8 @@ namespace Brirefen.Statistics.Mobile.ViewModels
                 uiItemsFromDataConversion.Add(item);
             }
 
-            var p = uiTitle.ToNavigationParameter(true, uiItemsFromDataConversion);
-            await navigationService.NavigateWithoutAnimationAsync("GenericListMultiSelectorPage", p).ConfigureAwait(false);
+            var navigationParameters = uiTitle.ToNavigationParameter(true, uiItemsFromDataConversion);
+            await navigationService.NavigateWithoutAnimationAsync("GenericListMultiSelectorPage", navigationParameters).ConfigureAwait(false);
         }
     }
 }

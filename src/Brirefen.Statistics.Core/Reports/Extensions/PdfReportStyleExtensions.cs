@@ -66,15 +66,15 @@ namespace Brirefen.Statistics.Core.Reports.Extensions
             {
                 foreach (var chartTable in chartData.ChartTables.Where(c => c.Rows.Any()))
                 {
-                    var mixinChartTableRowsCount = chartTable.Rows.Count;
+                    var rowsAfterFirstPage = chartTable.Rows.Count;
 
-                    mixinChartTableRowsCount -= maxRowsPerPage; //We reserve the remaining space of the page for the title
+                    rowsAfterFirstPage -= maxRowsPerPage; //We reserve the remaining space of the page for the title
 
                     numberOfRequiredPages++;
 
-                    if (mixinChartTableRowsCount > 0)
+                    if (rowsAfterFirstPage > 0)
                     {
-                        numberOfRequiredPages += Convert.ToInt32(Math.Ceiling(mixinChartTableRowsCount / Convert.ToDouble(maxRowsPerFollowingPage)));
+                        numberOfRequiredPages += Convert.ToInt32(Math.Ceiling(rowsAfterFirstPage / Convert.ToDouble(maxRowsPerFollowingPage)));
                     }
                 }
             }
