@@ -76,8 +76,8 @@ namespace Brirefen.Statistics.DataAccess
 
         public async Task<IEnumerable<T>> GetValuesAsync(IEnumerable<string> keys)
         {
-            var toArrayAsync = await connection.Table<KeyValueEntity>().Where(x => keys.Contains(x.Key)).ToArrayAsync().ConfigureAwait(false);
-            return toArrayAsync.AsParallel().Select(x => JsonConvert.DeserializeObject<T>(x.Value)).ToArray();
+            var entities = await connection.Table<KeyValueEntity>().Where(x => keys.Contains(x.Key)).ToArrayAsync().ConfigureAwait(false);
+            return entities.AsParallel().Select(x => JsonConvert.DeserializeObject<T>(x.Value)).ToArray();
         }
 
         public async Task<int> CountAsync()

@@ -12,12 +12,12 @@ namespace Brirefen.Statistics.Units
         {
             AlphaMeter = alphaMeter;
         }
-        public static Alpha From(double value, AlphaUnit targetUnit)
+        public static Alpha From(double value, AlphaUnit sourceUnit)
         {
-            if (targetUnit == AlphaUnit.Am) return FromAlphaMeter(value);
-            if (targetUnit == AlphaUnit.Ae) return FromAlphaEnglish(value);
-            if (targetUnit == AlphaUnit.Atex) return FromAlphaTex(value);
-            else throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            if (sourceUnit == AlphaUnit.Am) return FromAlphaMeter(value);
+            if (sourceUnit == AlphaUnit.Ae) return FromAlphaEnglish(value);
+            if (sourceUnit == AlphaUnit.Atex) return FromAlphaTex(value);
+            else throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public static Alpha FromAlphaMeter(double value)

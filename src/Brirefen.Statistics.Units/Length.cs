@@ -14,18 +14,18 @@ namespace Brirefen.Statistics.Units
             Meters = meters;
         }
 
-        public static Length From(double value, LengthUnit targetUnit)
+        public static Length From(double value, LengthUnit sourceUnit)
         {
-            if (targetUnit == LengthUnit.Centimeter) return FromCentimeters(value);
-            if (targetUnit == LengthUnit.Foot) return FromFeet(value);
-            if (targetUnit == LengthUnit.Inch) return FromInches(value);
-            if (targetUnit == LengthUnit.Kilometer) return FromKilometers(value);
-            if (targetUnit == LengthUnit.Meter) return FromMeters(value);
-            if (targetUnit == LengthUnit.Millimeter) return FromMillimeters(value);
-            if (targetUnit == LengthUnit.Yard) return FromYards(value);
-            if (targetUnit == LengthUnit.ClassersStaple) return FromClassersStaple(value);
+            if (sourceUnit == LengthUnit.Centimeter) return FromCentimeters(value);
+            if (sourceUnit == LengthUnit.Foot) return FromFeet(value);
+            if (sourceUnit == LengthUnit.Inch) return FromInches(value);
+            if (sourceUnit == LengthUnit.Kilometer) return FromKilometers(value);
+            if (sourceUnit == LengthUnit.Meter) return FromMeters(value);
+            if (sourceUnit == LengthUnit.Millimeter) return FromMillimeters(value);
+            if (sourceUnit == LengthUnit.Yard) return FromYards(value);
+            if (sourceUnit == LengthUnit.ClassersStaple) return FromClassersStaple(value);
 
-            throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public double ConvertTo(LengthUnit targetUnit)
@@ -79,10 +79,10 @@ namespace Brirefen.Statistics.Units
 
         public static Length FromClassersStaple(double classersStaple)
         {
-            const double inchesPerYard = 32;
-            const double inchesPerMeter = 0.0254;
+            const double thirtySecondsPerInch = 32;
+            const double metersPerInch = 0.0254;
 
-            return new Length(classersStaple / inchesPerYard * inchesPerMeter);
+            return new Length(classersStaple / thirtySecondsPerInch * metersPerInch);
         }
 
         public double Millimeters { get { return Meters * 1_000; } }
@@ -96,10 +96,10 @@ namespace Brirefen.Statistics.Units
         {
             get
             {
-                const double inchesPerYard = 32;
-                const double inchesPerMeter = 0.0254;
+                const double thirtySecondsPerInch = 32;
+                const double metersPerInch = 0.0254;
 
-                return Meters * inchesPerYard / inchesPerMeter;
+                return Meters * thirtySecondsPerInch / metersPerInch;
             }
         }
 

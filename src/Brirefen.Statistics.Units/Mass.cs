@@ -17,12 +17,12 @@ namespace Brirefen.Statistics.Units
             Grams = grams;
         }
 
-        public static Mass From(double value, MassUnit targetUnit)
+        public static Mass From(double value, MassUnit sourceUnit)
         {
-            if (targetUnit == MassUnit.Gram) return FromGrams(value);
-            if (targetUnit == MassUnit.Kilogram) return FromKilograms(value);
+            if (sourceUnit == MassUnit.Gram) return FromGrams(value);
+            if (sourceUnit == MassUnit.Kilogram) return FromKilograms(value);
 
-            throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         #endregion

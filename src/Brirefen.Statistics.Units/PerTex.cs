@@ -23,12 +23,12 @@ namespace Brirefen.Statistics.Units
             GramPerTex = gramPerTex;
         }
 
-        public static PerTex From(double value, PerTexUnit targetUnit)
+        public static PerTex From(double value, PerTexUnit sourceUnit)
         {
-            if (targetUnit == PerTexUnit.GramPerTex) return FromGramsPerTex(value);
-            if (targetUnit == PerTexUnit.CnPerTex) return FromCnPerTex(value);
-            if (targetUnit == PerTexUnit.Rkm) return FromRkm(value);
-            else throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            if (sourceUnit == PerTexUnit.GramPerTex) return FromGramsPerTex(value);
+            if (sourceUnit == PerTexUnit.CnPerTex) return FromCnPerTex(value);
+            if (sourceUnit == PerTexUnit.Rkm) return FromRkm(value);
+            else throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public double ConvertTo(PerTexUnit targetUnit)

@@ -16,18 +16,18 @@ namespace Brirefen.Statistics.Units
             Value = tex;
         }
 
-        public static Tex From(double value, TexUnit targetUnit)
+        public static Tex From(double value, TexUnit sourceUnit)
         {
-            if (targetUnit == TexUnit.Tex) return FromTex(value);
-            if (targetUnit == TexUnit.Dtex) return FromDecitex(value);
-            if (targetUnit == TexUnit.Ctex) return FromCentitex(value);
-            if (targetUnit == TexUnit.Mtex) return FromMillitex(value);
-            if (targetUnit == TexUnit.Ktex) return FromKilotex(value);
-            if (targetUnit == TexUnit.Ne) return FromNe(value);
-            if (targetUnit == TexUnit.Nm) return FromNm(value);
-            if (targetUnit == TexUnit.GrainPerYard) return FromGrainPerYard(value);
-            if (targetUnit == TexUnit.Den) return FromDen(value);
-            else throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            if (sourceUnit == TexUnit.Tex) return FromTex(value);
+            if (sourceUnit == TexUnit.Dtex) return FromDecitex(value);
+            if (sourceUnit == TexUnit.Ctex) return FromCentitex(value);
+            if (sourceUnit == TexUnit.Mtex) return FromMillitex(value);
+            if (sourceUnit == TexUnit.Ktex) return FromKilotex(value);
+            if (sourceUnit == TexUnit.Ne) return FromNe(value);
+            if (sourceUnit == TexUnit.Nm) return FromNm(value);
+            if (sourceUnit == TexUnit.GrainPerYard) return FromGrainPerYard(value);
+            if (sourceUnit == TexUnit.Den) return FromDen(value);
+            else throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public double ConvertTo(TexUnit targetUnit)

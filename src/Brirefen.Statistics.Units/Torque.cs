@@ -15,11 +15,11 @@ namespace Brirefen.Statistics.Units
             NewtonCentimeter = newtonCentimeter;
         }
 
-        public static Torque From(double value, TorqueUnit targetUnit)
+        public static Torque From(double value, TorqueUnit sourceUnit)
         {
-            if (targetUnit == TorqueUnit.Ncm) return FromNcm(value);
-            if (targetUnit == TorqueUnit.CNcm) return FromCncm(value);
-            else throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            if (sourceUnit == TorqueUnit.Ncm) return FromNcm(value);
+            if (sourceUnit == TorqueUnit.CNcm) return FromCncm(value);
+            else throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public double ConvertTo(TorqueUnit targetUnit)

@@ -14,13 +14,13 @@ namespace Brirefen.Statistics.Units
             TwistsPerMeter = twistsPerMeter;
         }
 
-        public static TwistPerLength From(double value, TwistPerLengthUnit targetUnit)
+        public static TwistPerLength From(double value, TwistPerLengthUnit sourceUnit)
         {
-            if (targetUnit == TwistPerLengthUnit.TperM) return FromTwistsPerMeter(value);
-            if (targetUnit == TwistPerLengthUnit.TperInch) return FromTwistsPerInch(value);
-            if (targetUnit == TwistPerLengthUnit.TperYard) return FromTwistsPerYard(value);
+            if (sourceUnit == TwistPerLengthUnit.TperM) return FromTwistsPerMeter(value);
+            if (sourceUnit == TwistPerLengthUnit.TperInch) return FromTwistsPerInch(value);
+            if (sourceUnit == TwistPerLengthUnit.TperYard) return FromTwistsPerYard(value);
 
-            throw new UnitConversionException(BaseUnit.ToString(), targetUnit.ToString());
+            throw new UnitConversionException(BaseUnit.ToString(), sourceUnit.ToString());
         }
 
         public static TwistPerLength FromTwistsPerMeter(double value)

@@ -14,12 +14,12 @@ namespace Brirefen.Statistics.Chart.Contract.Extensions
                 return text;
             }
 
-            float tooDecimalWidth = paint.MeasureLocalizedText(text);
+            float textWidth = paint.MeasureLocalizedText(text);
 
-            while (tooDecimalWidth > maxWidth && text.Length > 1)
+            while (textWidth > maxWidth && text.Length > 1)
             {
                 text = text.Substring(0, text.Length - 2) + "…";
-                tooDecimalWidth = paint.MeasureLocalizedText(text);
+                textWidth = paint.MeasureLocalizedText(text);
             }
 
             return text;

@@ -41,16 +41,16 @@ namespace Brirefen.Statistics.Chart.Charts
         protected override ISliderData CalculateSlider(int positionX, int positionY)
         {
             double valueY = this.GetValueFromPositionY(positionY);
-            var applicablePercentilesValues = this.ChartData.Candlesticks.Where(n => n.PercentileValues.Any(pv => pv.Value < valueY) && n.PercentileValues.Any(pv => pv.Value > valueY)).ToList();
+            var applicableCandlesticks = this.ChartData.Candlesticks.Where(n => n.PercentileValues.Any(pv => pv.Value < valueY) && n.PercentileValues.Any(pv => pv.Value > valueY)).ToList();
 
             string verticalAxisNumberFormat = this.ChartUnitFormatProvider.GetVerticalAxisNumberFormat(this.Statistic.StatisticsDescription.BrirefenProduct, this.Statistic.StatisticsDescription.BrirefenProductCharacteristic, this.ChartData.VerticalAxis.AxisUnit.Name);
             string percentileUnit = this.ChartTranslationProvider.GetUnitTranslation(this.ChartData.VerticalAxis.AxisUnit.Name);
-            string sliderValueText = applicablePercentilesValues.Any() ? NumberFormatHelper.FormatNumber(valueY, percentileUnit, verticalAxisNumberFormat) : null;
+            string sliderValueText = applicableCandlesticks.Any() ? NumberFormatHelper.FormatNumber(valueY, percentileUnit, verticalAxisNumberFormat) : null;
 
             var result = new SliderData { X = positionX, Y = positionY, IsHorizontal = true, Text = sliderValueText, SliderUnit = "%", SliderValue = sliderValueText, IsLongLabel = true, IsLongValue = false };
 
             var candleStickUnitLabels = this.GetCandleStickUnitLabels();
-            foreach (var candlestick in applicablePercentilesValues)
+            foreach (var candlestick in applicableCandlesticks)
             {
                 // Create Intersection point
                 int percentile = this.InterpolationService.InterpolateUspFromCandlestick(candlestick, valueY).Value;

@@ -175,12 +175,12 @@ namespace Brirefen.Statistics.Chart.Charts
             return result;
         }
 
-        private double InterpolateValue(Line line, double maxValueY, AxisType verticalAxisAxisType)
+        private double InterpolateValue(Line line, double valueY, AxisType verticalAxisAxisType)
         {
             switch (verticalAxisAxisType)
             {
                 case AxisType.LogLog:
-                    return this.InterpolationService.InterpolateLogLogInv(line.StartHorizontalValue, line.StartVerticalValue, line.EndHorizontalValue, line.EndVerticalValue, maxValueY);
+                    return this.InterpolationService.InterpolateLogLogInv(line.StartHorizontalValue, line.StartVerticalValue, line.EndHorizontalValue, line.EndVerticalValue, valueY);
                 default:
                     throw new NotSupportedException($"AxisType '{verticalAxisAxisType}' is not supported.");
             }

@@ -54,8 +54,8 @@ namespace Brirefen.Statistics.Chart.Helper
             double logMin = Log(axisMinValue);
             double logMax = Log(axisMaxValue);
             double logTransformValue = Log(valueToTransform);
-            double valueOnAxis = logMax - logMin;
-            return Convert.ToInt32((logTransformValue - logMin) / valueOnAxis * axisSize);
+            double logRange = logMax - logMin;
+            return Convert.ToInt32((logTransformValue - logMin) / logRange * axisSize);
         }
         
         private static int GetValueOnAxisLogarithmicForValuesBigger1(double axisMinValue, double axisMaxValue, int axisSize, double valueToTransform)

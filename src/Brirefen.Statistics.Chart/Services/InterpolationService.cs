@@ -73,8 +73,8 @@ namespace Brirefen.Statistics.Chart.Services
             var rightX = candlestick.PercentileValues.Where(n => n.Value >= value).OrderBy(n => n.Percentile).DefaultIfEmpty().Aggregate((l1, l2) => l1.Value <= l2.Value ? l1 : l2);
             if (leftX != null && rightX != null)
             {
-                var numerator = (rightX.Value - leftX.Value);
-                if (numerator == 0)
+                var valueDelta = (rightX.Value - leftX.Value);
+                if (valueDelta == 0)
                 {
                     return leftX.Percentile;
                 }

@@ -6,9 +6,9 @@ namespace Brirefen.Statistics.Core.Extensions
 {
     public static class EDomainViewTypeExtensions
     {
-        public static EViewType ToViewType(this EDomainViewType domainViewMode)
+        public static EViewType ToViewType(this EDomainViewType domainViewType)
         {
-            return domainViewMode.CastEnum<EDomainViewType, EViewType>();
+            return domainViewType.CastEnum<EDomainViewType, EViewType>();
         }
     }
 }

@@ -6,9 +6,9 @@ namespace Brirefen.Statistics.Core.Extensions
 {
     public static class EViewTypeExtensions
     {
-        public static EDomainViewType ToDomainViewType(this EViewType viewMode)
+        public static EDomainViewType ToDomainViewType(this EViewType viewType)
         {
-            return EnumExtensions.CastEnum<EViewType, EDomainViewType>(viewMode);
+            return EnumExtensions.CastEnum<EViewType, EDomainViewType>(viewType);
         }
     }
 }

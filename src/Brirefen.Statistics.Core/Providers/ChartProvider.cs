@@ -208,11 +208,11 @@ namespace Brirefen.Statistics.Core.Providers
                 VerticallyCenterChart = verticallyCenterChart,
             };
 
-            var sliderboundaries = new SkiaSharp.SKRect();
+            var chartBounds = new SkiaSharp.SKRect();
 
             try
             {
-                sliderboundaries = ((IChart)chartData.Chart).DrawChart(drawConfig, canvas.ToInterface());
+                chartBounds = ((IChart)chartData.Chart).DrawChart(drawConfig, canvas.ToInterface());
             }
             catch (Exception ex)
             {
@@ -221,7 +221,7 @@ namespace Brirefen.Statistics.Core.Providers
 
             stopwatch.Stop();
             logger.Info($"Drawing chart '{nameof(DrawChart)}' for id='{chartData.StatisticIdentifier}' with size [{width}x{height}] and offset [{offsetX}x{offsetY}] took {stopwatch.ElapsedMilliseconds}ms");
-            return sliderboundaries;
+            return chartBounds;
         }
 
         public ISliderData UpdateSlider(ChartData chartData, float x, float y)

@@ -61,24 +61,24 @@ namespace Brirefen.Statistics.Core.Providers
 
         private async Task<IDictionary<string, IconData>> GetAllIconsAsync(string applicationId)
         {
-            var list = new Dictionary<string, IconData>();
-            var data = await iconRepository.GetAllIconsAsync().ConfigureAwait(false);
+            var iconsByKey = new Dictionary<string, IconData>();
+            var iconEntries = await iconRepository.GetAllIconsAsync().ConfigureAwait(false);
             var currentResolution = displayResolutionProvider.GetDisplayResolution().ToString();
 
-            var currentIconData = data.Where(x => string.Equals(currentResolution, x.Resolution, StringComparison.OrdinalIgnoreCase) && string.Equals(x.ApplicationId, applicationId, StringComparison.OrdinalIgnoreCase)).ToList();
-            var originalIconData = data.Where(x => string.Equals(EDisplayResolution.Orig.ToString(), x.Resolution, StringComparison.OrdinalIgnoreCase) && string.Equals(x.ApplicationId, applicationId, StringComparison.OrdinalIgnoreCase)).ToList();
+            var currentIconData = iconEntries.Where(x => string.Equals(currentResolution, x.Resolution, StringComparison.OrdinalIgnoreCase) && string.Equals(x.ApplicationId, applicationId, StringComparison.OrdinalIgnoreCase)).ToList();
+            var originalIconData = iconEntries.Where(x => string.Equals(EDisplayResolution.Orig.ToString(), x.Resolution, StringComparison.OrdinalIgnoreCase) && string.Equals(x.ApplicationId, applicationId, StringComparison.OrdinalIgnoreCase)).ToList();
 
-            AddOrUpdateRange(list, currentIconData);
-            AddOrUpdateRange(list, originalIconData);
+            AddOrUpdateRange(iconsByKey, currentIconData);
+            AddOrUpdateRange(iconsByKey, originalIconData);
 
-            return list;
+            return iconsByKey;
         }
 
-        private static void AddOrUpdateRange(IDictionary<string, IconData> list, IEnumerable<IconEntry> items)
+        private static void AddOrUpdateRange(IDictionary<string, IconData> iconsByKey, IEnumerable<IconEntry> items)
         {
             foreach (var item in items)
             {
-                list[item.Key] = new IconData(item.IconBinary, item.Resolution);
+                iconsByKey[item.Key] = new IconData(item.IconBinary, item.Resolution);
             }
         }
     }

@@ -179,11 +179,9 @@ namespace Brirefen.Statistics.Core.Services
                 var filterTypes = matchingDomainFilters
                     .Where(c => !string.Equals(c.DataType, typeof(Statistics.Domain.Filters.MaterialBlendFilter).FullName, StringComparison.Ordinal));
 
-                bool materialBlendDefaultChecks = materialBlends.All(c =>
+                bool allBlendsAreDefault = materialBlends.All(c =>
                     materialBlendDefaultCheck.Invoke(c.Deserialize<Statistics.Domain.Filters.MaterialBlendFilter>().Value.ToCore()));
-                bool materialBlendFilterTypesSetToDefault = filterTypes.Any() || !materialBlendDefaultChecks;
-
-                return materialBlendFilterTypesSetToDefault;
+                return filterTypes.Any() || !allBlendsAreDefault;
             }
             
             return matchingDomainFilters.Any();

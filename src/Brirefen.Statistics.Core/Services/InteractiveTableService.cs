@@ -444,11 +444,11 @@ namespace Brirefen.Statistics.Core.Services
             string userId = await userSessionService.GetUserIdAsync().ConfigureAwait(false);
             FilterProfile filterProfile = await filterRepository.GetCurrentFilterProfileAsync(userId).ConfigureAwait(false);
 
-            string unit = filterProfile.Filters
+            string materialStateGroup = filterProfile.Filters
                 .Cast<Filter<string>>()
                 .Single(c => c.Type == EDomainFilterType.MaterialState)
                 .Value;
-            return await chartTableUnitProvider.GetUnitAsync(unit).ConfigureAwait(false);
+            return await chartTableUnitProvider.GetUnitAsync(materialStateGroup).ConfigureAwait(false);
         }
 
         private Task<IList<string>> GetUnitsAsync(IEnumerable<Chart> charts)

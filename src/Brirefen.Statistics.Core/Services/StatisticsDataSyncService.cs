@@ -404,10 +404,10 @@ namespace Brirefen.Statistics.Core.Services
         {
             foreach (StatisticHeader repoHeader in repositoryHeaders)
             {
-                var recHeader = receivedHeaders.Any(rh => string.Equals(rh.Identification, repoHeader.Identification, StringComparison.Ordinal));
+                var isReceived = receivedHeaders.Any(rh => string.Equals(rh.Identification, repoHeader.Identification, StringComparison.Ordinal));
 
                 // we found a statistic that has been deleted
-                if (recHeader == false)
+                if (isReceived == false)
                 {
                     return true;
                 }

@@ -26,14 +26,14 @@ namespace Brirefen.Statistics.Mobile.Converters
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-      var localColor = this.FalseValue;
+      var thickness = this.FalseValue;
 
       if (value is bool boolValue)
       {
-        localColor = boolValue ? this.TrueValue : this.FalseValue;
+        thickness = boolValue ? this.TrueValue : this.FalseValue;
       }
 
-      return localColor;
+      return thickness;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -34,9 +34,9 @@ namespace Brirefen.Statistics.Mobile.ViewModels
         private string labelForStatisticsSamplePdfText;
         private SamplePorgramm samplesProgrammDocument;
 
-        public IAsyncCommand ShowJoinSampleProcessPdfCommand => new AsyncCommand(ShowJoinSampleProcessPdfAsync);
+        public IAsyncCommand ShowJoinSampleProcessPdfCommand => new AsyncCommand(ShowJoinSampleProcessPdf);
             
-        public IAsyncCommand ShowLabelForStatisticsSamplePdfCommand => new AsyncCommand(ShowLabelForStatisticsSamplePdfAsync);
+        public IAsyncCommand ShowLabelForStatisticsSamplePdfCommand => new AsyncCommand(ShowLabelForStatisticsSamplePdf);
             
         public string JoinSampleProcessPdfText
         {
@@ -87,7 +87,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             }
         }
 
-        private async void ShowJoinSampleProcessPdfAsync()
+        private async void ShowJoinSampleProcessPdf()
         {
             var rootPath = samplesProgrammDocument?.RootPath;
             var link = string.IsNullOrEmpty(rootPath) ? null : Path.Combine(rootPath, pdfFolder, showJoinSampleProcessPdfName);
@@ -103,7 +103,7 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             }
         }
 
-        private async void ShowLabelForStatisticsSamplePdfAsync()
+        private async void ShowLabelForStatisticsSamplePdf()
         {
             var rootPath = samplesProgrammDocument?.RootPath;
             var link = string.IsNullOrEmpty(rootPath) ? null : Path.Combine(rootPath, pdfFolder, labelForStatisticsSamplePdfName);

@@ -224,9 +224,9 @@ namespace Brirefen.Statistics.Mobile.ViewModels
             await userSettingsService.SetUnitSettingsAsync(unitSettings).ConfigureAwait(false);
         }
 
-        public ICommand NavigateToUnitSettingSelectorCommand => new Command<string>(NavigateToUnitSettingSelectorAsync);
+        public ICommand NavigateToUnitSettingSelectorCommand => new Command<string>(NavigateToUnitSettingSelector);
 
-        private async void NavigateToUnitSettingSelectorAsync(string commandParameter)
+        private async void NavigateToUnitSettingSelector(string commandParameter)
         {
             string title;
             IEnumerable<GenericListItemViewModel> items;
