@@ -21,11 +21,7 @@ namespace Brirefen.Statistics.Mobile.Controls
             var table = (InteractiveTable)bindable;
             if (oldvalue is InteractiveTableViewModel oldSource)
             {
-                oldSource.PropertyChanged -= table.InteractiveTableOnPropertyChanged;
-                foreach (var group in oldSource.Groups)
-                {
-                    group.PropertyChanged -= table.GroupOnPropertyChanged;
-                }
+                table.UnregisterEvents(oldSource);
             }
             table.Initialize((InteractiveTableViewModel)newvalue);
         }
@@ -39,10 +35,6 @@ namespace Brirefen.Statistics.Mobile.Controls
 
         private void Initialize(InteractiveTableViewModel data)
         {
-            if (ItemSource != null)
-            {
-                UnregisterEvents();
-            }
             ItemSource = data;
             if (data != null)
             {
@@ -149,10 +141,10 @@ namespace Brirefen.Statistics.Mobile.Controls
             }
         }
 
-        private void UnregisterEvents()
+        private void UnregisterEvents(InteractiveTableViewModel source)
         {
-            ItemSource.PropertyChanged -= InteractiveTableOnPropertyChanged;
-            foreach (var group in ItemSource.Groups)
+            source.PropertyChanged -= InteractiveTableOnPropertyChanged;
+            foreach (var group in source.Groups)
             {
                 group.PropertyChanged -= GroupOnPropertyChanged;
             }
