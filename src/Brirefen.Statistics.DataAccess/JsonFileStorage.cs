@@ -21,6 +21,7 @@ namespace Brirefen.Statistics.DataAccess
     {
         private const int BatchSize = 500;
         private const string BackupDateFormat = "yyyyMMdd";
+        private const string TempExtension = ".tmp";
         private static readonly byte[] Key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(typeof(T).FullName));
 
         private readonly AsyncLock asyncLock = new AsyncLock();
@@ -107,20 +108,28 @@ namespace Brirefen.Statistics.DataAccess
         {
             IList<string> existingFiles = JsonBatchFileHelper.GetExistingBatchFiles(filePath);
             Backup(existingFiles);
-            foreach (string file in existingFiles)
-            {
-                File.Delete(file);
-            }
 
+            // The batches are written aside first, so that a failed write leaves the stored files as they were.
             int index = 0;
             do
             {
-                using (var writer = new StreamWriter(OpenWrite(JsonBatchFileHelper.CreateBatchFileName(filePath, index))))
+                using (var writer = new StreamWriter(OpenWrite(JsonBatchFileHelper.CreateBatchFileName(filePath, index) + TempExtension)))
                 {
                     serializer.Serialize(writer, items.Skip(index * BatchSize).Take(BatchSize));
                 }
             }
             while (++index * BatchSize < items.Count);
+
+            foreach (string file in existingFiles)
+            {
+                File.Delete(file);
+            }
+
+            for (int written = 0; written < index; written++)
+            {
+                string file = JsonBatchFileHelper.CreateBatchFileName(filePath, written);
+                File.Move(file + TempExtension, file);
+            }
         }
 
         private void Backup(IList<string> files)

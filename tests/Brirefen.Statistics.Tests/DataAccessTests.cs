@@ -142,6 +142,21 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("Hi", await translations.GetTranslationAsync("app", "Hello", "en"));
         }
 
+        // A write that fails (here the serializer, on a list holding itself) leaves the stored items as they were.
+        [Fact]
+        public async Task FailedWriteKeepsTheStoredItems()
+        {
+            string file = Path.Combine(directory, "Items.json");
+            var storage = new JsonFileStorage<List<object>>(file, true, 30, new Host(directory, loggedExceptions));
+            await storage.SetAsync(new[] { new List<object> { "kept" } });
+            var loop = new List<object>();
+            loop.Add(loop);
+            await Assert.ThrowsAsync<JsonSerializationException>(() => storage.SetAsync(new[] { loop }));
+
+            var stored = await new JsonFileStorage<List<object>>(file, true, 30, new Host(directory, loggedExceptions)).GetAsync();
+            Assert.Equal("kept", Assert.Single(Assert.Single(stored)));
+        }
+
         [Fact]
         public async Task ChartsAndUnitsRoundTripThroughTheKeyValueStorage()
         {
