@@ -8,6 +8,7 @@ using Brirefen.Statistics.Core.Contract.Configuration;
 using Brirefen.Statistics.Core.Contract.Domain;
 using Brirefen.Statistics.Core.Contract.Services;
 using Brirefen.Statistics.Mobile;
+using Brirefen.Statistics.Mobile.Behaviors;
 using Brirefen.Statistics.Mobile.Domain;
 using Brirefen.Statistics.Mobile.ViewModels;
 using Brirefen.Statistics.Mobile.ViewModels.InteractiveTable;
@@ -96,6 +97,22 @@ namespace Brirefen.Statistics.Tests
             blends[0].BlendRatio = 70;
             Assert.True(blends[0].BlendRatioValidator.IsInvalid);
             Assert.Null(blends[1].BlendRatio);
+        }
+
+        // A number is typed digit by digit up to a bound above 9 or below 0; a digit past the bound is undone.
+        [Theory]
+        [InlineData(10, 99, "123", "12")]
+        [InlineData(-50, 0, "-500", "-50")]
+        public void NumberIsTypedDigitByDigitWithinItsBounds(int minValue, int maxValue, string typed, string shown)
+        {
+            var entry = new Entry();
+            entry.Behaviors.Add(new IsNumericBehavior { MinValue = minValue, MaxValue = maxValue, EmptyAllowed = true });
+            foreach (var key in typed)
+            {
+                entry.Text += key;
+            }
+
+            Assert.Equal(shown, entry.Text);
         }
 
         [Fact]

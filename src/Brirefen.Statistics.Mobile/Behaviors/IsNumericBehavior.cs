@@ -5,8 +5,8 @@ using Xamarin.Forms;
 namespace Brirefen.Statistics.Mobile.Behaviors
 {
     /// <summary>
-    /// Lets an entry take only a number between MinValue and MaxValue: whole unless IsDecimal (then with at most
-    /// MaxDecimals decimals), empty only if EmptyAllowed. Any other input is undone.
+    /// Lets an entry take only a number that, typed on, can lie between MinValue and MaxValue: whole unless IsDecimal
+    /// (then with at most MaxDecimals decimals), empty only if EmptyAllowed. Any other input is undone.
     /// </summary>
     public class IsNumericBehavior : Behavior<Entry>
     {
@@ -83,6 +83,11 @@ namespace Brirefen.Statistics.Mobile.Behaviors
             }
 
             var culture = CultureInfo.CurrentCulture;
+            if (text == culture.NumberFormat.NegativeSign)
+            {
+                return MinValue < 0;
+            }
+
             double number;
             if (IsDecimal)
             {
@@ -102,7 +107,8 @@ namespace Brirefen.Statistics.Mobile.Behaviors
                 return false;
             }
 
-            return number >= MinValue && number <= MaxValue;
+            // A digit more moves a number away from zero: only the bound on its side can't be reached by typing on.
+            return number < 0 ? number >= MinValue : number <= MaxValue;
         }
     }
 }
