@@ -44,7 +44,7 @@ namespace Brirefen.Statistics.Domain
             {
                 Type = Type,
                 DataType = typeof(T).FullName,
-                Value = JsonConvert.SerializeObject(Value)
+                Value = typeof(T) == typeof(string) ? Value as string : JsonConvert.SerializeObject(Value)
             };
         }
     }

@@ -11,6 +11,7 @@ using Brirefen.Statistics.Core.Utils;
 using Brirefen.Statistics.Domain;
 using Brirefen.Statistics.Domain.Extensions;
 using Brirefen.Statistics.Domain.Factories;
+using Brirefen.Statistics.Domain.ServicesApi;
 using Brirefen.Statistics.Domain.StatisticsApi.Models;
 using Brirefen.Statistics.Helpers;
 using Microsoft.Rest;
@@ -49,6 +50,16 @@ namespace Brirefen.Statistics.Tests
             Assert.Equal("GET /api/v1/documents/app?language=de&updatedAfter=2021-03-04T05:06:07Z | Bearer token-2", await served);
             var document = response.Body.Single();
             Assert.Equal(("Faq", "1.2", 12), (document.Key, document.Version, document.Size));
+
+            served = server.AnswerOnceAsync(200, "\"2021-03-04T05:06:07Z\"");
+            Assert.Equal(UpdatedAfter, await client.GetServerUtcTimeAsync());
+        }
+
+        [Fact]
+        public void FilterValueComesBackAsItWasSerialized()
+        {
+            var filter = new Filter<string> { Type = EDomainFilterType.YarnMaterial, Value = "Cotton \"combed\"" }.Serialize();
+            Assert.Equal("Cotton \"combed\"", filter.Deserialize<string>().Value);
         }
 
         [Fact]

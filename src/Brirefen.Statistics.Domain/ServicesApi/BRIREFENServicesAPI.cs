@@ -96,8 +96,8 @@ namespace Brirefen.Statistics.Domain.ServicesApi
         public Task<HttpOperationResponse<bool?>> GetIsAliveWithHttpMessagesAsync(Headers customHeaders, CancellationToken cancellationToken)
             => this.SendAsync<bool?>("GET", "api/v1/isalive", null, customHeaders, cancellationToken);
 
-        public Task<HttpOperationResponse<bool?>> GetServerUtcTimeWithHttpMessagesAsync(Headers customHeaders, CancellationToken cancellationToken)
-            => this.SendAsync<bool?>("GET", "api/v1/serverutctime", null, customHeaders, cancellationToken);
+        public Task<HttpOperationResponse<DateTime?>> GetServerUtcTimeWithHttpMessagesAsync(Headers customHeaders, CancellationToken cancellationToken)
+            => this.SendAsync<DateTime?>("GET", "api/v1/serverutctime", null, customHeaders, cancellationToken);
 
         public Task<HttpOperationResponse<string>> GetVersionWithHttpMessagesAsync(Headers customHeaders, CancellationToken cancellationToken)
             => this.SendAsync<string>("GET", "api/v1/version", null, customHeaders, cancellationToken);

@@ -1106,7 +1106,7 @@ namespace Brirefen.Statistics.Domain.ServicesApi
             /// <param name='operations'>
             /// The operations group for this extension method.
             /// </param>
-            public static bool? GetServerUtcTime(this IUSTERServicesAPI operations)
+            public static System.DateTime? GetServerUtcTime(this IUSTERServicesAPI operations)
             {
                 return operations.GetServerUtcTimeAsync().GetAwaiter().GetResult();
             }
@@ -1123,7 +1123,7 @@ namespace Brirefen.Statistics.Domain.ServicesApi
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-            public static async System.Threading.Tasks.Task<bool?> GetServerUtcTimeAsync(this IUSTERServicesAPI operations, System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
+            public static async System.Threading.Tasks.Task<System.DateTime?> GetServerUtcTimeAsync(this IUSTERServicesAPI operations, System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
             {
                 using (var _result = await operations.GetServerUtcTimeWithHttpMessagesAsync(null, cancellationToken).ConfigureAwait(false))
                 {

@@ -63,7 +63,7 @@ namespace Brirefen.Statistics.Domain.ServicesApi
 
         Task<HttpOperationResponse<bool?>> GetIsAliveWithHttpMessagesAsync(Headers customHeaders = null, CancellationToken cancellationToken = default(CancellationToken));
 
-        Task<HttpOperationResponse<bool?>> GetServerUtcTimeWithHttpMessagesAsync(Headers customHeaders = null, CancellationToken cancellationToken = default(CancellationToken));
+        Task<HttpOperationResponse<DateTime?>> GetServerUtcTimeWithHttpMessagesAsync(Headers customHeaders = null, CancellationToken cancellationToken = default(CancellationToken));
 
         Task<HttpOperationResponse<string>> GetVersionWithHttpMessagesAsync(Headers customHeaders = null, CancellationToken cancellationToken = default(CancellationToken));
 
