@@ -107,7 +107,7 @@ namespace Brirefen.Statistics.Mobile.Behaviors
                 return false;
             }
 
-            // A digit more moves a number away from zero: only the bound on its side can't be reached by typing on.
+            // A digit more moves a number away from zero: once past the bound on its side of zero, typing on can't bring it back.
             return number < 0 ? number >= MinValue : number <= MaxValue;
         }
     }
